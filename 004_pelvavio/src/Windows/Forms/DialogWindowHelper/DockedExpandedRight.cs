@@ -1,0 +1,61 @@
+using System.Drawing;
+using ImagesCPP;
+
+namespace pelvavio.Windows.Forms.DialogWindowHelper
+{
+	public class DockedExpandedRight : StrategyRight
+	{
+		public DockedExpandedRight( DialogWindow dWindow)
+		{
+			_dWindow = dWindow;
+		}
+        /// <summary>
+        /// Already expanded, so toggling always collapses.
+        /// </summary>
+        public override DialogWindowStrategy expandCollapseWindow()
+		{
+            return collapseWindow();
+		}
+        public override DialogWindowStrategy dockUndockWindow()
+		{
+            // Saves the docked position before moving, so it can be restored when the window is
+            // docked again.
+            _dWindow.DockedLocation = _dWindow.Location;
+            RenewFloatingLocationIfNecessary();
+            _dWindow.Location = _dWindow.FloatingLocation;
+			return _dWindow.getFloatingExpanded();
+		}
+        public override DialogWindowStrategy dockWindow()
+        {
+            return this;
+        }
+        public override DialogWindowStrategy undockWindow()
+        {
+            return dockUndockWindow();
+        }
+        public override DialogWindowStrategy collapseWindow()
+		{
+            // Stores the current size before shrinking, so a later expand can restore it.
+            _dWindow.ExpandedSize = _dWindow.Size;
+            // Keeps the right edge fixed: x = Right - collapsed width, so a window at 800..1000
+            // collapsing to 24 wide becomes 976..1000; height is unchanged.
+            _dWindow.Bounds = new Rectangle( new Point( _dWindow.Right - _dWindow.CollapsedSize.Width, _dWindow.Top), new Size ( _dWindow.CollapsedSize.Width, _dWindow.Height));
+			return _dWindow.getDockingCollapsed();
+		}
+		public override DialogWindowStrategy expandWindow()
+		{
+			return this;
+		}
+		public override void moveWindow()
+		{
+
+		}
+		public override Image[] getExpandIcon()
+		{
+            Image[] img = { ImageContainer.Instance[ImageEnum.ICON_RIGHT_16],
+				            ImageContainer.Instance[ImageEnum.ICON_RIGHT_16_CLICK],
+				            ImageContainer.Instance[ImageEnum.ICON_RIGHT_16_DOWN], };
+			return img;
+		}
+	}
+}
