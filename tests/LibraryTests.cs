@@ -1,0 +1,44 @@
+using System;
+using System.Drawing;
+using System.Diagnostics;
+using ImagesCPP;
+using WindowMessaging;
+using Xunit;
+
+namespace pelvavio.Tests
+{
+    // J13: the picture catalogue and the argument forwarder.
+    public class LibraryTests
+    {
+        [Fact]
+        public void EveryImageEnumValueGivesTheSamePictureOnEachRead()
+        {
+            foreach (ImageEnum value in Enum.GetValues(typeof(ImageEnum)))
+            {
+                Image first = ImageContainer.Instance[value];
+                Assert.True(first is Bitmap, value.ToString());
+                Assert.Same(first, ImageContainer.Instance[value]);
+            }
+        }
+
+        [Theory]
+        [InlineData(false, 64, 48)]
+        [InlineData(true, 64, 48)]
+        [InlineData(true, 48, 64)]
+        public void BitmapToIconKeepsTheSourceSize(bool preserve, int width, int height)
+        {
+            using (Bitmap source = new Bitmap(width, height))
+            using (Icon icon = ImageContainer.Instance.BitmapToIcon(source, preserve))
+                Assert.Equal(new Size(width, height), icon.Size);
+        }
+    
+        [Fact]
+        public void ForwardArgumentsReachesTheWindowsApi()
+        {
+            // Under the Windows API stand-in the messages go nowhere; the calls must still resolve.
+            int self = Process.GetCurrentProcess().Id;
+            ArgumentForwarder.ForwardArguments(self, 0, new[] { "/tmp/a.jpg", "/tmp/b.jpg" });
+            ArgumentForwarder.ForwardArguments(self, 0, new string[0]);
+        }
+    }
+}
