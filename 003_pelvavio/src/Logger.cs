@@ -1,8 +1,9 @@
 using System;
 using System.IO;
+using System.Diagnostics;
 
 // logging class
-namespace pelvavio
+namespace pelvavio.Base
 {
     public class Logger
     {
@@ -32,6 +33,22 @@ namespace pelvavio
         public static void LogString(string str)
         {
             _sw.WriteLine("{0} - {1}", DateTime.Now.ToShortTimeString(), str);
+        }
+
+        public static void LogAction(string format, params object[] args)
+        {
+            LogString(args.Length == 0 ? format : string.Format(format, args));
+        }
+
+        /// <summary>
+        /// Logs the process's threads, to see which ones outlive the message loop.
+        /// </summary>
+        public static void logAllThreads()
+        {
+            // Mono leaves entries it cannot describe null.
+            foreach (ProcessThread thread in Process.GetCurrentProcess().Threads)
+                if (thread != null)
+                    LogString(string.Format("Thread {0}", thread.Id));
         }
 
         /// <summary>

@@ -10,7 +10,6 @@ using pelvavio.Base;
 using System.Security.Principal;
 using Languages;
 using pelvavio.Win32;
-using ErrorHandler;
 
 namespace pelvavio
 {
@@ -193,7 +192,7 @@ namespace pelvavio
         /// </summary>
 		private static void VistaWorkArounds(IntPtr hWnd)
 		{
-			Version osVersion = System.Environment.OSVersion.Version;
+			System.Version osVersion = System.Environment.OSVersion.Version;
 			if (osVersion.Major == 6)
 			{
 				if (osVersion.Minor == 0) //Vista without service pack (SP-1)

@@ -536,7 +536,7 @@ namespace pelvavio
 		/// Hides the splash so the modal message is not behind a top-most window. The message is
 		/// owned by the given dialog.
 		/// </summary>
-		private void ErrorShow(Form awDialog, string text)
+		private void ErrorShow(System.Windows.Forms.Form awDialog, string text)
 		{
 			if (this._aw != null)
 				this._aw.Hide();

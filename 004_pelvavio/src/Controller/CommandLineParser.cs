@@ -1,8 +1,6 @@
 using System.IO;
-using pelvavio.IO;
 using pelvavio.Base;
 using pelvavio.Interface;
-using pelvavio.FilterManagement;
 
 namespace pelvavio.Controller
 {
@@ -89,11 +87,12 @@ namespace pelvavio.Controller
                 try
                 {
                     picture = ApplicationManager.getInstance().getEngine().createPicture(CompleteFileName(inputFile));
-                    // With a settings file, the loaded chain is used as is and the created picture
-                    // is never attached to it; IPTC data from the settings is discarded.
+                    // With a settings file, the created picture is attached to the loaded chain;
+                    // IPTC data from the settings is discarded.
                     if(settingsFile != "")
                     {
                         ApplicationManager.getInstance().getEngine().loadPictureSettings(CompleteFileName(settingsFile),out filterChain,out iptc);
+                        filterChain.setPicture(picture,true);
 						if(iptc != null)
 						{
 							iptc.eraseIPTC();

@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using pelvavio.FileIO;
-using pelvavio.GUIBase;
-using pelvavio.Commons;
 
 
 namespace pelvavio.Controller {

@@ -23,9 +23,10 @@ namespace pelvavio.Controller
             {
                 bool can_load_files = false;
                 string[] paths = (string[])drgevent.Data.GetData(DataFormats.FileDrop);
+                // One loadable path is enough; DragDrop sends only the loadable ones.
                 foreach(string s in paths)
                 {
-                    can_load_files = CanLoadFile(s);
+                    can_load_files |= CanLoadFile(s);
                 }
                 if(can_load_files)
                 {

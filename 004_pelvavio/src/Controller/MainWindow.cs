@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using ImagesCPP;
+using Languages;
+using pelvavio.Win32;
+
+namespace pelvavio.Controller
+{
+    /// <summary>
+    /// The main window: the menus, one tab page per open photo, drag and drop, and the
+    /// WM_COPYDATA receiver through which a second launch or a drop hands over paths.
+    /// </summary>
+    public class MainWindow : pelvavio.Windows.Forms.Form
+    {
+        private const string DATA_EXCHANGE_BEGIN = "DATA_EXCHANGE_BEGIN";
+        private const string DATA_EXCHANGE_END = "DATA_EXCHANGE_END";
+
+        private MenuStrip _menu = new MenuStrip();
+        private ToolStripMenuItem _registerItem;
+        private TabControl _tabs = new TabControl();
+        // The paths of a framed exchange; null outside one.
+        private List<string> _exchange;
+
+        public MainWindow()
+        {
+            Text = "pelvavio";
+            Size = new System.Drawing.Size(1024, 720);
+            StartPosition = FormStartPosition.CenterScreen;
+            Icon = ImageContainer.Instance._BitmapToIcon(ImageContainer.Instance[ImageEnum._photoDisplayIcon], true);
+            _tabs.Dock = DockStyle.Fill;
+            new PhotoController(_tabs);
+
+            ToolStripMenuItem file = Menu("@Application.Menu.File",
+                Item("@Application.Menu.File.Open", delegate { OpenFiles(); }, Keys.Control | Keys.O),
+                Item("@Application.Menu.File.Exit", delegate { Close(); }, Keys.None));
+            _registerItem = Item("@Application.Menu.Help.Register", delegate { Register(); }, Keys.None);
+            ToolStripMenuItem help = Menu("@Application.Menu.Help",
+                Item("@Application.Menu.Help.About", delegate { ShowAbout(); }, Keys.None), _registerItem);
+            _menu.Items.AddRange(new ToolStripItem[] { file, help });
+
+            Controls.Add(_tabs);
+            Controls.Add(_menu);
+            MainMenuStrip = _menu;
+
+            AllowDrop = true;
+            DragEnter += MainWindowDragnDropManager.DragEnter;
+            DragOver += MainWindowDragnDropManager.DragOver;
+            DragLeave += MainWindowDragnDropManager.DragLeave;
+            DragDrop += MainWindowDragnDropManager.DragDrop;
+        }
+
+        internal MenuStrip MenuStrip
+        {
+            get { return _menu; }
+        }
+
+        internal static ToolStripMenuItem Menu(string id, params ToolStripItem[] items)
+        {
+            ToolStripMenuItem menu = new ToolStripMenuItem(Language.Instance.getStringForId(id));
+            menu.DropDownItems.AddRange(items);
+            return menu;
+        }
+
+        internal static ToolStripMenuItem Item(string id, EventHandler click, Keys shortcut)
+        {
+            ToolStripMenuItem item = new ToolStripMenuItem(Language.Instance.getStringForId(id), null, click);
+            item.ShortcutKeys = shortcut;
+            return item;
+        }
+
+        internal void RemoveRegisterMenuItem()
+        {
+            if (_registerItem.Owner != null)
+                _registerItem.Owner.Items.Remove(_registerItem);
+        }
+
+        public void OpenFiles()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
+                dialog.Multiselect = true;
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    ApplicationManager.getInstance().ParseArgs(dialog.FileNames);
+            }
+        }
+
+        private void ShowAbout()
+        {
+            string key = null, name = null, company = null;
+            int daysLeft = 0;
+            Interface.EngineStatic.getRegistrationInfos(ref key, ref name, ref company, ref daysLeft);
+            AboutWindow about = new AboutWindow(key, name, company, daysLeft);
+            about._IsSplashScreen = false;
+            about.ShowDialog(this);
+        }
+
+        /// <summary>Runs the licence dialogs again; Exit there ends the program.</summary>
+        private void Register()
+        {
+            try
+            {
+                SplashScreenShow splash = new SplashScreenShow();
+                ApplicationManager.getInstance().RemoveRegisterMenuItem(splash.RemoveMenuItem);
+            }
+            catch (Exception ex)
+            {
+                Base.Logger.LogAction(ex.Message);
+                Close();
+            }
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == User32.WM_COPYDATA)
+            {
+                COPYDATASTRUCT cds = (COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam, typeof(COPYDATASTRUCT));
+                if (cds.dwData == (UIntPtr)42)
+                {
+                    string text = Marshal.PtrToStringUni(cds.lpData, cds.cbData / 2 - 1);
+                    // The senders write paths with backslashes; here the separator is a slash.
+                    if (Path.DirectorySeparatorChar == '/')
+                        text = text.Replace('\\', '/');
+                    if (text == DATA_EXCHANGE_BEGIN)
+                        _exchange = new List<string>();
+                    else if (text == DATA_EXCHANGE_END)
+                    {
+                        List<string> paths = _exchange ?? new List<string>();
+                        _exchange = null;
+                        ApplicationManager.getInstance().ParseArgs(paths.ToArray());
+                    }
+                    else if (_exchange != null)
+                        _exchange.Add(text);
+                    else
+                        // An older sender, or ArgumentForwarder, sends lone paths.
+                        ApplicationManager.getInstance().ParseArgs(new string[] { text });
+                    m.Result = new IntPtr(1);
+                    return;
+                }
+            }
+            base.WndProc(ref m);
+        }
+    }
+}

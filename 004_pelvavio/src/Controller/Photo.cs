@@ -1,0 +1,77 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using pelvavio.Interface;
+
+namespace pelvavio.Controller
+{
+    /// <summary>
+    /// One open photo: the engine's picture and its filter chain, shown in a tab page of the
+    /// main window.
+    /// </summary>
+    public class Photo
+    {
+        public Picture Picture;
+        public FilterChain FilterChain;
+        public TabPage TabPage;
+        public PhotoView View;
+
+        public Photo(Engine engine, string path)
+        {
+            Picture = engine.createPicture(path);
+            FilterChain = engine.createFilterChain(true);
+            FilterChain.setPicture(Picture, true);
+            View = new PhotoView(this);
+            TabPage = new TabPage(System.IO.Path.GetFileName(path));
+            TabPage.Tag = this;
+            TabPage.Controls.Add(View);
+        }
+
+        public string FileName
+        {
+            get { return Picture.getFileName(); }
+        }
+
+        public void Close()
+        {
+            TabPage.Dispose();
+            FilterChain.eraseFilterChain();
+            Picture.erase();
+        }
+    }
+
+    /// <summary>
+    /// Shows a photo scaled to fit, centred.
+    /// </summary>
+    public class PhotoView : Control
+    {
+        private Photo _photo;
+
+        public PhotoView(Photo photo)
+        {
+            _photo = photo;
+            Dock = DockStyle.Fill;
+            BackColor = Color.FromArgb(64, 64, 64);
+            SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw, true);
+        }
+
+        /// <summary>Where the picture lies in the view.</summary>
+        public Rectangle ImageBounds
+        {
+            get
+            {
+                Bitmap bitmap = _photo.Picture.getBitmap();
+                double scale = Math.Min(1.0, Math.Min((double)Width / bitmap.Width, (double)Height / bitmap.Height));
+                int w = (int)(bitmap.Width * scale), h = (int)(bitmap.Height * scale);
+                return new Rectangle((Width - w) / 2, (Height - h) / 2, w, h);
+            }
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (Picture.IsValid(_photo.Picture))
+                e.Graphics.DrawImage(_photo.Picture.getBitmap(), ImageBounds);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Drawing;
+using System.Windows.Forms;
+using ImagesCPP;
+using Languages;
+
+namespace pelvavio.Controller
+{
+    /// <summary>
+    /// Shown when the program starts without photos: the welcome logo, Open image... and Close.
+    /// </summary>
+    public class WelcomeScreen : pelvavio.Windows.Forms.Form
+    {
+        public WelcomeScreen()
+        {
+            Text = Language.Instance.getStringForId("@Application.Welcome.Title");
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MinimizeBox = MaximizeBox = ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(320, 200);
+            Controls.Add(new PictureBox { Image = ImageContainer.Instance[ImageEnum.welcome_logo], SizeMode = PictureBoxSizeMode.Zoom, Bounds = new Rectangle(10, 10, 300, 140) });
+            Button open = new Button { Text = Language.Instance.getStringForId("@Application.Welcome.OpenImage"), Bounds = new Rectangle(130, 164, 100, 24) };
+            open.Click += delegate { Close(); ((MainWindow)ApplicationManager.getInstance().getMainWindow()).OpenFiles(); };
+            Button close = new Button { Text = Language.Instance.getStringForId("@Application.Generic.Close"), DialogResult = DialogResult.Cancel, Bounds = new Rectangle(236, 164, 74, 24) };
+            close.Click += delegate { Close(); };
+            Controls.Add(open);
+            Controls.Add(close);
+            CancelButton = close;
+        }
+    }
+}
