@@ -64,6 +64,16 @@ namespace pelvavio.Controller
             return _mainWindow;
         }
 
+        public EditList.EditListWindow getEditListWindow()
+        {
+            return _mainWindow.EditListWindow;
+        }
+
+        public PhotoInfo.PhotoInfoWindow getPhotoInfoWindow()
+        {
+            return _mainWindow.PhotoInfoWindow;
+        }
+
         public PhotoController getPhotoController()
         {
             return PhotoController.Instance;
@@ -74,6 +84,7 @@ namespace pelvavio.Controller
             _mainWindow = new MainWindow();
             WindowInitializer.MainWindow = _mainWindow;
             _mainWindow.Show();
+            _mainWindow.ShowPanels();
             if (HideSplashScreen != null)
                 HideSplashScreen(this, EventArgs.Empty);
             return _mainWindow;
@@ -107,8 +118,11 @@ namespace pelvavio.Controller
         /// <summary>With reset, the panels' remembered layout is forgotten.</summary>
         public void ResetPreferences(bool reset)
         {
-            if (reset)
-                Stickinator.getInstance().RemoveValues("Window.");
+            if (!reset)
+                return;
+            Stickinator.getInstance().RemoveValues("Window.");
+            if (_mainWindow != null)
+                _mainWindow.PlacePanels(true);
         }
 
         public void RemoveRegisterMenuItem(bool remove)

@@ -5,7 +5,11 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ImagesCPP;
 using Languages;
+using pelvavio.Controller.EditList;
+using pelvavio.Controller.FileBrowser.Controls;
+using pelvavio.Controller.PhotoInfo;
 using pelvavio.Win32;
+using pelvavio.Windows.Forms;
 
 namespace pelvavio.Controller
 {
@@ -23,6 +27,12 @@ namespace pelvavio.Controller
         private TabControl _tabs = new TabControl();
         // The paths of a framed exchange; null outside one.
         private List<string> _exchange;
+        private FileBrowserWindow _fileBrowser;
+        private EditListWindow _editList;
+        private PhotoInfoWindow _photoInfo;
+        private BirdsEye.Window _birdsEye;
+        private PictureBox _birdsEyePicture = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.CenterImage, Name = "Thumbnail" };
+        private ToolStripMenuItem _windowMenu;
 
         public MainWindow()
         {
@@ -39,7 +49,8 @@ namespace pelvavio.Controller
             _registerItem = Item("@Application.Menu.Help.Register", delegate { Register(); }, Keys.None);
             ToolStripMenuItem help = Menu("@Application.Menu.Help",
                 Item("@Application.Menu.Help.About", delegate { ShowAbout(); }, Keys.None), _registerItem);
-            _menu.Items.AddRange(new ToolStripItem[] { file, help });
+            _windowMenu = Menu("@Application.Menu.Window");
+            _menu.Items.AddRange(new ToolStripItem[] { file, _windowMenu, help });
 
             Controls.Add(_tabs);
             Controls.Add(_menu);
@@ -55,6 +66,76 @@ namespace pelvavio.Controller
         internal MenuStrip MenuStrip
         {
             get { return _menu; }
+        }
+
+        internal FileBrowserWindow FileBrowserWindow { get { return _fileBrowser; } }
+        internal EditListWindow EditListWindow { get { return _editList; } }
+        internal PhotoInfoWindow PhotoInfoWindow { get { return _photoInfo; } }
+        internal BirdsEye.Window BirdsEyeWindow { get { return _birdsEye; } }
+
+        internal DialogWindow[] Panels
+        {
+            get { return new DialogWindow[] { _fileBrowser, _editList, _photoInfo, _birdsEye }; }
+        }
+
+        /// <summary>Builds the four panels, owned by this window, where they were left last time.</summary>
+        internal void ShowPanels()
+        {
+            _fileBrowser = new FileBrowserWindow(Language.Instance.getStringForId("@Application.Panel.FileBrowser"),
+                DialogWindowDockingPosition.Left, DialogWindowDisplayState.Expand, DialogWindowDockingState.Docking);
+            _fileBrowser.Size = new System.Drawing.Size(260, ClientSize.Height - _menu.Height);
+            _fileBrowser.MinSize = new System.Drawing.Size(160, 200);
+            _editList = new EditListWindow(Language.Instance.getStringForId("@Application.Panel.EditList"));
+            _photoInfo = new PhotoInfoWindow(Language.Instance.getStringForId("@Application.Panel.PhotoInfo"));
+            _birdsEye = new BirdsEye.Window(Language.Instance.getStringForId("@Application.Panel.BirdsEye"));
+            _birdsEye.AddControl(_birdsEyePicture);
+            foreach (DialogWindow panel in Panels)
+            {
+                DialogWindow shown = panel;
+                ToolStripMenuItem item = new ToolStripMenuItem(panel.Text) { Checked = true };
+                item.Click += delegate { shown.Visible = item.Checked = !shown.Visible; };
+                _windowMenu.DropDownItems.Add(item);
+                panel.Show(this);
+            }
+            PlacePanels(true);
+            Move += delegate { PlacePanels(false); };
+            Resize += delegate { PlacePanels(false); };
+        }
+
+        /// <summary>The file browser against the inner left edge, the others stacked on the right.</summary>
+        internal void PlacePanels(bool restore)
+        {
+            if (_fileBrowser == null)
+                return;
+            System.Drawing.Rectangle client = RectangleToScreen(ClientRectangle);
+            int top = client.Top + _menu.Height;
+            int y = top;
+            foreach (DialogWindow panel in Panels)
+            {
+                bool left = panel.DockingPosition == DialogWindowDockingPosition.Left;
+                System.Drawing.Point edge = new System.Drawing.Point(left ? client.Left : client.Right, left ? top : y);
+                if (restore)
+                    panel.Restore(edge);
+                else
+                    panel.UpdateDockedLocation(edge);
+                if (!left)
+                    y += panel.ExpandedSize.Height;
+            }
+        }
+
+        internal void ShowActivePhoto(Photo photo)
+        {
+            if (_photoInfo != null)
+                _photoInfo.ShowPhoto(photo);
+            if (photo != null)
+                photo.RefreshThumbnail(false);
+            else
+                ShowThumbnail(null);
+        }
+
+        internal void ShowThumbnail(System.Drawing.Image thumbnail)
+        {
+            _birdsEyePicture.Image = thumbnail;
         }
 
         internal static ToolStripMenuItem Menu(string id, params ToolStripItem[] items)

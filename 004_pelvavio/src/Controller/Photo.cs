@@ -27,6 +27,22 @@ namespace pelvavio.Controller
             TabPage.Controls.Add(View);
         }
 
+        private Bitmap _thumbnail;
+
+        /// <summary>Shows the photo's thumbnail in the birds-eye panel; force makes it anew.</summary>
+        public void RefreshThumbnail(bool force)
+        {
+            if (_thumbnail == null || force)
+            {
+                if (_thumbnail != null)
+                    _thumbnail.Dispose();
+                Bitmap bitmap = Picture.getBitmap();
+                double scale = Math.Min(300.0 / bitmap.Width, 85.0 / bitmap.Height);
+                _thumbnail = new Bitmap(bitmap, Math.Max(1, (int)(bitmap.Width * scale)), Math.Max(1, (int)(bitmap.Height * scale)));
+            }
+            ((MainWindow)ApplicationManager.getInstance().getMainWindow()).ShowThumbnail(_thumbnail);
+        }
+
         public string FileName
         {
             get { return Picture.getFileName(); }
@@ -35,6 +51,8 @@ namespace pelvavio.Controller
         public void Close()
         {
             TabPage.Dispose();
+            if (_thumbnail != null)
+                _thumbnail.Dispose();
             FilterChain.eraseFilterChain();
             Picture.erase();
         }

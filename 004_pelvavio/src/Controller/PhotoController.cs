@@ -48,6 +48,7 @@ namespace pelvavio.Controller
         private void ActivatePhoto(Photo photo)
         {
             ApplicationManager.getInstance().getEngine().setActiveFilterChain(photo == null ? null : photo.FilterChain);
+            ((MainWindow)ApplicationManager.getInstance().getMainWindow()).ShowActivePhoto(photo);
         }
 
         /// <summary>Repaints the active photo.</summary>

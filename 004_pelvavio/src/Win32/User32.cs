@@ -121,3 +121,16 @@ namespace pelvavio.Win32
         public IntPtr lpData;
     }
 }
+
+namespace pelvavio.Win32
+{
+    public enum Msgs
+    {
+        WM_NCLBUTTONDOWN = 0xA1
+    }
+
+    public enum HitTest
+    {
+        HTCAPTION = 2
+    }
+}

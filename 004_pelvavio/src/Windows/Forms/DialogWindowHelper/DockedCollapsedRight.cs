@@ -136,9 +136,9 @@ namespace pelvavio.Windows.Forms.DialogWindowHelper
         {
             // The order is normal, rollover, clicked.
             Image[] ico = new Image[3] { 
-                ImagesCPP.ImageContainer.Instance[ImagesCPP.ImageEnum.DW_DOCK_EXPAND], 
-                ImagesCPP.ImageContainer.Instance[ImagesCPP.ImageEnum.DW_DOCK_EXPAND_ROLLOVER], 
-                ImagesCPP.ImageContainer.Instance[ImagesCPP.ImageEnum.DW_DOCK_EXPAND_CLICKED] };
+                ImagesCPP.ImageContainer.Instance[ImagesCPP.ImageEnum._ico_plus_BT], 
+                ImagesCPP.ImageContainer.Instance[ImagesCPP.ImageEnum._ico_plus_RL], 
+                ImagesCPP.ImageContainer.Instance[ImagesCPP.ImageEnum._ico_plus_AT] };
             return ico;
         }
     }

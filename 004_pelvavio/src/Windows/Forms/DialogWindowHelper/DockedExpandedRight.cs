@@ -52,9 +52,9 @@ namespace pelvavio.Windows.Forms.DialogWindowHelper
 		}
 		public override Image[] getExpandIcon()
 		{
-            Image[] img = { ImageContainer.Instance[ImageEnum.ICON_RIGHT_16],
-				            ImageContainer.Instance[ImageEnum.ICON_RIGHT_16_CLICK],
-				            ImageContainer.Instance[ImageEnum.ICON_RIGHT_16_DOWN], };
+            Image[] img = { ImageContainer.Instance[ImageEnum._ico_corner_right_BT],
+				            ImageContainer.Instance[ImageEnum._ico_corner_right_AT],
+				            ImageContainer.Instance[ImageEnum._ico_corner_right_RL], };
 			return img;
 		}
 	}

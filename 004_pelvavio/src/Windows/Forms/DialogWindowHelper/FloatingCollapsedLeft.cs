@@ -76,7 +76,7 @@ namespace pelvavio.Windows.Forms.DialogWindowHelper
 
         public override Image[] getExpandIcon()
         {
-            Image[] im = { ImageContainer.Instance[ImageEnum.ui_dialog_window_arrow_down], ImageContainer.Instance[ImageEnum.ui_dialog_window_arrow_horizontal], ImageContainer.Instance[ImageEnum.ui_dialog_window_arrow_up] };
+            Image[] im = { ImageContainer.Instance[ImageEnum.twirler_down], ImageContainer.Instance[ImageEnum.twirler_right], ImageContainer.Instance[ImageEnum.twirler_up] };
             return im;
         }
     }

@@ -91,9 +91,9 @@ namespace pelvavio.Windows.Forms.DialogWindowHelper
         public override Image[] getExpandIcon()
         {
             // Order is up, down, current.
-            Image[] icons = { ImageContainer.Instance[ImageEnum.vertical_expander_floating_up],
-                              ImageContainer.Instance[ImageEnum.vertical_expander_floating_down],
-                              ImageContainer.Instance[ImageEnum.vertical_expander_floating_current] };
+            Image[] icons = { ImageContainer.Instance[ImageEnum.twirler_up],
+                              ImageContainer.Instance[ImageEnum.twirler_down],
+                              ImageContainer.Instance[ImageEnum.twirler_left] };
             return icons;
         }
         #endregion

@@ -60,9 +60,9 @@ namespace pelvavio.Windows.Forms.DialogWindowHelper
         {
             // The icons are ordered as expand, collapse, then expand on select.
             Image[] imgs = {
-                ImageContainer.Instance[ImageEnum.SUPER_TOASTER_EXPAND], 
-                ImageContainer.Instance[ImageEnum.SUPER_TOASTER_COLLAPSE],
-                ImageContainer.Instance[ImageEnum.SUPER_TOASTER_EXPAND_ON_SELECT]};
+                ImageContainer.Instance[ImageEnum._ico_plus_BT], 
+                ImageContainer.Instance[ImageEnum._ico_minus_BT],
+                ImageContainer.Instance[ImageEnum._ico_plus_AT]};
             return imgs;
         }
     }

@@ -66,9 +66,9 @@ namespace pelvavio.Windows.Forms.DialogWindowHelper
         public override Image[] getExpandIcon()
         {
             var buttons = new[] {
-ImageContainer.Instance[ImageEnum.IMG_32_COLLAPSE]
-, ImageContainer.Instance[ImageEnum.IMG_32_COLLAPSE_OVER]
-, ImageContainer.Instance[ImageEnum.IMG_32_COLLAPSE_DOWN]
+ImageContainer.Instance[ImageEnum._ico_minus_BT]
+, ImageContainer.Instance[ImageEnum._ico_minus_RL]
+, ImageContainer.Instance[ImageEnum._ico_minus_AT]
 };
             return buttons;
         }

@@ -1,0 +1,29 @@
+using System.Drawing;
+using System.Windows.Forms;
+using pelvavio.Windows.Forms;
+
+namespace pelvavio.Controller.PhotoInfo
+{
+    /// <summary>
+    /// The photo info panel: the active photo's file and size.
+    /// </summary>
+    public class PhotoInfoWindow : DialogWindowRight
+    {
+        private Label _info = new Label { Dock = DockStyle.Top, Height = 36, Name = "Info" };
+
+        public PhotoInfoWindow(string dialogName)
+            : base(dialogName, DialogWindowDockingPosition.Right, DialogWindowDisplayState.Expand, DialogWindowDockingState.Docking)
+        {
+            Size = new Size(306, 150);
+            MinSize = Size;
+            _collapsedSize = new Size(18, 150);
+            _dialogContent.Controls.Add(_info);
+        }
+
+        public void ShowPhoto(Photo photo)
+        {
+            _info.Text = photo == null ? "" : System.IO.Path.GetFileName(photo.FileName) + "\n"
+                + photo.Picture.getBitmap().Width + " x " + photo.Picture.getBitmap().Height;
+        }
+    }
+}

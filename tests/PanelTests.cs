@@ -1,0 +1,104 @@
+using System.Drawing;
+using System.Windows.Forms;
+using pelvavio.Controller;
+using pelvavio.Windows.Forms;
+using pelvavio.Windows.Forms.DialogWindowHelper;
+using Xunit;
+
+namespace pelvavio.Tests
+{
+    // J5: the panels' eight strategies, their remembered layout and the birds-eye thumbnail.
+    public class PanelTests
+    {
+        private static MainWindow Main()
+        {
+            ApplicationManager am = TestFiles.MainWindowBehindLicence();
+            am.ResetPreferences(true);
+            return (MainWindow)am.getMainWindow();
+        }
+
+        [Fact]
+        public void RightPanelCollapsesAgainstItsEdgeAndFloatsAndDocksBack()
+        {
+            DialogWindow panel = Main().EditListWindow;
+            Rectangle docked = panel.Bounds;
+            Assert.IsType<DockedExpandedRight>(panel.CurrentStrategy);
+
+            panel.expandCollapseWindow();
+            Assert.IsType<DockedCollapsedRight>(panel.CurrentStrategy);
+            Assert.Equal(panel.CollapsedSize.Width, panel.Width);
+            Assert.Equal(docked.Right, panel.Right);
+
+            panel.dockUndockWindow();
+            Assert.IsType<FloatingCollapsedRight>(panel.CurrentStrategy);
+            Assert.Equal(panel.FloatingLocation, panel.Location);
+            Assert.Equal(docked.Location, panel.DockedLocation);
+
+            panel.expandCollapseWindow();
+            Assert.IsType<FloatingExpandedRight>(panel.CurrentStrategy);
+            Assert.Equal(docked.Size, panel.Size);
+
+            panel.dockUndockWindow();
+            Assert.IsType<DockedExpandedRight>(panel.CurrentStrategy);
+            Assert.Equal(docked, panel.Bounds);
+        }
+
+        [Fact]
+        public void LeftPanelDocksNoWiderThanAThirdOfTheMainWindow()
+        {
+            MainWindow main = Main();
+            DialogWindow panel = main.FileBrowserWindow;
+            Point docked = panel.Location;
+            panel.dockUndockWindow();
+            Assert.IsType<FloatingExpandedLeft>(panel.CurrentStrategy);
+            panel.Width = main.ClientSize.Width;
+            panel.expandCollapseWindow();
+            Assert.IsType<FloatingCollapsedLeft>(panel.CurrentStrategy);
+            panel.expandCollapseWindow();
+            panel.dockUndockWindow();
+            Assert.IsType<DockedExpandedLeft>(panel.CurrentStrategy);
+            Assert.Equal(docked, panel.Location);
+            Assert.Equal(main.ClientSize.Width / 3, panel.Width);
+            panel.resizeWindow(panel.Location);
+            Assert.Equal(panel.MinSize, panel.Size);
+
+            panel.expandCollapseWindow();
+            Assert.IsType<DockedCollapsedLeft>(panel.CurrentStrategy);
+            panel.dockUndockWindow();
+            Assert.IsType<FloatingCollapsedLeft>(panel.CurrentStrategy);
+        }
+
+        [Fact]
+        public void FloatingPlaceOffEveryScreenComesBackOntoThePrimary()
+        {
+            DialogWindow panel = Main().PhotoInfoWindow;
+            panel.FloatingLocation = new Point(-50000, -50000);
+            panel.dockUndockWindow();
+            Assert.True(Screen.PrimaryScreen.WorkingArea.Contains(panel.Location));
+        }
+
+        [Fact]
+        public void LayoutIsRememberedAndTheResetGestureForgetsIt()
+        {
+            MainWindow main = Main();
+            DialogWindow panel = main.BirdsEyeWindow;
+            panel.dockUndockWindow();
+            panel.Location = new Point(123, 234);
+            main.PlacePanels(true);
+            Assert.IsType<FloatingExpandedRight>(panel.CurrentStrategy);
+            Assert.Equal(new Point(123, 234), panel.Location);
+
+            ApplicationManager.getInstance().ResetPreferences(true);
+            Assert.IsType<DockedExpandedRight>(panel.CurrentStrategy);
+        }
+
+        [Fact]
+        public void BirdsEyeShowsTheActivePhotosThumbnail()
+        {
+            MainWindow main = Main();
+            ApplicationManager.getInstance().ParseArgs(new[] { TestFiles.Picture(TestFiles.Folder(), "wide.png", 600, 100) });
+            PictureBox thumbnail = (PictureBox)main.BirdsEyeWindow.Controls.Find("Thumbnail", true)[0];
+            Assert.Equal(new Size(300, 50), thumbnail.Image.Size);
+        }
+    }
+}
