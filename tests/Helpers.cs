@@ -66,6 +66,40 @@ namespace pelvavio.Tests
             return path;
         }
 
+        /// <summary>
+        /// A JPEG whose APP1 segment holds the EXIF Rating (IFD0) and, when given,
+        /// DateTimeOriginal (Exif IFD), in little-endian TIFF form.
+        /// </summary>
+        public static string JpegWithExif(string folder, string name, int rating, string dateTimeOriginal)
+        {
+            string path = Picture(folder, name);
+            byte[] jpeg = File.ReadAllBytes(path);
+            List<byte> tiff = new List<byte> { (byte)'I', (byte)'I', 42, 0, 8, 0, 0, 0 };
+            Action<int, int> u16 = (v, at) => { tiff[at] = (byte)v; tiff[at + 1] = (byte)(v >> 8); };
+            Action<int, int> u32 = (v, at) => { for (int i = 0; i < 4; i++) tiff[at + i] = (byte)(v >> (8 * i)); };
+            // IFD0 at 8: two entries (Rating, Exif IFD pointer); the Exif IFD at 38 with one
+            // entry whose 20 text bytes follow at 56.
+            tiff.AddRange(new byte[30 + 18 + 20]);
+            u16(2, 8);
+            u16(0x4746, 10); u16(3, 12); u32(1, 14); u16(rating, 18);
+            u16(0x8769, 22); u16(4, 24); u32(1, 26); u32(38, 30);
+            u16(1, 38);
+            u16(0x9003, 40); u16(2, 42); u32(20, 44); u32(56, 48);
+            byte[] text = System.Text.Encoding.ASCII.GetBytes((dateTimeOriginal ?? "").PadRight(19, ' ') + "\0");
+            for (int i = 0; i < 20; i++)
+                tiff[56 + i] = dateTimeOriginal == null ? (byte)0 : text[i];
+            List<byte> app1 = new List<byte> { 0xFF, 0xE1, 0, 0 };
+            app1.AddRange(System.Text.Encoding.ASCII.GetBytes("Exif\0\0"));
+            app1.AddRange(tiff);
+            app1[2] = (byte)((app1.Count - 2) >> 8);
+            app1[3] = (byte)(app1.Count - 2);
+            List<byte> file = new List<byte> { jpeg[0], jpeg[1] };
+            file.AddRange(app1);
+            file.AddRange(jpeg.Skip(2));
+            File.WriteAllBytes(path, file.ToArray());
+            return path;
+        }
+
         /// <summary>The program as Main reaches it after the splash, with its settings in a folder of the test's.</summary>
         public static ApplicationManager MainWindowBehindLicence()
         {

@@ -135,31 +135,24 @@ namespace pelvavio.Interface
 	{
 		private string _fileName;
 		private Bitmap _bitmap;
+		private Dictionary<int, object> _tags;
 
 		/// <summary>Reads the file by its content, whatever its extension.</summary>
 		internal Picture(string path)
 		{
 			try
 			{
-				using (MemoryStream stream = new MemoryStream(File.ReadAllBytes(path)))
+				byte[] file = File.ReadAllBytes(path);
+				using (MemoryStream stream = new MemoryStream(file))
 				using (Image image = Image.FromStream(stream))
-				{
 					_bitmap = new Bitmap(image);
-					foreach (PropertyItem item in image.PropertyItems)
-						try { _bitmap.SetPropertyItem(item); } catch (Exception) { }
-				}
+				_tags = Exif.Read(file);
 			}
 			catch (Exception ex)
 			{
 				throw new EngineException("Cannot read " + path + ": " + ex.Message);
 			}
 			_fileName = path;
-		}
-
-		internal Picture(Picture source)
-		{
-			_fileName = source._fileName;
-			_bitmap = (Bitmap)source._bitmap.Clone();
 		}
 
 		public static bool IsValid(Picture picture)
@@ -181,13 +174,20 @@ namespace pelvavio.Interface
 		/// <summary>The shooting time from EXIF DateTimeOriginal (0x9003).</summary>
 		public void getDateTime(out int year, out int month, out int day, out int hour, out int minute, out int second)
 		{
-			PropertyItem item = _bitmap.PropertyIdList.Contains(0x9003) ? _bitmap.GetPropertyItem(0x9003) : null;
+			object text;
 			DateTime dt;
-			if (item == null || !DateTime.TryParseExact(System.Text.Encoding.ASCII.GetString(item.Value).TrimEnd('\0'),
+			if (!_tags.TryGetValue(Exif.DateTimeOriginal, out text) || !DateTime.TryParseExact(text as string,
 				"yyyy:MM:dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out dt))
 				throw new EngineException("No shooting date in " + _fileName);
 			year = dt.Year; month = dt.Month; day = dt.Day;
 			hour = dt.Hour; minute = dt.Minute; second = dt.Second;
+		}
+
+		/// <summary>The EXIF rating (0 to 5 stars), -1 where the file has none.</summary>
+		public int getRating()
+		{
+			object rating;
+			return _tags.TryGetValue(Exif.Rating, out rating) && rating is int ? (int)rating : -1;
 		}
 
 		public void erase()

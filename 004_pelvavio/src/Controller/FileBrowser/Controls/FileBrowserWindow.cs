@@ -15,7 +15,10 @@ namespace pelvavio.Controller.FileBrowser.Controls
 			: base( dialogName, dockPosition,	displayState, dockState, false)
 		{
 			this._collapsedSize = new System.Drawing.Size ( 44, this.Height );
+			this._dialogContent.Controls.Add(this.Browser);
 		}
+
+		public readonly FileBrowserControl Browser = new FileBrowserControl();
 		#endregion
 
 		#region public Properties

@@ -1,0 +1,165 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ImagesCPP;
+using Languages;
+using pelvavio.Base.ImageProperty;
+using pelvavio.Interface;
+using pelvavio.Windows.Forms.ListViewHelper;
+using ListViewItem = pelvavio.Windows.Forms.ListViewItem;
+
+namespace pelvavio.Controller.FileBrowser.Controls
+{
+    /// <summary>
+    /// The file browser's content: the folder box, the favourite folders, the folder's loadable
+    /// photos with thumbnails and the sort order. A double-click opens the selected photos.
+    /// </summary>
+    public class FileBrowserControl : UserControl
+    {
+        private const string FAVORITES = "FileBrowser.Favorites";
+
+        private TextBox _folder = new TextBox { Dock = DockStyle.Fill, Name = "Folder" };
+        private FavoritesTreeView _favorites = new FavoritesTreeView { Dock = DockStyle.Top, Height = 90, Name = "Favorites" };
+        private ComboBox _sort = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, Name = "Sort" };
+        private ListView _list = new ListView { Dock = DockStyle.Fill, Name = "Files" };
+        private ImageList _thumbnails = new ImageList { ImageSize = new Size(FileBrowserController.ThumbnailSize, FileBrowserController.ThumbnailSize), ColorDepth = ColorDepth.Depth32Bit };
+
+        // The nine orders of the sort choice, in its order.
+        private static readonly ListViewComparer[] s_comparers =
+        {
+            new ListViewItemFileNameComparer(), new ListViewItemFileDateComparer(), new ListViewItemFileSizeComparer(),
+            new ListViewItemFileTypComparer(), new ListViewItemRatingComparer(), new ListViewItemShootDateComparer(),
+            new ListViewItemStatusComparer(), new ListViewItemTagComparer(), new ListViewItemExtraComparer()
+        };
+
+        public FileBrowserControl()
+        {
+            Dock = DockStyle.Fill;
+            ImageList folders = new ImageList();
+            folders.Images.Add(ImageContainer.Instance[ImageEnum.dir_folder_simple]);
+            folders.Images.Add(ImageContainer.Instance[ImageEnum.dir_internal_disk]);
+            _favorites.ImageList = folders;
+            _favorites.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { ShowFolder((string)e.Node.Tag); };
+            _favorites.PreviewKeyDown += delegate(object sender, PreviewKeyDownEventArgs e)
+            {
+                if (e.KeyCode == Keys.Delete && _favorites.SelectedNode != null)
+                {
+                    _favorites.Nodes.Remove(_favorites.SelectedNode);
+                    SaveFavorites();
+                }
+            };
+            foreach (string path in Stickinator.getInstance().GetValue(FAVORITES).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                _favorites.AddPath(path);
+
+            foreach (string id in new[] { "Name", "Date", "Size", "Type", "Rating", "ShootDate", "Status", "Label", "Extra" })
+                _sort.Items.Add(Language.Instance.getStringForId("@Application.FileBrowser.SortBy" + id));
+            _sort.SelectedIndexChanged += delegate { _list.ListViewItemSorter = s_comparers[_sort.SelectedIndex]; _list.Sort(); };
+
+            _list.View = View.LargeIcon;
+            _list.LargeImageList = _thumbnails;
+            _list.DoubleClick += delegate { ApplicationManager.getInstance().ParseArgs(_list.SelectedItems.Cast<ListViewItem>().Select(i => i.FullName).ToArray()); };
+
+            _folder.KeyDown += delegate(object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Enter) ShowFolder(_folder.Text); };
+            Button add = new Button { Text = "+", Dock = DockStyle.Right, Width = 24, Name = "AddFavorite" };
+            add.Click += delegate { _favorites.AddPath(_folder.Text); SaveFavorites(); };
+            Panel folderRow = new Panel { Dock = DockStyle.Top, Height = 22 };
+            folderRow.Controls.Add(_folder);
+            folderRow.Controls.Add(add);
+
+            Controls.Add(_list);
+            Controls.Add(_sort);
+            Controls.Add(_favorites);
+            Controls.Add(folderRow);
+            _sort.SelectedIndex = 0;
+        }
+
+        internal FavoritesTreeView Favorites
+        {
+            get { return _favorites; }
+        }
+
+        internal ListView List
+        {
+            get { return _list; }
+        }
+
+        internal ComboBox Sort
+        {
+            get { return _sort; }
+        }
+
+        private void SaveFavorites()
+        {
+            Stickinator.getInstance().SetValue(FAVORITES, string.Join("\n", _favorites.Nodes.Cast<TreeNode>().Select(n => (string)n.Tag)));
+            _favorites.UpdateNodes();
+        }
+
+        /// <summary>Lists the folder's loadable photos, sorted by the chosen order.</summary>
+        public void ShowFolder(string path)
+        {
+            _folder.Text = path;
+            _list.BeginUpdate();
+            _list.Items.Clear();
+            _thumbnails.Images.Clear();
+            if (Directory.Exists(path))
+                foreach (FileInfo file in new DirectoryInfo(path).GetFiles())
+                    if (FFMHelper.getInstance().CanLoadFile(file.Extension))
+                    {
+                        ListViewItem item = CreateItem(file);
+                        if (item != null)
+                            _list.Items.Add(item);
+                    }
+            _list.Sort();
+            _list.EndUpdate();
+        }
+
+        /// <summary>The item's values from the file and the engine's picture; null if it does not load.</summary>
+        private ListViewItem CreateItem(FileInfo file)
+        {
+            Picture picture;
+            try
+            {
+                picture = ApplicationManager.getInstance().getEngine().createPicture(file.FullName);
+            }
+            catch (EngineException)
+            {
+                return null;
+            }
+            ListViewItem item = new ListViewItem(file.Name);
+            item.FullName = file.FullName;
+            item.FileSize = file.Length;
+            item.LastModified = file.LastWriteTime;
+            item.FileExtensionType = file.Extension.TrimStart('.').ToLowerInvariant();
+            item.ImageProperty = new ImageProperties { Width = picture.getBitmap().Width, Height = picture.getBitmap().Height };
+            int rating = picture.getRating();
+            item.Rating = rating > 0 ? (Rating)rating : Rating.Without;
+            try
+            {
+                int year, month, day, hour, minute, second;
+                picture.getDateTime(out year, out month, out day, out hour, out minute, out second);
+                item.ShootDate = new DateTime(year, month, day, hour, minute, second);
+            }
+            catch (EngineException)
+            {
+            }
+            picture.erase();
+            // Versions: the settings files saved under this photo's name.
+            string name = Path.GetFileNameWithoutExtension(file.Name);
+            item.Versions = Stickinator.getInstance().BatchSetting.Count(b => Path.GetFileNameWithoutExtension(b.Value) == name);
+            _thumbnails.Images.Add(file.FullName, FileBrowserController.GetThumbnail(file.FullName));
+            item.ImageKey = file.FullName;
+            return item;
+        }
+
+        /// <summary>Hands typed characters to the focused receiver, Delete (127) among them.</summary>
+        protected override bool ProcessKeyPreview(ref Message m)
+        {
+            const int WM_CHAR = 0x102;
+            if (m.Msg == WM_CHAR && _favorites.Focused)
+                _favorites.ShortCutKeyPressed((char)m.WParam.ToInt32());
+            return base.ProcessKeyPreview(ref m);
+        }
+    }
+}
