@@ -44,7 +44,7 @@ namespace pelvavio.Tests
                 }
                 else if (form is PelvavioMessageBox)
                 {
-                    message = form.Controls.OfType<Label>().First().Text;
+                    message = form.Controls.OfType<System.Windows.Forms.Label>().First().Text;
                     form.DialogResult = DialogResult.OK;
                 }
                 else if (form is RegisterDialog)

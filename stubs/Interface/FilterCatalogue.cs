@@ -16,7 +16,7 @@ namespace pelvavio.Interface
 			new[] { "Levels & Curves", "filter",
 				"<row><control tooltip=\"@Application.Filter.Channel\"><combobox><textitem name=\"channel\" text=\"@Application.OpacityMixer.RGB\"/><textitem name=\"channel\" text=\"@Application.OpacityMixer.R\"/></combobox></control></row>" +
 				"<row><control><histogram histogram=\"luminance\"><textitem name=\"histogram\" text=\"\"/></histogram></control></row>" +
-				"<row><control><tonecurve><textitem name=\"curve\" text=\"\"/></tonecurve></control></row>" +
+				"<row><control><xythreepoint><textitem name=\"curve\" text=\"\"/></xythreepoint></control></row>" +
 				"<row><col><control><eyedropper mode=\"black\"><textitem name=\"blackDropper\" text=\"@Application.Filter.BlackPoint\"/></eyedropper></control></col>" +
 				"<col><control><textbox isNumeric=\"true\"><textitem name=\"gamma\" text=\"@Application.Filter.Gamma\"/></textbox></control></col></row>" },
 			new[] { "LCH", "filter",

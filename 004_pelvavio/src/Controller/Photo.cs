@@ -85,6 +85,33 @@ namespace pelvavio.Controller
             }
         }
 
+        /// <summary>
+        /// What the next click on a photo picks for (an eyedropper or pipette): it gets the
+        /// image point, the view point and the colour there.
+        /// </summary>
+        public static Action<Point, Point, Color> PendingPick;
+
+        /// <summary>The image pixel under a point of the view.</summary>
+        public Point ToImage(Point view)
+        {
+            Rectangle bounds = ImageBounds;
+            Bitmap bitmap = _photo.Picture.getBitmap();
+            return new Point((view.X - bounds.X) * bitmap.Width / Math.Max(1, bounds.Width), (view.Y - bounds.Y) * bitmap.Height / Math.Max(1, bounds.Height));
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            Point image = ToImage(e.Location);
+            Bitmap bitmap = _photo.Picture.getBitmap();
+            Action<Point, Point, Color> pick = PendingPick;
+            if (pick != null && new Rectangle(Point.Empty, bitmap.Size).Contains(image))
+            {
+                PendingPick = null;
+                pick(image, e.Location, bitmap.GetPixel(image.X, image.Y));
+            }
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Xml;
 using System.Globalization;
 
-using MathematicalConstants = pelvavio.IPM.MathematicalConstants;
-
 using pelvavio.Base;
 using pelvavio.Windows.Forms;
 using pelvavio.Interface;

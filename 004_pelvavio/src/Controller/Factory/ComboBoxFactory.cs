@@ -155,6 +155,21 @@ namespace pelvavio.Controller.Factory
                 c.Parameters = newParams;
             }
             c.EndUpdate();
+            c.SuppressValueChangeEvents = false;
+            // dynamic="false" makes a static box that starts with nothing selected, and only a
+            // dynamic box may let its items be deleted.
+            bool isStatic = string.Compare((string)dummy.Attributes["dynamic"], "false", true) == 0;
+            if (isStatic)
+            {
+                IPMParameter selectedIndexParam = new IPMParameter();
+                selectedIndexParam.Name = "SelectedIndex";
+                selectedIndexParam.Type = IPMParameterType.pINT32;
+                selectedIndexParam.Value.aInt = -1;
+                c.Parameter = selectedIndexParam;
+                c.Parameters = null;
+            }
+            if (dummy.Attributes.ContainsKey("deletableItems"))
+                c.EnableDeleteButton(!isStatic && string.Compare((string)dummy.Attributes["deletableItems"], "true", true) == 0);
 
             if (title != null)
             {

@@ -48,9 +48,9 @@ namespace pelvavio.Controller.Factory
             // Otherwise a 75x20 text button is made.
             if (text.Length == 0)
             {
-                b = new PlainButton(ImageContainer.Instance[ImageEnum.PickerButtonCursor],
-                    ImageContainer.Instance[ImageEnum.PickerButtonDefault],
-                    ImageContainer.Instance[ImageEnum.PickerButtonPressed],
+                b = new PlainButton(ImageContainer.Instance[ImageEnum._ico_cp_hand_icon],
+                    ImageContainer.Instance[ImageEnum._ico_watchpoint],
+                    ImageContainer.Instance[ImageEnum._ico_already_changed],
                     true);
 
                 b.Size = new Size(16, 16);

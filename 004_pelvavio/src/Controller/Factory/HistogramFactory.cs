@@ -35,7 +35,7 @@ namespace pelvavio.Controller.Factory
       histo         = new pelvavio.Windows.Forms.IPM.Histogram();
       histo.Filter  = filter;
       histo.Name    = dummy.Name;
-      histo.Enabled = String.Compare((string)dummy.Attributes["name"],"true",true)==0; 
+      histo.Enabled = String.Compare((string)dummy.Attributes["enabled"],"true",true)==0; 
 
       // Advanced is the default view. A "view" attribute below replaces it, and an unrecognised
       // value leaves it unchanged.

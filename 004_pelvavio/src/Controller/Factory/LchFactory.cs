@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 using pelvavio.Base;
 using pelvavio.Controller.LchEditor;
-using pelvavio.GUIBase;
 using pelvavio.Interface;
-using pelvavio.Managed.GUI.Common;
 
 namespace pelvavio.Controller.Factory
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using pelvavio.Base;
 using pelvavio.Windows.Forms;
 
-using pelvavio.Controller.IPM;
 using Filter = pelvavio.Interface.Filter;
 
 namespace pelvavio.Controller.Factory

@@ -1,12 +1,6 @@
 using System.Windows.Forms;
 using pelvavio.Base;
-using pelvavio.Base.Adjustments;
-using pelvavio.Controller.Factory.PaintMe;
 using pelvavio.Interface;
-using pelvavio.Common;
-using pelvavio.Imaging;
-using pelvavio.Controller.Controls;
-using pelvavio.Windows.Forms;
 using pelvavio.Windows.IPMControls;
 
 namespace pelvavio.Controller.Factory

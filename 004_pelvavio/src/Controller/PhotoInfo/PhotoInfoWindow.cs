@@ -9,7 +9,7 @@ namespace pelvavio.Controller.PhotoInfo
     /// </summary>
     public class PhotoInfoWindow : DialogWindowRight
     {
-        private Label _info = new Label { Dock = DockStyle.Top, Height = 36, Name = "Info" };
+        private System.Windows.Forms.Label _info = new System.Windows.Forms.Label { Dock = DockStyle.Top, Height = 36, Name = "Info" };
 
         public PhotoInfoWindow(string dialogName)
             : base(dialogName, DialogWindowDockingPosition.Right, DialogWindowDisplayState.Expand, DialogWindowDockingState.Docking)

@@ -35,8 +35,8 @@ namespace pelvavio.Windows.Forms.LchEditor
             _exclude.Visible = false;
             _pointWidthSlider.Visible = false;
             
-            _image[0] = (Bitmap)ImageContainer.Instance[ImageEnum.WheelSpectrum4Edit];
-            _image[1] = (Bitmap)ImageContainer.Instance[ImageEnum.Shadow3];
+            _image[0] = (Bitmap)ImageContainer.Instance[ImageEnum._ico_lch_hue_180_down];
+            _image[1] = (Bitmap)ImageContainer.Instance[ImageEnum._ico_lch_hue_180_up];
 
             _spectrum.Paint += new PaintEventHandler(_spectrum_Paint);
             _spectrum.MouseMove += new MouseEventHandler(_spectrum_MouseMove);
@@ -192,10 +192,11 @@ namespace pelvavio.Windows.Forms.LchEditor
 
         protected override void UpdateInputOutput(PointF pt)
         {
-            // One is added to the hue here, unlike in the mouse and highlight paths.
+            // One is added to the hue here, unlike in the mouse and highlight paths. The slider's
+            // degrees are subtracted after CalculateOutput and the result normalised, as there.
             int hue = (int)Math.Round((double)(pt.X * 360f)) + 1;
             this.SetInput(hue);
-            this.SetOutput(this.CalculateOutput(hue, pt.Y - _slider.Value), true);
+            this.SetOutput(NormalizeHue(this.CalculateOutput(hue, pt.Y) - _slider.Value), true);
         }
 
         public override void HighLight(LchColor c)

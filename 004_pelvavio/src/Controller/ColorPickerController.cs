@@ -1,0 +1,39 @@
+using System;
+using System.Windows.Forms;
+using pelvavio.Windows.Forms.IPM;
+
+namespace pelvavio.Controller
+{
+    /// <summary>
+    /// Serves the colour pickers of the filter panels: the colour dialog, and the eyedropper
+    /// that takes the colour of the next click on the photo.
+    /// </summary>
+    public class ColorPickerController
+    {
+        private static ColorPickerController s_instance = new ColorPickerController();
+
+        public static ColorPickerController getInstance()
+        {
+            return s_instance;
+        }
+
+        public void ShowColorPicker(object sender, EventArgs e)
+        {
+            ColorPicker picker = (ColorPicker)sender;
+            using (ColorDialog dialog = new ColorDialog { Color = picker.Color })
+                if (dialog.ShowDialog() == DialogResult.OK)
+                    picker.SetColor(dialog.Color);
+        }
+
+        public void Control_StartDropper(object sender, EventArgs e)
+        {
+            ColorPicker picker = (ColorPicker)sender;
+            PhotoView.PendingPick = (image, view, color) => { picker.SetColor(color); picker.EndDropper(); };
+        }
+
+        public void Control_EndDropper(object sender, EventArgs e)
+        {
+            PhotoView.PendingPick = null;
+        }
+    }
+}

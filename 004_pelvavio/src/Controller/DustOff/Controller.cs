@@ -1,0 +1,60 @@
+using System.Drawing;
+using System.Windows.Forms;
+using pelvavio.Interface;
+using pelvavio.Interface.Types;
+using pelvavio.Windows.Forms;
+
+namespace pelvavio.Controller.DustOff
+{
+    /// <summary>Builds the dust-off control of a filter panel.</summary>
+    public class Controller
+    {
+        public string Name = "";
+
+        public MainControl GetControl()
+        {
+            return new MainControl { Name = Name };
+        }
+    }
+
+    /// <summary>
+    /// Chooses the dust reference photo; its path is written as the filter's parameter of the
+    /// control's name.
+    /// </summary>
+    public class MainControl : Panel, IFilterControl
+    {
+        public Filter Filter;
+        private System.Windows.Forms.Label _path = new System.Windows.Forms.Label { Location = new Point(0, 26), Size = new Size(220, 16), Name = "Path" };
+
+        public MainControl()
+        {
+            Size = new Size(220, 44);
+            System.Windows.Forms.Button choose = new System.Windows.Forms.Button { Text = Languages.Language.Instance.getStringForId("@Application.DustOff.Choose"), Size = new Size(160, 22), Name = "Choose" };
+            choose.Click += delegate
+            {
+                using (OpenFileDialog dialog = new OpenFileDialog())
+                    if (dialog.ShowDialog() == DialogResult.OK)
+                        SetReference(dialog.FileName);
+            };
+            Controls.Add(choose);
+            Controls.Add(_path);
+        }
+
+        public void SetReference(string path)
+        {
+            _path.Text = System.IO.Path.GetFileName(path);
+            IPMParameter parameter = new IPMParameter();
+            parameter.Name = Name;
+            parameter.Type = IPMParameterType.pARRAYSTRING;
+            parameter.Value.aArray = new[] { path };
+            if (Filter != null)
+                Filter.setParameter(parameter);
+        }
+
+        public void UpdateContent()
+        {
+            string[] reference = Filter == null ? null : Filter.getParameter(Name).Value.aArray;
+            _path.Text = reference == null || reference.Length == 0 ? "" : System.IO.Path.GetFileName(reference[0]);
+        }
+    }
+}

@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using pelvavio.Interface;
+using pelvavio.Interface.Types;
+
+namespace pelvavio.Windows.Forms.LchEditor
+{
+    /// <summary>A colour as lightness, chroma and hue, each 0..1.</summary>
+    public class LchColor
+    {
+        public double l;
+        public double c;
+        public double h;
+
+        public static LchColor FromColor(Color color)
+        {
+            return new LchColor { l = color.GetBrightness(), c = color.GetSaturation(), h = color.GetHue() / 360.0 };
+        }
+    }
+
+    /// <summary>
+    /// A page of the LCH editor: a curve over the spectrum (x the input, y the output, both
+    /// 0..1), the offset slider, the angle range, and the input and output readouts. A click on
+    /// the spectrum sets a curve point there, written into the filter as name + "curve".
+    /// </summary>
+    public class LchBasePage : UserControl
+    {
+        protected bool _init;
+        protected pelvavio.Windows.Forms.CheckBox _exclude = new pelvavio.Windows.Forms.CheckBox { Text = "Exclude", Location = new Point(4, 176) };
+        protected pelvavio.Windows.Forms.Slider _pointWidthSlider = new pelvavio.Windows.Forms.Slider { Location = new Point(4, 200), Width = 256 };
+        protected Panel _spectrum = new DoubleBufferedPanel { Location = new Point(4, 4), Size = new Size(256, 121), BorderStyle = BorderStyle.FixedSingle };
+        protected pelvavio.Windows.Forms.IPM.Slider _slider = new pelvavio.Windows.Forms.IPM.Slider { Location = new Point(4, 130), Width = 180 };
+        protected pelvavio.Windows.Forms.ComboBox _angle = new pelvavio.Windows.Forms.ComboBox { Location = new Point(190, 134), Width = 70, Name = "Angle" };
+        private System.Windows.Forms.Label _input = new System.Windows.Forms.Label { Location = new Point(4, 162), Size = new Size(120, 14), Name = "Input" };
+        private System.Windows.Forms.Label _output = new System.Windows.Forms.Label { Location = new Point(130, 162), Size = new Size(130, 14), Name = "Output" };
+        private List<PointF> _curve = new List<PointF> { new PointF(0, 0.5f), new PointF(1, 0.5f) };
+        private Filter _filter;
+
+        public LchColor HighlightedColor;
+
+        private class DoubleBufferedPanel : Panel
+        {
+            public DoubleBufferedPanel() { DoubleBuffered = true; }
+        }
+
+        public LchBasePage()
+        {
+            Size = new Size(264, 226);
+            _angle.Items.AddRange(new object[] { "\u00b160\u00b0", "\u00b1120\u00b0", "\u00b1180\u00b0" });
+            _angle.SelectedIndex = 0;
+            _slider.Minimum = _slider.MinProposed = -60;
+            _slider.Maximum = _slider.MaxProposed = 60;
+            _spectrum.MouseDown += delegate(object sender, MouseEventArgs e) { SetCurvePoint(e.Location); };
+            Controls.AddRange(new Control[] { _spectrum, _slider, _angle, _input, _output, _exclude, _pointWidthSlider });
+        }
+
+        public Filter Filter
+        {
+            get { return _filter; }
+            set
+            {
+                _filter = value;
+                _slider.Filter = value;
+            }
+        }
+
+        public virtual int Angle
+        {
+            get { return _angle.SelectedIndex; }
+            set { _angle.SelectedIndex = value; }
+        }
+
+        public string InputText
+        {
+            get { return _input.Text; }
+        }
+
+        public string OutputText
+        {
+            get { return _output.Text; }
+        }
+
+        protected void SetInput(int value) { SetInput(value + "\u00b0"); }
+        protected void SetInput(string text) { _input.Text = text; }
+        protected void SetOutput(int value, bool active) { SetOutput(value + "\u00b0", active); }
+
+        protected void SetOutput(string text, bool active)
+        {
+            _output.Text = text;
+            _output.ForeColor = active ? ForeColor : Color.Gray;
+        }
+
+        protected float NormalizeX(float x)
+        {
+            return Math.Max(0f, Math.Min(1f, x / (_spectrum.ClientRectangle.Width - 1)));
+        }
+
+        protected float NormalizeY(float y)
+        {
+            return Math.Max(0f, Math.Min(1f, y / (_spectrum.ClientRectangle.Height - 1)));
+        }
+
+        /// <summary>The curve's output at x, straight between its points.</summary>
+        protected double GetCurveOutput(double x)
+        {
+            PointF left = _curve.Last(p => p.X <= x || p == _curve[0]);
+            PointF right = _curve.First(p => p.X >= x || p == _curve[_curve.Count - 1]);
+            return right.X == left.X ? left.Y : left.Y + (right.Y - left.Y) * (x - left.X) / (right.X - left.X);
+        }
+
+        /// <summary>Sets the curve's point at the click (replacing one at the same input).</summary>
+        private void SetCurvePoint(Point at)
+        {
+            PointF point = new PointF(NormalizeX(at.X), NormalizeY(_spectrum.ClientRectangle.Height - 1 - at.Y));
+            _curve.RemoveAll(p => Math.Abs(p.X - point.X) < 0.02f && p.X > 0 && p.X < 1);
+            _curve.Add(point);
+            _curve.Sort((a, b) => a.X.CompareTo(b.X));
+            if (_filter != null)
+            {
+                IPMParameter parameter = new IPMParameter();
+                parameter.Name = Name + "curve";
+                parameter.Type = IPMParameterType.VECTOR;
+                parameter.Value.aVector = _curve.SelectMany(p => new double[] { p.X, p.Y }).ToArray();
+                _filter.setParameter(parameter);
+            }
+            UpdateInputOutput(point);
+            _spectrum.Refresh();
+        }
+
+        protected virtual void UpdateInputOutput(PointF pt)
+        {
+        }
+
+        public virtual void HighLight(LchColor c)
+        {
+            HighlightedColor = c;
+        }
+
+        /// <summary>Draws the curve and, where a colour is highlighted, a line at its hue.</summary>
+        protected void PaintSpectrum(Graphics g)
+        {
+            Rectangle r = _spectrum.ClientRectangle;
+            PointF[] points = _curve.Select(p => new PointF(p.X * (r.Width - 1), (1 - p.Y) * (r.Height - 1))).ToArray();
+            g.DrawLines(Pens.White, points);
+            if (HighlightedColor != null)
+                g.DrawLine(Pens.Yellow, (float)(HighlightedColor.h * (r.Width - 1)), 0, (float)(HighlightedColor.h * (r.Width - 1)), r.Height);
+        }
+    }
+}
