@@ -69,20 +69,20 @@ namespace pelvavio.Tests
             foreach (KeyValuePair<string, Type[]> entry in kinds)
             {
                 Filter filter = Filter(entry.Key);
-                FilterPanel panel = FilterControlBuilder.Build(filter, filter.getLayout());
+                FilterPanel panel = FilterControlBuilder.Build<FilterPanel>(filter, filter.getLayout());
                 foreach (Type kind in entry.Value)
                     Assert.True(All(panel).Any(c => kind.IsInstanceOfType(c)), entry.Key + ": " + kind.Name);
             }
 
             Filter brightness = Filter("Brightness");
-            FilterPanel p = FilterControlBuilder.Build(brightness, brightness.getLayout());
+            FilterPanel p = FilterControlBuilder.Build<FilterPanel>(brightness, brightness.getLayout());
             Find<IPM.Slider>(p, "brightness").Value = 25;
             Find<IPM.CheckBox>(p, "protectShadows").Checked = true;
             Assert.Equal(25, brightness.getParameter("brightness").Value.aInt);
             Assert.Equal(1, brightness.getParameter("protectShadows").Value.aInt);
 
             Filter levels = Filter("Levels & Curves");
-            p = FilterControlBuilder.Build(levels, levels.getLayout());
+            p = FilterControlBuilder.Build<FilterPanel>(levels, levels.getLayout());
             Find<IPM.ComboBox>(p, "channel").SelectedIndex = 1;
             IPM.DoubleTextBox gamma = Find<IPM.DoubleTextBox>(p, "gamma");
             gamma.Text = "1.5";
@@ -97,19 +97,19 @@ namespace pelvavio.Tests
             Assert.Equal(new double[] { 10, 20, 30 }, levels.getParameter("blackDropper").Value.aVector);
 
             Filter lch = Filter("LCH");
-            p = FilterControlBuilder.Build(lch, lch.getLayout());
+            p = FilterControlBuilder.Build<FilterPanel>(lch, lch.getLayout());
             Find<IPM.Slider>(p, "hue.offset").Value = -20;
             Assert.Equal(-20, lch.getParameter("hue.offset").Value.aInt);
 
             Filter balance = Filter("Color Balance");
-            p = FilterControlBuilder.Build(balance, balance.getLayout());
+            p = FilterControlBuilder.Build<FilterPanel>(balance, balance.getLayout());
             Find<IPM.ColorPicker>(p).SetColor(Color.FromArgb(1, 2, 3));
             Find<IPM.Button>(p, "reset").PerformClick();
             Assert.Equal(new double[] { 1, 2, 3 }, balance.getParameter("color").Value.aVector);
             Assert.Equal(1, balance.getParameter("reset").Value.aInt);
 
             Filter dust = Filter("Dust Off");
-            p = FilterControlBuilder.Build(dust, dust.getLayout());
+            p = FilterControlBuilder.Build<FilterPanel>(dust, dust.getLayout());
             ((ComboBox)Find<IPM.TabControl>(p).Selector).SelectedIndex = 1;
             Find<pelvavio.Controller.DustOff.MainControl>(p).SetReference("/tmp/dust.nef");
             Assert.Equal(1, dust.getParameter("mode").Value.aInt);

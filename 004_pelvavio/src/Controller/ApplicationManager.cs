@@ -21,6 +21,7 @@ namespace pelvavio.Controller
         private static ApplicationManager s_instance;
         private Engine _engine;
         private MainWindow _mainWindow;
+        private Toolbars.ToolbarManager _toolbarManager = new Toolbars.ToolbarManager();
 
         private ApplicationManager(Engine engine)
         {
@@ -72,6 +73,11 @@ namespace pelvavio.Controller
         public PhotoInfo.PhotoInfoWindow getPhotoInfoWindow()
         {
             return _mainWindow.PhotoInfoWindow;
+        }
+
+        public Toolbars.ToolbarManager getToolbarManager()
+        {
+            return _toolbarManager;
         }
 
         public PhotoController getPhotoController()

@@ -49,8 +49,18 @@ namespace pelvavio.Controller
             _registerItem = Item("@Application.Menu.Help.Register", delegate { Register(); }, Keys.None);
             ToolStripMenuItem help = Menu("@Application.Menu.Help",
                 Item("@Application.Menu.Help.About", delegate { ShowAbout(); }, Keys.None), _registerItem);
+            ToolStripMenuItem undo = Item("@Application.Menu.Edit.Undo", UndoManager.MakeUndo, Keys.Control | Keys.Z);
+            ToolStripMenuItem redo = Item("@Application.Menu.Edit.Redo", UndoManager.MakeRedo, Keys.Control | Keys.Y);
+            ToolStripMenuItem edit = Menu("@Application.Menu.Edit", undo, redo);
+            edit.DropDownOpening += delegate { undo.Enabled = UndoManager.CanUndo; redo.Enabled = UndoManager.CanRedo; };
+            ToolStripMenuItem adjust = Menu("@Application.Menu.Adjust");
+            foreach (string name in ApplicationManager.getInstance().getEngine().getFilterNames())
+            {
+                string filter = name;
+                adjust.DropDownItems.Add(new ToolStripMenuItem(name.Replace("&", "&&"), null, delegate { AddFilter(filter); }));
+            }
             _windowMenu = Menu("@Application.Menu.Window");
-            _menu.Items.AddRange(new ToolStripItem[] { file, _windowMenu, help });
+            _menu.Items.AddRange(new ToolStripItem[] { file, edit, adjust, _windowMenu, help });
 
             Controls.Add(_tabs);
             Controls.Add(_menu);
@@ -123,8 +133,18 @@ namespace pelvavio.Controller
             }
         }
 
+        /// <summary>Adds the engine's filter to the active photo, one undo step; nothing without a photo.</summary>
+        internal void AddFilter(string name)
+        {
+            Photo photo = PhotoController.Instance.GetActivePhoto();
+            if (photo != null)
+                _editList.EditListViewManager.updateView(photo.EditListController.AddFilter(name));
+        }
+
         internal void ShowActivePhoto(Photo photo)
         {
+            if (_editList != null)
+                _editList.EditListViewManager.ShowPhoto(photo);
             if (_photoInfo != null)
                 _photoInfo.ShowPhoto(photo);
             if (photo != null)

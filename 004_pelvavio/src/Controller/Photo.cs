@@ -15,12 +15,14 @@ namespace pelvavio.Controller
         public FilterChain FilterChain;
         public TabPage TabPage;
         public PhotoView View;
+        public readonly EditList.EditListController EditListController;
 
         public Photo(Engine engine, string path)
         {
             Picture = engine.createPicture(path);
             FilterChain = engine.createFilterChain(true);
             FilterChain.setPicture(Picture, true);
+            EditListController = new EditList.EditListController(this);
             View = new PhotoView(this);
             TabPage = new TabPage(System.IO.Path.GetFileName(path));
             TabPage.Tag = this;

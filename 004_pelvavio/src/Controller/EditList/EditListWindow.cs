@@ -15,7 +15,10 @@ namespace pelvavio.Controller.EditList
             Size = new System.Drawing.Size(306, 320);
             MinSize = new System.Drawing.Size(200, 120);
             _collapsedSize = new System.Drawing.Size(18, 320);
+            EditListViewManager = new EditListViewManager(_dialogContent);
         }
+
+        public readonly EditListViewManager EditListViewManager;
 
         public override ScreenComponent ScreenComponent
         {

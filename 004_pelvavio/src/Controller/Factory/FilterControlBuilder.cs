@@ -16,6 +16,11 @@ namespace pelvavio.Controller.Factory
     {
         public Filter Filter;
 
+        public FilterPanel()
+        {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+        }
+
         public void UpdateContent()
         {
             UpdateContent(this);
@@ -48,9 +53,9 @@ namespace pelvavio.Controller.Factory
             ToneCurveFactory.getInstance(), TwinSlopeViewFactory.getInstance(), TabFactory.getInstance(), SliderFactory.getInstance()
         };
 
-        public static FilterPanel Build(Filter filter, string layout)
+        public static T Build<T>(Filter filter, string layout) where T : FilterPanel, new()
         {
-            FilterPanel panel = new FilterPanel { Filter = filter };
+            T panel = new T { Filter = filter };
             panel.Size = Stack(panel, filter, LayoutParser.Parse(layout), new Point(Gap, Gap)) + new Size(Gap, Gap);
             panel.UpdateContent();
             return panel;

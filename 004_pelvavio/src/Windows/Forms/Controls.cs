@@ -286,6 +286,7 @@ namespace pelvavio.Windows.Forms
 		public Twirler()
 		{
 			Size = new Size(16, 16);
+			SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 		}
 
 		/// <summary>Open (true) or closed; setting it raises no event.</summary>

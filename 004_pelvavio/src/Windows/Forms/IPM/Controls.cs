@@ -129,6 +129,9 @@ namespace pelvavio.Windows.Forms.IPM
 
 		public void UpdateContent()
 		{
+			// A tab's selector is shown by its tab control.
+			if (SuppressValueChangeEvents)
+				return;
 			IPMParameter p;
 			_updating = true;
 			if (Parameters != null)
@@ -315,6 +318,10 @@ namespace pelvavio.Windows.Forms.IPM
 		public TabControl(pelvavio.Windows.Forms.ComboBox combobox) : this(combobox, combobox.Items.Count)
 		{
 			combobox.SelectedIndexChanged += delegate { SelectPage(combobox.SelectedIndex); };
+			_updating = true;
+			if (combobox.Items.Count > 0)
+				combobox.SelectedIndex = 0;
+			_updating = false;
 		}
 
 		public TabControl(int pages) : this(null, pages) { }

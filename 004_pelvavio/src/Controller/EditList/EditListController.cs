@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using pelvavio.Editlist;
+using pelvavio.Interface;
+
+namespace pelvavio.Controller.EditList
+{
+    /// <summary>
+    /// The edit list of a photo: its chain's filters as entries, and the changes to them, each
+    /// returned as the actions the view applies.
+    /// </summary>
+    public class EditListController
+    {
+        private Photo _photo;
+        private Dictionary<Filter, EditListModelFilterWrapper> _wrappers = new Dictionary<Filter, EditListModelFilterWrapper>();
+
+        public EditListController(Photo photo)
+        {
+            _photo = photo;
+        }
+
+        /// <summary>The chain's filters in order, each with the same wrapper every time.</summary>
+        public List<EditListModelFilterWrapper> Components
+        {
+            get
+            {
+                List<EditListModelFilterWrapper> components = new List<EditListModelFilterWrapper>();
+                foreach (Filter filter in _photo.FilterChain.getFilters())
+                    components.Add(Wrap(filter));
+                return components;
+            }
+        }
+
+        public EditListModelFilterWrapper Wrap(Filter filter)
+        {
+            EditListModelFilterWrapper wrapper;
+            if (!_wrappers.TryGetValue(filter, out wrapper))
+                _wrappers[filter] = wrapper = new EditListModelFilterWrapper(filter);
+            return wrapper;
+        }
+
+        /// <summary>Adds the engine's filter of that name to the chain, one undo step.</summary>
+        public List<EditListActionObjectWrapper> AddFilter(string name)
+        {
+            Filter filter = ApplicationManager.getInstance().getEngine().createFilter(name);
+            _photo.FilterChain.addFilter(filter);
+            return Actions(EditListAction.Added, Wrap(filter));
+        }
+
+        public List<EditListActionObjectWrapper> RemoveFilter(EditListModelFilterWrapper component)
+        {
+            _photo.FilterChain.removeFilter(component.Filter);
+            return Actions(EditListAction.Removed, component);
+        }
+
+        /// <summary>Undoes the chain's last step; the whole list is shown anew. Nothing when there is none.</summary>
+        public List<EditListActionObjectWrapper> undo()
+        {
+            if (!_photo.FilterChain.canUndo())
+                return new List<EditListActionObjectWrapper>();
+            _photo.FilterChain.undo();
+            return Actions(EditListAction.Rebuild, null);
+        }
+
+        public List<EditListActionObjectWrapper> redo()
+        {
+            if (!_photo.FilterChain.canRedo())
+                return new List<EditListActionObjectWrapper>();
+            _photo.FilterChain.redo();
+            return Actions(EditListAction.Rebuild, null);
+        }
+
+        private static List<EditListActionObjectWrapper> Actions(EditListAction action, IEditListComponentWrapper component)
+        {
+            return new List<EditListActionObjectWrapper> { new EditListActionObjectWrapper(action, component) };
+        }
+    }
+}
