@@ -53,13 +53,18 @@ namespace pelvavio.Tests
         }
 
         /// <summary>A small picture in the format of the path's extension.</summary>
-        public static string Picture(string folder, string name, int width = 40, int height = 30)
+        public static string Picture(string folder, string name, int width = 40, int height = 30, Color? rightHalf = null)
         {
             string path = Path.Combine(folder, name);
             using (Bitmap bitmap = new Bitmap(width, height))
             {
                 using (Graphics g = Graphics.FromImage(bitmap))
+                {
                     g.Clear(Color.CornflowerBlue);
+                    if (rightHalf.HasValue)
+                        using (Brush brush = new SolidBrush(rightHalf.Value))
+                            g.FillRectangle(brush, width / 2, 0, width - width / 2, height);
+                }
                 ImageFormat format = path.EndsWith(".jpg") ? ImageFormat.Jpeg : path.EndsWith(".bmp") ? ImageFormat.Bmp : ImageFormat.Png;
                 bitmap.Save(path, format);
             }

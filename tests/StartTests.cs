@@ -132,7 +132,7 @@ namespace pelvavio.Tests
             am.ParseArgs(new[] { text, photo, Path.Combine(folder, "gone.jpg") });
             Assert.Equal(before + 1, am.getPhotoController().Photos.Count);
             Assert.Same(am.getPhotoController().GetActivePhoto().FilterChain, am.getEngine().getActiveFilterChain());
-            Assert.Equal(Cursors.Default, am.getMainWindow().Cursor);
+            Assert.Equal(System.Windows.Forms.Cursors.Default, am.getMainWindow().Cursor);
         }
 
         [Theory]

@@ -60,6 +60,12 @@ namespace pelvavio.Interface
 			return FilterCatalogue.Create(name);
 		}
 
+		/// <summary>A control point of that kind: blackpoint, whitepoint, neutralpoint, colorpoint, redeye, selection.</summary>
+		public Filter createControlPoint(string kind)
+		{
+			return FilterCatalogue.Create(FilterCatalogue.NameOfKind(kind));
+		}
+
 		/// <summary>The extensions of every format the engine reads, "" past the last.</summary>
 		public FFMinfo createFFMinfo()
 		{

@@ -31,11 +31,36 @@ namespace pelvavio.Interface
 				"<row><control><imagelabel><textitem name=\"preview\" text=\"\"/></imagelabel></control></row></tabpage>" +
 				"<tabpage><row><control><listbox><textitem name=\"spots\" text=\"\"/></listbox></control></row>" +
 				"<row><control><quickfix><textitem name=\"quickfix\" text=\"@Application.Filter.QuickFix\"/></quickfix></control></row></tabpage></tab>" },
+			// Control points, placed on the photo by the tools rather than chosen from the menu;
+			// "x" and "y" hold where they stand.
+			new[] { "Black Point", "blackpoint", PointLayout("") },
+			new[] { "White Point", "whitepoint", PointLayout("") },
+			new[] { "Neutral Point", "neutralpoint", PointLayout("") },
+			new[] { "Color Point", "colorpoint", PointLayout(Slider("brightness", "@Application.Filter.Brightness", -100, 100) + Slider("saturation", "@Application.QuickFix.saturation", -100, 100)) },
+			new[] { "Red-Eye Point", "redeye", PointLayout("") },
+			new[] { "Selection Point", "selection", PointLayout(Slider("opacity", "@Application.OpacityMixer.Opacity", 0, 100)) },
 		};
 
+		private static string Slider(string name, string text, int min, int max)
+		{
+			return "<row><control><slider><textitem name=\"" + name + "\" text=\"" + text + "\"/><minvalue>" + min + "</minvalue><maxvalue>" + max + "</maxvalue></slider></control></row>";
+		}
+
+		private static string PointLayout(string more)
+		{
+			return Slider("size", "@Application.ControlPoint.Size", 1, 100) + more;
+		}
+
+		/// <summary>The adjustment filters, for the Adjust menu.</summary>
 		internal static string[] Names
 		{
-			get { return s_filters.Select(f => f[0]).ToArray(); }
+			get { return s_filters.Where(f => f[1] == "filter").Select(f => f[0]).ToArray(); }
+		}
+
+		/// <summary>The name of the control point of that kind.</summary>
+		internal static string NameOfKind(string kind)
+		{
+			return s_filters.First(f => f[1] == kind)[0];
 		}
 
 		internal static Filter Create(string name)
@@ -43,7 +68,16 @@ namespace pelvavio.Interface
 			string[] entry = s_filters.FirstOrDefault(f => f[0] == name);
 			if (entry == null)
 				throw new EngineException("No filter named " + name);
-			return new Filter(entry[0], entry[1], "<ipm>\n<uidescription>\n" + entry[2] + "\n</uidescription>\n</ipm>\n");
+			Filter filter = new Filter(entry[0], entry[1], "<ipm>\n<uidescription>\n" + entry[2] + "\n</uidescription>\n</ipm>\n");
+			if (entry[1] != "filter")
+			{
+				// A control point starts at half its largest size.
+				Types.IPMParameter size = new Types.IPMParameter();
+				size.Name = "size";
+				size.Value.aInt = 50;
+				filter.setParameter(size);
+			}
+			return filter;
 		}
 	}
 }

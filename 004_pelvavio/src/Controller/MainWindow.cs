@@ -59,8 +59,19 @@ namespace pelvavio.Controller
                 string filter = name;
                 adjust.DropDownItems.Add(new ToolStripMenuItem(name.Replace("&", "&&"), null, delegate { AddFilter(filter); }));
             }
+            Toolbars.ToolbarManager tools = ApplicationManager.getInstance().getToolbarManager();
+            ToolStripMenuItem tool = Menu("@Application.Menu.Tools",
+                Item("@Application.Menu.Tools.DirectSelect", delegate { tools.RegisterTool(new Toolbars.Tools.DirectSelectTool(), 1); }, Keys.A),
+                Item("@Application.Menu.Tools.BlackPoint", MenuControllerHandle.RegisterBlackPointHandle, Keys.None),
+                Item("@Application.Menu.Tools.WhitePoint", MenuControllerHandle.RegisterWhitePointHandle, Keys.None),
+                Item("@Application.Menu.Tools.NeutralPoint", MenuControllerHandle.RegisterNeutralPointHandle, Keys.None),
+                Item("@Application.Menu.Tools.ColorPoint", delegate(object sender, EventArgs e) { MenuControllerHandle.RegisterAdjustColorHandle(sender, e); }, Keys.None),
+                Item("@Application.Menu.Tools.RedEyePoint", MenuControllerHandle.RegisterRedeyeHandle, Keys.None),
+                Item("@Application.Menu.Tools.SelectionPoint", delegate(object sender, EventArgs e) { MenuControllerHandle.RegisterSelectionHandle(sender, e); }, Keys.None),
+                Item("@Application.Menu.Tools.ResetPoint", MenuControllerHandle.ResetCurrentHandle, Keys.None),
+                Item("@Application.Menu.Tools.WatchPoint", delegate { tools.RegisterTool(new Toolbars.Tools.WatchPointTool(), 1); }, Keys.None));
             _windowMenu = Menu("@Application.Menu.Window");
-            _menu.Items.AddRange(new ToolStripItem[] { file, edit, adjust, _windowMenu, help });
+            _menu.Items.AddRange(new ToolStripItem[] { file, edit, adjust, tool, _windowMenu, help });
 
             Controls.Add(_tabs);
             Controls.Add(_menu);

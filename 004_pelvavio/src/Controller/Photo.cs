@@ -31,6 +31,26 @@ namespace pelvavio.Controller
 
         private Bitmap _thumbnail;
 
+        /// <summary>The photo's colours at its black and white points, by UpdateBlackAndWhitePoint.</summary>
+        public Color BlackPointColor;
+        public Color WhitePointColor;
+
+        /// <summary>Takes the colours at the chain's (last) black and white points.</summary>
+        public void UpdateBlackAndWhitePoint()
+        {
+            Bitmap bitmap = Picture.getBitmap();
+            foreach (Interface.Filter filter in FilterChain.getFilters())
+            {
+                Point at = PhotoInteraction.HandleToolObserver.Position(filter);
+                if (!new Rectangle(Point.Empty, bitmap.Size).Contains(at))
+                    continue;
+                if (filter.getKind() == "blackpoint")
+                    BlackPointColor = bitmap.GetPixel(at.X, at.Y);
+                else if (filter.getKind() == "whitepoint")
+                    WhitePointColor = bitmap.GetPixel(at.X, at.Y);
+            }
+        }
+
         /// <summary>Shows the photo's thumbnail in the birds-eye panel; force makes it anew.</summary>
         public void RefreshThumbnail(bool force)
         {
@@ -63,7 +83,7 @@ namespace pelvavio.Controller
     /// <summary>
     /// Shows a photo scaled to fit, centred.
     /// </summary>
-    public class PhotoView : Control
+    public class PhotoView : Control, PhotoInteraction.ICoordinatesTranslator
     {
         private Photo _photo;
 
@@ -101,6 +121,19 @@ namespace pelvavio.Controller
             return new Point((view.X - bounds.X) * bitmap.Width / Math.Max(1, bounds.Width), (view.Y - bounds.Y) * bitmap.Height / Math.Max(1, bounds.Height));
         }
 
+        public Point ToView(Point image)
+        {
+            Rectangle bounds = ImageBounds;
+            Bitmap bitmap = _photo.Picture.getBitmap();
+            return new Point(bounds.X + image.X * bounds.Width / bitmap.Width, bounds.Y + image.Y * bounds.Height / bitmap.Height);
+        }
+
+        private Toolbars.Tools.ToolParameters Parameters(MouseEventArgs e)
+        {
+            return new Toolbars.Tools.ToolParameters { Buttons = e.Button, Photo = _photo, Position = ToImage(e.Location) };
+        }
+
+        /// <summary>A pending pick takes the press; otherwise the active tool begins.</summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
@@ -111,14 +144,40 @@ namespace pelvavio.Controller
             {
                 PendingPick = null;
                 pick(image, e.Location, bitmap.GetPixel(image.X, image.Y));
+                return;
             }
+            ApplicationManager.getInstance().getToolbarManager().ActiveTool.beginTool(Parameters(e));
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            Toolbars.Tools.ToolBase tool = ApplicationManager.getInstance().getToolbarManager().ActiveTool;
+            Cursor = tool.getCursor(false);
+            tool.moveTool(Parameters(e));
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            ApplicationManager.getInstance().getToolbarManager().ActiveTool.endTool(Parameters(e));
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            if (Picture.IsValid(_photo.Picture))
-                e.Graphics.DrawImage(_photo.Picture.getBitmap(), ImageBounds);
+            if (!Picture.IsValid(_photo.Picture))
+                return;
+            e.Graphics.DrawImage(_photo.Picture.getBitmap(), ImageBounds);
+            // The control points' handles, the current one big.
+            new Toolbars.Tools.ToolPainter().PaintTool(e.Graphics, this);
+            foreach (Interface.Filter filter in _photo.FilterChain.getFilters())
+                if (PhotoInteraction.HandleToolObserver.IsControlPoint(filter))
+                {
+                    Image handle = filter == _photo.EditListController.CurrentPoint ? Toolbars.Tools.ToolPainter.s_handle_big : Toolbars.Tools.ToolPainter.s_handle_small;
+                    Point at = ToView(PhotoInteraction.HandleToolObserver.Position(filter));
+                    e.Graphics.DrawImage(handle, at.X - handle.Width / 2, at.Y - handle.Height / 2);
+                }
         }
     }
 }

@@ -11,6 +11,9 @@ namespace pelvavio.Controller.EditList
     public class EditListController
     {
         private Photo _photo;
+
+        /// <summary>The control point last placed or taken on the photo.</summary>
+        public Filter CurrentPoint;
         private Dictionary<Filter, EditListModelFilterWrapper> _wrappers = new Dictionary<Filter, EditListModelFilterWrapper>();
 
         public EditListController(Photo photo)
@@ -50,6 +53,23 @@ namespace pelvavio.Controller.EditList
         {
             _photo.FilterChain.removeFilter(component.Filter);
             return Actions(EditListAction.Removed, component);
+        }
+
+        /// <summary>
+        /// Gives the current point the values of a new point of its kind, where it stands, one
+        /// undo step. Nothing without a current point.
+        /// </summary>
+        public List<EditListActionObjectWrapper> resetUPoint()
+        {
+            if (CurrentPoint == null || System.Array.IndexOf(_photo.FilterChain.getFilters(), CurrentPoint) < 0)
+                return new List<EditListActionObjectWrapper>();
+            Filter fresh = ApplicationManager.getInstance().getEngine().createFilter(CurrentPoint.getName());
+            _photo.FilterChain.setUndoSectionBegin();
+            foreach (pelvavio.Interface.Types.IPMParameter parameter in CurrentPoint.getParameters())
+                if (parameter.Name != "x" && parameter.Name != "y")
+                    CurrentPoint.setParameter(fresh.getParameter(parameter.Name));
+            _photo.FilterChain.setUndoSectionEnd();
+            return Actions(EditListAction.Changed, Wrap(CurrentPoint));
         }
 
         /// <summary>Undoes the chain's last step; the whole list is shown anew. Nothing when there is none.</summary>

@@ -17,13 +17,17 @@ namespace pelvavio.Controller.PhotoInfo
             Size = new Size(306, 150);
             MinSize = Size;
             _collapsedSize = new Size(18, 150);
+            WatchPointController = new WatchPointController(_dialogContent);
             _dialogContent.Controls.Add(_info);
         }
+
+        public readonly WatchPointController WatchPointController;
 
         public void ShowPhoto(Photo photo)
         {
             _info.Text = photo == null ? "" : System.IO.Path.GetFileName(photo.FileName) + "\n"
                 + photo.Picture.getBitmap().Width + " x " + photo.Picture.getBitmap().Height;
+            WatchPointController.UpdateReadouts();
         }
     }
 }

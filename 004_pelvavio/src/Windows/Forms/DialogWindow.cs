@@ -84,7 +84,7 @@ namespace pelvavio.Windows.Forms
 			Controls.Add(_dialogContent);
 			if (!noResizer)
 			{
-				Panel grip = new Panel { Dock = DockStyle.Bottom, Height = 6, Cursor = Cursors.SizeNWSE };
+				Panel grip = new Panel { Dock = DockStyle.Bottom, Height = 6, Cursor = System.Windows.Forms.Cursors.SizeNWSE };
 				grip.MouseDown += delegate(object sender, MouseEventArgs e) { _grabberOffset = new Point(e.X - grip.Width, e.Y - grip.Height); };
 				grip.MouseMove += delegate(object sender, MouseEventArgs e)
 				{

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using pelvavio.Controller.PhotoInteraction;
 using pelvavio.Cursors;
-using pelvavio.Resources;
 
 namespace pelvavio.Controller.Toolbars.Tools
 {

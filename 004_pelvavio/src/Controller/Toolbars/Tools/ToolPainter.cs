@@ -1,18 +1,16 @@
 using System.Drawing;
 using ImagesCPP;
-using pelvavio.Controller.GUI;
 using pelvavio.Controller.PhotoInteraction;
-using pelvavio.Controller.Utils;
 
 namespace pelvavio.Controller.Toolbars.Tools
 {
     internal class ToolPainter :IToolPainter
     {
         internal static readonly Image s_handle_big
-            = ImageContainer.Instance[ImageEnum.IDB_CONTROL_HANDLE_BIG];
+            = ImageContainer.Instance[ImageEnum.handle_big];
 
         internal static readonly Image s_handle_small
-            = ImageContainer.Instance[ImageEnum.IDB_CONTROL_HANDLE_SMALL];
+            = ImageContainer.Instance[ImageEnum.handle_small];
 
         /// <summary>
         /// Created on first use and then shared by every tool; callers must not dispose or change

@@ -1,8 +1,6 @@
 using System;
 using pelvavio.Cursors;
-using pelvavio.Core;
 using System.Windows.Forms;
-using pelvavio.Shortcuts;
 using pelvavio.Controller.PhotoInfo;
 namespace pelvavio.Controller.Toolbars.Tools
 {

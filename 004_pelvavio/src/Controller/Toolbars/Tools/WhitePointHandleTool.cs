@@ -1,12 +1,5 @@
 using System.Windows.Forms;
-using pelvavio.GUIBase;
-using pelvavio.GUIBase.Resources;
 
-using pelvavio.FileIO;
-using pelvavio.GUIBase.Extensions;
-using pelvavio.Commons;
-using pelvavio.Commons.Extensions;
-using pelvavio.Geometry;
 
 namespace pelvavio.Controller.Toolbars.Tools {
     /// <summary>
