@@ -90,11 +90,14 @@ namespace pelvavio.Tests
             Raise(Find<IPM.TwinSlopeView>(p), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 10, 50, 0));
             Find<pelvavio.Controller.Pipette.PipetteButton>(p).Controls[0].GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(Find<pelvavio.Controller.Pipette.PipetteButton>(p).Controls[0], new object[] { EventArgs.Empty });
-            PhotoView.PendingPick(new Point(3, 4), new Point(30, 40), Color.FromArgb(10, 20, 30));
+            PhotoView view = ApplicationManager.getInstance().getPhotoController().GetActivePhoto().View;
+            Point at = view.ToView(new Point(3, 4));
+            Raise(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
             Assert.Equal(1, levels.getParameter("channel").Value.aInt);
             Assert.Equal(1.5, levels.getParameter("gamma").Value.aDouble);
             Assert.Equal(new[] { 0.05, 0.5 }, levels.getParameter("curve.red").Value.aVector);
-            Assert.Equal(new double[] { 10, 20, 30 }, levels.getParameter("blackDropper").Value.aVector);
+            Assert.Equal(new double[] { 100, 149, 237 }, levels.getParameter("blackDropper").Value.aVector);
+            Assert.Null(PhotoView.PendingPick);
 
             Filter lch = Filter("LCH");
             p = FilterControlBuilder.Build<FilterPanel>(lch, lch.getLayout());

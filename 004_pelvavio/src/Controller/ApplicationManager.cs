@@ -65,6 +65,11 @@ namespace pelvavio.Controller
             return _mainWindow;
         }
 
+        public void UpdateLoadSettingsMenuItem()
+        {
+            _mainWindow.UpdateLoadSettings();
+        }
+
         public EditList.EditListWindow getEditListWindow()
         {
             return _mainWindow.EditListWindow;

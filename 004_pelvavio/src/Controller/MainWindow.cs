@@ -33,6 +33,7 @@ namespace pelvavio.Controller
         private BirdsEye.Window _birdsEye;
         private PictureBox _birdsEyePicture = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.CenterImage, Name = "Thumbnail" };
         private ToolStripMenuItem _windowMenu;
+        private ToolStripMenuItem _loadSettings;
 
         public MainWindow()
         {
@@ -43,9 +44,14 @@ namespace pelvavio.Controller
             _tabs.Dock = DockStyle.Fill;
             new PhotoController(_tabs);
 
+            _loadSettings = Menu("@Application.Menu.File.LoadSettings");
             ToolStripMenuItem file = Menu("@Application.Menu.File",
                 Item("@Application.Menu.File.Open", delegate { OpenFiles(); }, Keys.Control | Keys.O),
+                _loadSettings,
+                Item("@Application.Menu.File.SaveSettings", delegate { SaveSettings(); }, Keys.None),
+                Item("@Application.Menu.File.Batch", delegate { new Batch.BatchDialog().Show(this); }, Keys.Control | Keys.B),
                 Item("@Application.Menu.File.Exit", delegate { Close(); }, Keys.None));
+            UpdateLoadSettings();
             _registerItem = Item("@Application.Menu.Help.Register", delegate { Register(); }, Keys.None);
             ToolStripMenuItem help = Menu("@Application.Menu.Help",
                 Item("@Application.Menu.Help.About", delegate { ShowAbout(); }, Keys.None), _registerItem);
@@ -142,6 +148,57 @@ namespace pelvavio.Controller
                 if (!left)
                     y += panel.ExpandedSize.Height;
             }
+        }
+
+        /// <summary>Load Settings lists the settings files kept in Stickinator.</summary>
+        internal void UpdateLoadSettings()
+        {
+            _loadSettings.DropDownItems.Clear();
+            foreach (Stickinator.BatchSettings setting in Stickinator.getInstance().BatchSetting)
+            {
+                string file = setting.Value;
+                _loadSettings.DropDownItems.Add(new ToolStripMenuItem(Path.GetFileNameWithoutExtension(file), null, delegate { LoadSettings(file); }));
+            }
+            _loadSettings.Enabled = _loadSettings.DropDownItems.Count > 0;
+        }
+
+        /// <summary>Saves filters of the active photo's chain, the selected entry's ticked.</summary>
+        private void SaveSettings()
+        {
+            Photo photo = PhotoController.Instance.GetActivePhoto();
+            if (photo != null)
+                Batch.FilterChainSaveController.ShowDialog(photo.FilterChain, _editList.EditListViewManager.SelectedComponent);
+        }
+
+        /// <summary>Adds the settings file's filters to the active photo, one undo step.</summary>
+        internal void LoadSettings(string file)
+        {
+            Photo photo = PhotoController.Instance.GetActivePhoto();
+            if (photo == null)
+                return;
+            Interface.FilterChain loaded;
+            Interface.IPTC iptc;
+            try
+            {
+                ApplicationManager.getInstance().getEngine().loadPictureSettings(file, out loaded, out iptc);
+            }
+            catch (Interface.EngineException ex)
+            {
+                Base.Logger.LogAction("Cannot load {0}: {1}", file, ex.Message);
+                return;
+            }
+            photo.FilterChain.setUndoSectionBegin();
+            foreach (Interface.Filter filter in loaded.getFilters())
+            {
+                Interface.Filter copy = ApplicationManager.getInstance().getEngine().createFilter(filter.getName());
+                foreach (Interface.Types.IPMParameter parameter in filter.getParameters())
+                    copy.setParameter(parameter);
+                photo.FilterChain.addFilter(copy);
+            }
+            photo.FilterChain.setUndoSectionEnd();
+            loaded.eraseFilterChain();
+            iptc.eraseIPTC();
+            _editList.EditListViewManager.ShowPhoto(photo);
         }
 
         /// <summary>Adds the engine's filter to the active photo, one undo step; nothing without a photo.</summary>

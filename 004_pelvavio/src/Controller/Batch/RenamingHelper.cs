@@ -246,10 +246,10 @@ namespace pelvavio.Controller.Batch
             {
                 string fn = job._sourceFilename;
                 int sourcePathLength = sourceDir.Length;
-                // This is the part of the source path between sourceDir and the last backslash.
-                // Example: sourceDir "C:\in" and "C:\in\a\b.jpg" give "\a". The code assumes
-                // sourceDir is a prefix of the file path.
-                int length = fn.LastIndexOf("\\") - sourcePathLength;
+                // This is the part of the source path between sourceDir and the last separator
+                // (a backslash on Windows). Example: sourceDir "C:\in" and "C:\in\a\b.jpg" give
+                // "\a". The code assumes sourceDir is a prefix of the file path.
+                int length = fn.LastIndexOf(Path.DirectorySeparatorChar) - sourcePathLength;
                 if (length > 0)
                 {
                     string path = fn.Substring(sourcePathLength, length);

@@ -2,7 +2,7 @@ using System;
 
 using pelvavio.Base;
 using pelvavio.Windows.Forms;
-using pelvavio.Languages;
+using Languages;
 
 namespace pelvavio.Controller.Batch
 {

@@ -1,0 +1,112 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Languages;
+using pelvavio.Editlist;
+using pelvavio.Interface;
+
+namespace pelvavio.Controller.Batch
+{
+    /// <summary>
+    /// Asks which filters of a chain to save (the given edit-list entry ticked), the name to
+    /// save them as and the folder.
+    /// </summary>
+    class FilterChainSaveDialog : pelvavio.Windows.Forms.Form
+    {
+        public const string EXTENSION = ".xml";
+
+        private CheckedListBox _filters = new CheckedListBox { Location = new Point(12, 12), Size = new Size(296, 110), CheckOnClick = true, Name = "Filters" };
+        private TextBox _name = new TextBox { Location = new Point(110, 130), Width = 198, Name = "SaveAs" };
+        private TextBox _destination = new TextBox { Location = new Point(110, 158), Width = 170, Name = "Destination" };
+        private Filter[] _chain = new Filter[0];
+
+        public FilterChainSaveDialog()
+        {
+            Text = Language.Instance.getStringForId("@Application.Settings.SaveTitle");
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MinimizeBox = MaximizeBox = ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(320, 226);
+            Button browse = new Button { Text = "...", Location = new Point(284, 157), Size = new Size(24, 22) };
+            browse.Click += delegate { StandardFunctions.BrowseForFileOrDirectory(_destination, false, _destination.Text); };
+            Button ok = new Button { Text = Language.Instance.getStringForId("@Application.Generic.OK"), DialogResult = DialogResult.OK, Location = new Point(152, 192) };
+            Button cancel = new Button { Text = Language.Instance.getStringForId("@Application.Generic.Cancel"), DialogResult = DialogResult.Cancel, Location = new Point(234, 192) };
+            Controls.AddRange(new Control[] { _filters, _name, _destination, browse, ok, cancel,
+                new Label { Text = Language.Instance.getStringForId("@Application.Settings.SaveAs"), Location = new Point(12, 133), AutoSize = true },
+                new Label { Text = Language.Instance.getStringForId("@Application.Settings.Folder"), Location = new Point(12, 161), AutoSize = true } });
+            AcceptButton = ok;
+            CancelButton = cancel;
+        }
+
+        /// <summary>Lists the chain's filters; the entry's filter is ticked.</summary>
+        public void SetupFilterChain(FilterChain chain, IEditListComponentWrapper entry)
+        {
+            _chain = chain.getFilters();
+            _filters.Items.Clear();
+            foreach (Filter filter in _chain)
+            {
+                EditListModelFilterWrapper model = entry as EditListModelFilterWrapper;
+                _filters.Items.Add(filter.getName(), model != null && model.Filter == filter);
+            }
+        }
+
+        internal CheckedListBox Filters
+        {
+            get { return _filters; }
+        }
+
+        /// <summary>The folder, with a separator at its end; unset, the settings folder of the user.</summary>
+        public string Destination
+        {
+            get { return _destination.Text.TrimEnd('\\', '/') + Path.DirectorySeparatorChar; }
+            set
+            {
+                _destination.Text = value != "" ? value
+                    : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "pelvavio", "Settings");
+            }
+        }
+
+        /// <summary>The name typed, "" when none.</summary>
+        public string SaveSettingsAs
+        {
+            get { return _name.Text.Trim(); }
+            set { _name.Text = value; }
+        }
+
+        public string FileName
+        {
+            get { return SaveSettingsAs + EXTENSION; }
+        }
+
+        /// <summary>The filter's name when exactly one is chosen (its subfolder), else "".</summary>
+        public string SingleFilterName
+        {
+            get { return _filters.CheckedIndices.Count == 1 ? _chain[_filters.CheckedIndices[0]].getName() : ""; }
+        }
+
+        /// <summary>A new chain with copies of the chosen filters.</summary>
+        public FilterChain ResultFilterChain
+        {
+            get
+            {
+                Engine engine = ApplicationManager.getInstance().getEngine();
+                FilterChain result = engine.createFilterChain(false);
+                foreach (int i in _filters.CheckedIndices)
+                {
+                    Filter copy = engine.createFilter(_chain[i].getName());
+                    foreach (Interface.Types.IPMParameter parameter in _chain[i].getParameters())
+                        copy.setParameter(parameter);
+                    result.addFilter(copy);
+                }
+                return result;
+            }
+        }
+
+        public static string FullFileName(string destination, string subfolder, string fileName)
+        {
+            return IO.IOHelper.JoinPath(subfolder == "" ? destination : IO.IOHelper.JoinPath(destination, subfolder), fileName);
+        }
+    }
+}
