@@ -230,6 +230,8 @@ namespace pelvavio.Interface
 				case ".tif": case ".tiff": format = ImageFormat.Tiff; break;
 				case ".png": format = ImageFormat.Png; break;
 				case ".bmp": format = ImageFormat.Bmp; break;
+				// Raw NEF and NRW are TIFF-structured.
+				case ".nef": case ".nrw": format = ImageFormat.Tiff; break;
 				default: throw new EngineException("No format writes " + _path);
 			}
 			try

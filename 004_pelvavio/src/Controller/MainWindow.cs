@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ImagesCPP;
@@ -47,9 +48,11 @@ namespace pelvavio.Controller
             _loadSettings = Menu("@Application.Menu.File.LoadSettings");
             ToolStripMenuItem file = Menu("@Application.Menu.File",
                 Item("@Application.Menu.File.Open", delegate { OpenFiles(); }, Keys.Control | Keys.O),
+                Item("@Application.Menu.File.SaveAs", delegate { SaveAs(); }, Keys.Control | Keys.Shift | Keys.S),
                 _loadSettings,
                 Item("@Application.Menu.File.SaveSettings", delegate { SaveSettings(); }, Keys.None),
                 Item("@Application.Menu.File.Batch", delegate { new Batch.BatchDialog().Show(this); }, Keys.Control | Keys.B),
+                Item("@Application.Menu.File.Print", delegate { Print(); }, Keys.Control | Keys.P),
                 Item("@Application.Menu.File.Exit", delegate { Close(); }, Keys.None));
             UpdateLoadSettings();
             _registerItem = Item("@Application.Menu.Help.Register", delegate { Register(); }, Keys.None);
@@ -57,7 +60,9 @@ namespace pelvavio.Controller
                 Item("@Application.Menu.Help.About", delegate { ShowAbout(); }, Keys.None), _registerItem);
             ToolStripMenuItem undo = Item("@Application.Menu.Edit.Undo", UndoManager.MakeUndo, Keys.Control | Keys.Z);
             ToolStripMenuItem redo = Item("@Application.Menu.Edit.Redo", UndoManager.MakeRedo, Keys.Control | Keys.Y);
-            ToolStripMenuItem edit = Menu("@Application.Menu.Edit", undo, redo);
+            ToolStripMenuItem edit = Menu("@Application.Menu.Edit", undo, redo,
+                Item("@Application.Menu.Edit.Copy", delegate { CopyToClipboard(); }, Keys.Control | Keys.C),
+                Item("@Application.Menu.Edit.Preferences", delegate { new Preferences.PreferencesDialog().ShowDialog(this); }, Keys.None));
             edit.DropDownOpening += delegate { undo.Enabled = UndoManager.CanUndo; redo.Enabled = UndoManager.CanRedo; };
             ToolStripMenuItem adjust = Menu("@Application.Menu.Adjust");
             foreach (string name in ApplicationManager.getInstance().getEngine().getFilterNames())
@@ -148,6 +153,82 @@ namespace pelvavio.Controller
                 if (!left)
                     y += panel.ExpandedSize.Height;
             }
+        }
+
+        /// <summary>The types Save As offers: the formats the engine writes, NEF only for a raw picture.</summary>
+        internal static string SaveAsFilter(Photo photo)
+        {
+            string filter = string.Join("|", Batch.FileFormat.Writable.Select(f => f.Name + " (*" + f.Extension + ")|*" + f.Extension));
+            if (StandardFunctions.CheckCurrentPictureIsRaw(photo.FilterChain))
+                filter += "|NEF (*.nef)|*.nef";
+            return filter;
+        }
+
+        private void SaveAs()
+        {
+            Photo photo = PhotoController.Instance.GetActivePhoto();
+            if (photo == null)
+                return;
+            using (SaveFileDialog dialog = new SaveFileDialog { Filter = SaveAsFilter(photo), FileName = Path.GetFileNameWithoutExtension(photo.FileName) })
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    SavePhoto(photo, dialog.FileName);
+        }
+
+        /// <summary>Writes the photo through the engine, in the format of the path's extension.</summary>
+        internal static void SavePhoto(Photo photo, string path)
+        {
+            Interface.SavePicture save = photo.FilterChain.createSavePicture(path, false);
+            try
+            {
+                save.save();
+            }
+            finally
+            {
+                save.eraseSave();
+            }
+        }
+
+        private void Print()
+        {
+            Photo photo = PhotoController.Instance.GetActivePhoto();
+            if (photo != null)
+                new Printing.PrintDialog(photo).ShowDialog(this);
+        }
+
+        /// <summary>The clipboard format of a DIB with colour space (CF_DIBV5 = 17), as Windows Forms names it.</summary>
+        internal const string DibV5Format = "Format17";
+
+        /// <summary>
+        /// Puts the active photo on the clipboard as a DIB V5: the header with the sRGB profile
+        /// (where one is installed) and then the pixels, top-down, 24 bits.
+        /// </summary>
+        internal void CopyToClipboard()
+        {
+            Photo photo = PhotoController.Instance.GetActivePhoto();
+            if (photo == null)
+                return;
+            System.Drawing.Bitmap bitmap = photo.Picture.getBitmap();
+            IntPtr header = ColorManagementHelper.CreateBITMAPV5HEADER(bitmap.Size, ColorManagementHelper.sRGBProfile);
+            BITMAPV5HEADER fields = (BITMAPV5HEADER)Marshal.PtrToStructure(header, typeof(BITMAPV5HEADER));
+            byte[] block = new byte[fields.bV5Size + fields.bV5ProfileSize];
+            Marshal.Copy(header, block, 0, block.Length);
+            ColorManagementHelper.DestroyBITMAPV5HEADER(header);
+            MemoryStream dib = new MemoryStream();
+            dib.Write(block, 0, block.Length);
+            int stride = (bitmap.Width * 3 + 3) & ~3;
+            for (int y = 0; y < bitmap.Height; y++)
+            {
+                byte[] row = new byte[stride];
+                for (int x = 0; x < bitmap.Width; x++)
+                {
+                    System.Drawing.Color c = bitmap.GetPixel(x, y);
+                    row[x * 3] = c.B;
+                    row[x * 3 + 1] = c.G;
+                    row[x * 3 + 2] = c.R;
+                }
+                dib.Write(row, 0, stride);
+            }
+            Clipboard.SetData(DibV5Format, dib);
         }
 
         /// <summary>Load Settings lists the settings files kept in Stickinator.</summary>

@@ -134,3 +134,60 @@ namespace pelvavio.Win32
         HTCAPTION = 2
     }
 }
+
+namespace pelvavio.Win32
+{
+    public enum LCSGAMUTMATCH : uint
+    {
+        LCS_GM_ABS_COLORIMETRIC = 8,
+        LCS_GM_BUSINESS = 1,
+        LCS_GM_GRAPHICS = 2,
+        LCS_GM_IMAGES = 4
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    public struct CIEXYZ
+    {
+        public int ciexyzX;
+        public int ciexyzY;
+        public int ciexyzZ;
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    public struct CIEXYZTRIPLE
+    {
+        public CIEXYZ ciexyzRed;
+        public CIEXYZ ciexyzGreen;
+        public CIEXYZ ciexyzBlue;
+    }
+
+    /// <summary>The header of a DIB with colour space (CF_DIBV5), 124 bytes as Windows lays it out.</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct BITMAPV5HEADER
+    {
+        public uint bV5Size;
+        public int bV5Width;
+        public int bV5Height;
+        public ushort bV5Planes;
+        public ushort bV5BitCount;
+        public uint bV5Compression;
+        public uint bV5SizeImage;
+        public int bV5XPelsPerMeter;
+        public int bV5YPelsPerMeter;
+        public uint bV5ClrUsed;
+        public uint bV5ClrImportant;
+        public uint bV5RedMask;
+        public uint bV5GreenMask;
+        public uint bV5BlueMask;
+        public uint bV5AlphaMask;
+        public uint bV5CSType;
+        public CIEXYZTRIPLE bV5Endpoints;
+        public uint bV5GammaRed;
+        public uint bV5GammaGreen;
+        public uint bV5GammaBlue;
+        public LCSGAMUTMATCH bV5Intent;
+        public uint bV5ProfileData;
+        public uint bV5ProfileSize;
+        public uint bV5Reserved;
+    }
+}

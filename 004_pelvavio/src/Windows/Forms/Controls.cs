@@ -158,11 +158,47 @@ namespace pelvavio.Windows.Forms
 			if (selectedItemChangeEvent != null)
 				selectedItemChangeEvent(this, SelectedIndex);
 		}
+
+		/// <summary>Typed characters outside this range are dropped.</summary>
+		public int AllowedCharacterRangeMin = 0;
+		public int AllowedCharacterRangeMax = char.MaxValue;
+
+		protected override void OnKeyPress(KeyPressEventArgs e)
+		{
+			if (!char.IsControl(e.KeyChar) && (e.KeyChar < AllowedCharacterRangeMin || e.KeyChar > AllowedCharacterRangeMax))
+				e.Handled = true;
+			base.OnKeyPress(e);
+		}
+	}
+
+	/// <summary>A combo box to type into; its selected item is the text typed.</summary>
+	public class EditableComboBox : ComboBox
+	{
+		public EditableComboBox()
+		{
+			DropDownStyle = ComboBoxStyle.DropDown;
+		}
+
+		public new string SelectedItem
+		{
+			get { return Text; }
+		}
 	}
 
 	public class ListBox : System.Windows.Forms.ListBox
 	{
+		public delegate void SelectedItemChangeEvent(object sender, int selectedItem);
+
+		/// <summary>Raised when the selection changes, with the new index.</summary>
+		public event SelectedItemChangeEvent selectedItemChangeEvent;
 		private bool _deleteButton;
+
+		protected override void OnSelectedIndexChanged(EventArgs e)
+		{
+			base.OnSelectedIndexChanged(e);
+			if (selectedItemChangeEvent != null)
+				selectedItemChangeEvent(this, SelectedIndex);
+		}
 
 		/// <summary>With it, Delete removes the selected item.</summary>
 		public void EnableDeleteButton(bool enable)

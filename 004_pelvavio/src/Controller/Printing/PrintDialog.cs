@@ -1,0 +1,68 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+using Languages;
+
+namespace pelvavio.Controller.Printing
+{
+    /// <summary>
+    /// File > Print...: the print sizes of the unit preference; the active photo is printed at
+    /// the chosen size, or previewed where no printer exists.
+    /// </summary>
+    class PrintDialog : pelvavio.Windows.Forms.Form
+    {
+        private ComboBox _formats = new ComboBox { Name = "Formats", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(12, 12), Width = 260 };
+        private Photo _photo;
+
+        public PrintDialog(Photo photo)
+        {
+            _photo = photo;
+            Text = Language.Instance.getStringForId("@Application.Printing.Title");
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MinimizeBox = MaximizeBox = ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(284, 80);
+            _formats.Items.AddRange(Formats.AvailableFormats().ToArray());
+            _formats.SelectedIndex = 0;
+            Button print = new Button { Text = Language.Instance.getStringForId("@Application.Printing.Print"), Location = new Point(116, 46), Name = "Print" };
+            print.Click += delegate { Print(); };
+            Button close = new Button { Text = Language.Instance.getStringForId("@Application.Generic.Close"), DialogResult = DialogResult.Cancel, Location = new Point(198, 46) };
+            Controls.AddRange(new Control[] { _formats, print, close });
+            CancelButton = close;
+        }
+
+        internal ComboBox FormatList
+        {
+            get { return _formats; }
+        }
+
+        /// <summary>A document that prints the photo at the chosen size, centred on the page.</summary>
+        internal PrintDocument CreateDocument()
+        {
+            SizeF inches = ((PrintFormat)_formats.SelectedItem).Inches;
+            PrintDocument document = new PrintDocument { DocumentName = _photo.FileName };
+            document.PrintPage += delegate(object sender, PrintPageEventArgs e)
+            {
+                // Page units are hundredths of an inch.
+                SizeF size = new SizeF(inches.Width * 100, inches.Height * 100);
+                Bitmap bitmap = _photo.Picture.getBitmap();
+                if ((bitmap.Width > bitmap.Height) != (size.Width > size.Height))
+                    size = new SizeF(size.Height, size.Width);
+                Rectangle page = e.MarginBounds;
+                e.Graphics.DrawImage(bitmap, page.Left + (page.Width - size.Width) / 2, page.Top + (page.Height - size.Height) / 2, size.Width, size.Height);
+            };
+            return document;
+        }
+
+        private void Print()
+        {
+            PrintDocument document = CreateDocument();
+            if (PrinterSettings.InstalledPrinters.Count > 0)
+                document.Print();
+            else
+                using (PrintPreviewDialog preview = new PrintPreviewDialog { Document = document })
+                    preview.ShowDialog(this);
+        }
+    }
+}
