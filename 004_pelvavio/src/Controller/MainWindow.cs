@@ -84,7 +84,9 @@ namespace pelvavio.Controller
             _windowMenu = Menu("@Application.Menu.Window");
             _menu.Items.AddRange(new ToolStripItem[] { file, edit, adjust, tool, _windowMenu, help });
 
-            Controls.Add(_tabs);
+            Panel photoArea = new Panel { Dock = DockStyle.Fill };
+            photoArea.Controls.Add(_tabs);
+            Controls.Add(photoArea);
             Controls.Add(_menu);
             MainMenuStrip = _menu;
 
@@ -128,6 +130,9 @@ namespace pelvavio.Controller
                 item.Click += delegate { shown.Visible = item.Checked = !shown.Visible; };
                 _windowMenu.DropDownItems.Add(item);
                 panel.Show(this);
+                panel.LocationChanged += delegate { UpdatePhotoArea(); };
+                panel.SizeChanged += delegate { UpdatePhotoArea(); };
+                panel.VisibleChanged += delegate { UpdatePhotoArea(); };
             }
             PlacePanels(true);
             Move += delegate { PlacePanels(false); };
@@ -288,6 +293,14 @@ namespace pelvavio.Controller
             Photo photo = PhotoController.Instance.GetActivePhoto();
             if (photo != null)
                 _editList.EditListViewManager.updateView(photo.EditListController.AddFilter(name));
+        }
+
+        /// <summary>The photos take the room between the docked panels.</summary>
+        private void UpdatePhotoArea()
+        {
+            int left = _fileBrowser.Visible && _fileBrowser.IsDocked ? _fileBrowser.Width : 0;
+            int right = Panels.Where(p => p != _fileBrowser && p.Visible && p.IsDocked).Select(p => p.Width).DefaultIfEmpty(0).Max();
+            _tabs.Parent.Padding = new Padding(left, 0, right, 0);
         }
 
         internal void ShowActivePhoto(Photo photo)
