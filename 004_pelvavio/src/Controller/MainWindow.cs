@@ -275,12 +275,7 @@ namespace pelvavio.Controller
             }
             photo.FilterChain.setUndoSectionBegin();
             foreach (Interface.Filter filter in loaded.getFilters())
-            {
-                Interface.Filter copy = ApplicationManager.getInstance().getEngine().createFilter(filter.getName());
-                foreach (Interface.Types.IPMParameter parameter in filter.getParameters())
-                    copy.setParameter(parameter);
-                photo.FilterChain.addFilter(copy);
-            }
+                photo.FilterChain.addFilter(EditList.EditListController.Copy(filter));
             photo.FilterChain.setUndoSectionEnd();
             loaded.eraseFilterChain();
             iptc.eraseIPTC();

@@ -69,15 +69,6 @@ namespace pelvavio.Controller
         {
             get { return Picture.getFileName(); }
         }
-
-        public void Close()
-        {
-            TabPage.Dispose();
-            if (_thumbnail != null)
-                _thumbnail.Dispose();
-            FilterChain.eraseFilterChain();
-            Picture.erase();
-        }
     }
 
     /// <summary>

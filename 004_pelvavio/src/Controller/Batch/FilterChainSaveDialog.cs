@@ -91,15 +91,9 @@ namespace pelvavio.Controller.Batch
         {
             get
             {
-                Engine engine = ApplicationManager.getInstance().getEngine();
-                FilterChain result = engine.createFilterChain(false);
+                FilterChain result = ApplicationManager.getInstance().getEngine().createFilterChain(false);
                 foreach (int i in _filters.CheckedIndices)
-                {
-                    Filter copy = engine.createFilter(_chain[i].getName());
-                    foreach (Interface.Types.IPMParameter parameter in _chain[i].getParameters())
-                        copy.setParameter(parameter);
-                    result.addFilter(copy);
-                }
+                    result.addFilter(EditList.EditListController.Copy(_chain[i]));
                 return result;
             }
         }

@@ -41,6 +41,15 @@ namespace pelvavio.Controller.EditList
             return wrapper;
         }
 
+        /// <summary>A new filter of the same name with the same values, in no chain.</summary>
+        public static Filter Copy(Filter filter)
+        {
+            Filter copy = ApplicationManager.getInstance().getEngine().createFilter(filter.getName());
+            foreach (pelvavio.Interface.Types.IPMParameter parameter in filter.getParameters())
+                copy.setParameter(parameter);
+            return copy;
+        }
+
         /// <summary>Adds the engine's filter of that name to the chain, one undo step.</summary>
         public List<EditListActionObjectWrapper> AddFilter(string name)
         {

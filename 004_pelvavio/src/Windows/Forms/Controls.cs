@@ -370,11 +370,6 @@ namespace pelvavio.Windows.Forms
 			Size = image.Size;
 		}
 
-		public Image Image
-		{
-			get { return _image; }
-		}
-
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
@@ -485,11 +480,6 @@ namespace pelvavio.Windows.Forms
 		public Histogram()
 		{
 			Size = new Size(256, 80);
-		}
-
-		public ColorChannels VisibleColorChannel
-		{
-			get { return _channels; }
 		}
 
 		public void setVisibleColorChannel(ColorChannels channels)

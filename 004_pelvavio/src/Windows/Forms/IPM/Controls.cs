@@ -312,7 +312,6 @@ namespace pelvavio.Windows.Forms.IPM
 		public Filter Filter;
 		public readonly List<Panel> Pages = new List<Panel>();
 		private Control _selector;
-		private int _selected = -1;
 		private bool _updating;
 
 		public TabControl(pelvavio.Windows.Forms.ComboBox combobox) : this(combobox, combobox.Items.Count)
@@ -369,11 +368,6 @@ namespace pelvavio.Windows.Forms.IPM
 			get { return _selector == null ? 0 : _selector.Height + 4; }
 		}
 
-		public int SelectedIndex
-		{
-			get { return _selected; }
-		}
-
 		private void SelectPage(int index)
 		{
 			Show(index);
@@ -383,7 +377,6 @@ namespace pelvavio.Windows.Forms.IPM
 
 		private void Show(int index)
 		{
-			_selected = index;
 			for (int i = 0; i < Pages.Count; i++)
 				Pages[i].Visible = i == index;
 		}
