@@ -50,6 +50,9 @@ namespace pelvavio.Tests
             Assert.False(photo.FilterChain.canUndo());
 
             Choose("Color Point");
+            Click(photo, MouseButtons.Left, -11, 10);
+            Assert.Empty(photo.FilterChain.getFilters());
+            Assert.False(photo.FilterChain.canUndo());
             Click(photo, MouseButtons.Right, 20, 10);
             Assert.True(DirectSelectTool.ContextMenu.Visible);
             DirectSelectTool.ContextMenu.Close();
@@ -105,7 +108,6 @@ namespace pelvavio.Tests
             FilterPanelTests.Raise(photo.View, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
             FilterPanelTests.Raise(photo.View, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
             Assert.Equal(new Point(10, 20), pelvavio.Controller.PhotoInteraction.HandleToolObserver.Position(photo.FilterChain.getFilters()[1]));
-            photo.UpdateBlackAndWhitePoint();
             Assert.Equal(Color.CornflowerBlue.ToArgb(), photo.WhitePointColor.ToArgb());
         }
 
@@ -117,9 +119,10 @@ namespace pelvavio.Tests
             watch.WatchPoints.Clear();
             Choose("Watch Point");
             ToolBase tool = ApplicationManager.getInstance().getToolbarManager().ActiveTool;
-            for (int i = 0; i < 5; i++)
+            for (int i = -1; i < 5; i++)
             {
-                Point at = photo.View.ToView(new Point(30 + i, 3));
+                // The first point lies beside the picture: it is not kept.
+                Point at = photo.View.ToView(i < 0 ? new Point(-11, 3) : new Point(30 + i, 3));
                 FilterPanelTests.Raise(photo.View, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, at.X, at.Y, 0));
                 FilterPanelTests.Raise(photo.View, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
             }

@@ -72,7 +72,7 @@ namespace pelvavio.Controller
             }
             Toolbars.ToolbarManager tools = ApplicationManager.getInstance().getToolbarManager();
             ToolStripMenuItem tool = Menu("@Application.Menu.Tools",
-                Item("@Application.Menu.Tools.DirectSelect", delegate { tools.RegisterTool(new Toolbars.Tools.DirectSelectTool(), 1); }, Keys.A),
+                Item("@Application.Menu.Tools.DirectSelect", delegate { tools.RegisterTool(new Toolbars.Tools.DirectSelectTool(), 1); }, Keys.None),
                 Item("@Application.Menu.Tools.BlackPoint", MenuControllerHandle.RegisterBlackPointHandle, Keys.None),
                 Item("@Application.Menu.Tools.WhitePoint", MenuControllerHandle.RegisterWhitePointHandle, Keys.None),
                 Item("@Application.Menu.Tools.NeutralPoint", MenuControllerHandle.RegisterNeutralPointHandle, Keys.None),
@@ -233,6 +233,8 @@ namespace pelvavio.Controller
                 }
                 dib.Write(row, 0, stride);
             }
+            // Windows Forms gives "Format17" the id 17 only once that id has been asked for.
+            DataFormats.GetFormat(17);
             Clipboard.SetData(DibV5Format, dib);
         }
 
@@ -352,7 +354,8 @@ namespace pelvavio.Controller
             Interface.EngineStatic.getRegistrationInfos(ref key, ref name, ref company, ref daysLeft);
             AboutWindow about = new AboutWindow(key, name, company, daysLeft);
             about._IsSplashScreen = false;
-            about.ShowDialog(this);
+            // Modeless: the box disposes itself on a click, which under Mono leaves a modal owner disabled.
+            about.Show(this);
         }
 
         /// <summary>Runs the licence dialogs again; Exit there ends the program.</summary>

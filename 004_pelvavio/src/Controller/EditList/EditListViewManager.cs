@@ -149,7 +149,7 @@ namespace pelvavio.Controller.EditList
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            TextRenderer.DrawText(e.Graphics, Text, FontCollection.Arial11pxFont, new Point(52, 6), ForeColor);
+            TextRenderer.DrawText(e.Graphics, Text, FontCollection.Arial11pxFont, new Point(52, 6), ForeColor, TextFormatFlags.NoPrefix);
         }
     }
 

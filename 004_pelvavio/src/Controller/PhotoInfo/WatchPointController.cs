@@ -62,10 +62,10 @@ namespace pelvavio.Controller.PhotoInfo
             _pointer.Text = Readout(position);
         }
 
-        /// <summary>Keeps the pending point, while fewer than four are kept.</summary>
+        /// <summary>Keeps the pending point on the picture, while fewer than four are kept.</summary>
         public void Tool_Ends()
         {
-            if (_pending.HasValue && _points.Count < MaxWatchPoints)
+            if (_pending.HasValue && Readout(_pending.Value) != "" && _points.Count < MaxWatchPoints)
                 _points.Add(_pending.Value);
             _pending = null;
             UpdateReadouts();

@@ -58,6 +58,9 @@ namespace pelvavio.Controller.PhotoInteraction
         {
             if (Grab(prms))
                 return false;
+            // A click beside the picture places nothing.
+            if (!new Rectangle(Point.Empty, prms.Photo.Picture.getBitmap().Size).Contains(prms.Position))
+                return false;
             s_grabbed = ApplicationManager.getInstance().getEngine().createControlPoint(kind);
             Set(s_grabbed, "x", prms.Position.X);
             Set(s_grabbed, "y", prms.Position.Y);

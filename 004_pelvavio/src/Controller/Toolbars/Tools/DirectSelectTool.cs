@@ -23,6 +23,7 @@ namespace pelvavio.Controller.Toolbars.Tools
         public override void endTool(ToolParameters prms)
         {
             HandleToolObserver.endHandle(prms);
+            prms.Photo.UpdateBlackAndWhitePoint();
         }
 
         public override Cursor getCursor(bool invert)
