@@ -266,6 +266,15 @@ namespace pelvavio.Tests
             Raise(spectrum, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             Assert.Equal("1\u00b0", page.InputText);
             Assert.Equal("41\u00b0", page.OutputText);
+
+            // The filter keeps the curve: a page built again for it shows the point at the top.
+            Filter lch = Filter("LCH");
+            page.Filter = lch;
+            Raise(spectrum, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 127, 0, 0));
+            HuePage again = new HuePage();
+            again.Filter = lch;
+            again.HighLight(new LchColor { h = 127 / 253.0 });
+            Assert.Equal("241\u00b0", again.OutputText);
         }
     }
 }

@@ -49,8 +49,11 @@ namespace pelvavio.Tests
             MainWindow main = Main();
             DialogWindow panel = main.FileBrowserWindow;
             Point docked = panel.Location;
+            Control photoArea = FilterPanelTests.Find<TabControl>(main).Parent;
+            Assert.Equal(panel.Width, photoArea.Padding.Left);
             panel.dockUndockWindow();
             Assert.IsType<FloatingExpandedLeft>(panel.CurrentStrategy);
+            Assert.Equal(0, photoArea.Padding.Left);
             panel.Width = main.ClientSize.Width;
             panel.expandCollapseWindow();
             Assert.IsType<FloatingCollapsedLeft>(panel.CurrentStrategy);
@@ -59,6 +62,7 @@ namespace pelvavio.Tests
             Assert.IsType<DockedExpandedLeft>(panel.CurrentStrategy);
             Assert.Equal(docked, panel.Location);
             Assert.Equal(main.ClientSize.Width / 3, panel.Width);
+            Assert.Equal(panel.Width, photoArea.Padding.Left);
             panel.resizeWindow(panel.Location);
             Assert.Equal(panel.MinSize, panel.Size);
 
@@ -88,8 +92,11 @@ namespace pelvavio.Tests
             Assert.IsType<FloatingExpandedRight>(panel.CurrentStrategy);
             Assert.Equal(new Point(123, 234), panel.Location);
 
+            main.EditListWindow.expandCollapseWindow();
             ApplicationManager.getInstance().ResetPreferences(true);
             Assert.IsType<DockedExpandedRight>(panel.CurrentStrategy);
+            // The collapsed Edit List comes back at its first size, not at strip width.
+            Assert.Equal(306, main.EditListWindow.Width);
         }
 
         [Fact]

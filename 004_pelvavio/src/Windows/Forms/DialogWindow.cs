@@ -38,6 +38,8 @@ namespace pelvavio.Windows.Forms
 		private PictureBox _expandButton = new PictureBox();
 		private Button _dockButton = new Button();
 		private Point _grabberOffset;
+		// The size the panel has on a first start, before any remembered layout is applied.
+		private Size _firstSize;
 
 		public Size ExpandedSize;
 		public Point DockedLocation;
@@ -64,6 +66,7 @@ namespace pelvavio.Windows.Forms
 			Label title = new Label { Text = name, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft };
 			_expandButton.Dock = DockStyle.Left;
 			_expandButton.Width = HeaderHeight;
+			_expandButton.Height = HeaderHeight;
 			_expandButton.SizeMode = PictureBoxSizeMode.CenterImage;
 			_expandButton.Name = "ExpandButton";
 			_expandButton.MouseEnter += delegate { _expandButton.Image = _current.getExpandIcon()[1]; };
@@ -72,6 +75,7 @@ namespace pelvavio.Windows.Forms
 			_expandButton.Click += delegate { UserExpanded = true; expandCollapseWindow(); };
 			_dockButton.Dock = DockStyle.Right;
 			_dockButton.Width = HeaderHeight;
+			_dockButton.Height = HeaderHeight;
 			_dockButton.FlatStyle = FlatStyle.Flat;
 			_dockButton.Name = "DockButton";
 			_dockButton.Click += delegate { dockUndockWindow(); };
@@ -91,6 +95,7 @@ namespace pelvavio.Windows.Forms
 					if (e.Button == MouseButtons.Left)
 						resizeWindow(grip.PointToScreen(e.Location));
 				};
+				grip.MouseUp += delegate { EndResize(); };
 				Controls.Add(grip);
 			}
 			Controls.Add(_header);
@@ -147,11 +152,26 @@ namespace pelvavio.Windows.Forms
 			Save();
 		}
 
+		/// <summary>The resized panel keeps its size when expanded; the panels below it re-lay.</summary>
+		public void EndResize()
+		{
+			if (!IsCollapsed)
+				ExpandedSize = Size;
+			((MainWindow)Owner).PlacePanels(false);
+		}
+
 		private void Apply(DialogWindowStrategy strategy)
 		{
 			_current = strategy;
 			_expandButton.Image = _current.getExpandIcon()[0];
+			// A collapsed strip is as wide as one button: its header stacks the two.
+			_header.Height = IsCollapsed ? 2 * HeaderHeight : HeaderHeight;
+			_expandButton.Dock = IsCollapsed ? DockStyle.Top : DockStyle.Left;
+			_dockButton.Dock = IsCollapsed ? DockStyle.Bottom : DockStyle.Right;
 			Save();
+			// The strategy moved the panel before it became current: those who follow its
+			// place see the new state only now.
+			OnLocationChanged(EventArgs.Empty);
 		}
 
 		private string Key(string value)
@@ -168,7 +188,9 @@ namespace pelvavio.Windows.Forms
 			Stickinator settings = Stickinator.getInstance();
 			bool docked = settings.GetValue(Key("Docked")) == "" ? _dockState == DialogWindowDockingState.Docking : settings.GetValue(Key("Docked")) == "True";
 			bool collapsed = settings.GetValue(Key("Collapsed")) == "" ? _displayState == DialogWindowDisplayState.Collapse : settings.GetValue(Key("Collapsed")) == "True";
-			ExpandedSize = new Size(settings.GetInteger(Key("Width"), Size.Width), settings.GetInteger(Key("Height"), Size.Height));
+			if (_firstSize.IsEmpty)
+				_firstSize = Size;
+			ExpandedSize = new Size(settings.GetInteger(Key("Width"), _firstSize.Width), settings.GetInteger(Key("Height"), _firstSize.Height));
 			Point dockedLocation = AgainstEdge(edge);
 			FloatingLocation = new Point(settings.GetInteger(Key("X"), dockedLocation.X + 40), settings.GetInteger(Key("Y"), dockedLocation.Y + 40));
 			DockedLocation = dockedLocation;

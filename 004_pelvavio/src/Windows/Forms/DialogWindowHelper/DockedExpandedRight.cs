@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using ImagesCPP;
 
@@ -49,6 +50,17 @@ namespace pelvavio.Windows.Forms.DialogWindowHelper
 		public override void moveWindow()
 		{
 
+		}
+		/// <summary>
+		/// Keeps the right edge against the docking side: the pointer carries the left edge, so
+		/// the width grows by as much as the pointer moved left of where the grip was taken.
+		/// </summary>
+		public override void resizeWindow(Point p, Point grabberOffset)
+		{
+			int right = _dWindow.Right;
+			int width = Math.Max(_dWindow.MinSize.Width, _dWindow.ExpandedSize.Width + right + grabberOffset.X - p.X);
+			int height = Math.Max(_dWindow.MinSize.Height, p.Y - grabberOffset.Y - _dWindow.Top);
+			_dWindow.Bounds = new Rectangle(right - width, _dWindow.Top, width, height);
 		}
 		public override Image[] getExpandIcon()
 		{

@@ -64,6 +64,13 @@ namespace pelvavio.Windows.Forms.LchEditor
             {
                 _filter = value;
                 _slider.Filter = value;
+                // The page shows the curve that its filter holds.
+                double[] curve = value.getParameter(Name + "curve").Value.aVector;
+                if (curve == null)
+                    return;
+                _curve.Clear();
+                for (int i = 0; i + 1 < curve.Length; i += 2)
+                    _curve.Add(new PointF((float)curve[i], (float)curve[i + 1]));
             }
         }
 
