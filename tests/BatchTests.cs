@@ -149,6 +149,18 @@ namespace pelvavio.Tests
             using (System.Drawing.Image written = System.Drawing.Image.FromFile(Path.Combine(converted, "a_0.jpg")))
                 Assert.Equal(System.Drawing.Imaging.ImageFormat.Jpeg, written.RawFormat);
             dialog.Close();
+
+            // Without renaming the outputs keep their sources' names; a second run adds "_1".
+            string kept = TestFiles.Folder();
+            for (int run = 0; run < 2; run++)
+            {
+                dialog = Batch(source, kept, d => Find<CheckBox>(d, "Subfolders").Checked = true);
+                Run(dialog);
+                dialog.Close();
+            }
+            Assert.True(File.Exists(Path.Combine(kept, "a.PNG")));
+            Assert.True(File.Exists(Path.Combine(kept, "a_1.PNG")));
+            Assert.True(File.Exists(Path.Combine(kept, "sub", "c_1.PNG")));
         }
 
         [Fact]

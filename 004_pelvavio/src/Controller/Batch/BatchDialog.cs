@@ -26,7 +26,7 @@ namespace pelvavio.Controller.Batch
         private NumericUpDown _length = new NumericUpDown { Name = "NumberLength", Width = 40, Maximum = 9, Value = 3 };
         private TextBox _suffix = new TextBox { Name = "Suffix", Width = 80 };
         private ComboBox _format = new ComboBox { Name = "Format", Width = 100, DropDownStyle = ComboBoxStyle.DropDownList };
-        private pelvavio.Windows.Forms.CheckBox _longNames = new pelvavio.Windows.Forms.CheckBox { Name = "LongNames" };
+        private pelvavio.Windows.Forms.CheckBox _longNames = new pelvavio.Windows.Forms.CheckBox { Name = "LongNames", AutoSize = true };
         private ListView _jobs = new ListView { Name = "Jobs", View = View.Details, Size = new Size(560, 120) };
         private ListBox _log = new ListBox { Name = "Log", Size = new Size(560, 90) };
         private BatchProcessor _processor;
@@ -109,7 +109,7 @@ namespace pelvavio.Controller.Batch
             RenamingPattern pattern = process.RenameFilePattern;
             pattern.PrefixUse = _prefix.Text == "" ? UseOfString.None : UseOfString.NewName;
             pattern.Prefix = _prefix.Text;
-            pattern.PrefixConnector = pattern.DateConnector = (Connector)_connector.SelectedIndex;
+            pattern.PrefixConnector = pattern.DateConnector = pattern.SuffixConnector = (Connector)_connector.SelectedIndex;
             pattern.MidUse = new[] { UniqueMidString.number, UniqueMidString.date, UniqueMidString.dateTime }[_mid.SelectedIndex];
             pattern.StartNumber = (int)_start.Value;
             pattern.NumberLength = (int)_length.Value;

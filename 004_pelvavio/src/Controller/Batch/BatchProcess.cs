@@ -111,7 +111,12 @@ namespace pelvavio.Controller.Batch
             Array.Sort(files, StringComparer.Ordinal);
             foreach (string file in files)
                 if (FFMHelper.getInstance().CanLoadFile(System.IO.Path.GetExtension(file)))
-                    jobs.Add(new BatchJob(file, ""));
+                {
+                    // Where an earlier run wrote the file: RenamingHelper looks there for a collision.
+                    BatchJob job = new BatchJob(file, "");
+                    job._outputFilename = IO.IOHelper.JoinPath(DestinationDirectory, IO.IOHelper.ReplaceExtension(IO.IOHelper.FileName(file), RenamingHelper.getExtension(job, FileFormat == null ? null : FileFormat.Extension)));
+                    jobs.Add(job);
+                }
             return jobs;
         }
     }

@@ -198,7 +198,7 @@ namespace pelvavio.Controller.Batch
             return dtValue;
         }
 
-        private static string getExtension(BatchJob job, string extension)
+        internal static string getExtension(BatchJob job, string extension)
         {
             string SourceExtension = pelvavio.IO.IOHelper.GetExtension(job._sourceFilename).ToUpper();
             string Extension = (extension != null) ? extension : SourceExtension;
