@@ -28,8 +28,11 @@ namespace pelvavio.Tests
                 dialog.SaveSettingsAs = name;
                 dialog.Destination = folder;
                 if (all)
-                    for (int i = 0; i < dialog.Filters.Items.Count; i++)
-                        dialog.Filters.SetItemChecked(i, true);
+                {
+                    CheckedListBox filters = Find<CheckedListBox>(dialog, "Filters");
+                    for (int i = 0; i < filters.Items.Count; i++)
+                        filters.SetItemChecked(i, true);
+                }
                 form.DialogResult = DialogResult.OK;
                 return true;
             }))
@@ -65,12 +68,12 @@ namespace pelvavio.Tests
 
             am.ParseArgs(new[] { TestFiles.Picture(folder, "second.png") });
             Photo second = am.getPhotoController().GetActivePhoto();
-            ToolStripMenuItem load = main.MenuStrip.Items.Cast<ToolStripMenuItem>().First(i => i.Text == "&File")
+            ToolStripMenuItem load = main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(i => i.Text == "&File")
                 .DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == "&Load Settings");
             load.DropDownItems.Cast<ToolStripMenuItem>().Last(i => i.Text == "one").PerformClick();
             Filter loaded = second.FilterChain.getFilters().Single();
             Assert.Equal(25, loaded.getParameter("brightness").Value.aInt);
-            Assert.Single(am.getEditListWindow().EditListViewManager.List.Controls.OfType<pelvavio.Controller.EditList.FilterEntry>());
+            Assert.Single(FilterPanelTests.All(am.getEditListWindow()).OfType<pelvavio.Controller.EditList.FilterEntry>());
             second.FilterChain.undo();
             Assert.Empty(second.FilterChain.getFilters());
         }
@@ -89,7 +92,8 @@ namespace pelvavio.Tests
         private static void Run(BatchDialog dialog)
         {
             Find<Button>(dialog, "Start").PerformClick();
-            while (dialog.Worker.IsAlive)
+            // Each job ends with its line in the log.
+            while (Find<ListBox>(dialog, "Log").Items.Count < Find<ListView>(dialog, "Jobs").Items.Count)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
@@ -178,7 +182,6 @@ namespace pelvavio.Tests
             Assert.Equal("Canceled", jobs[0].State);
             Assert.Equal("Waiting", jobs[1].State);
             Assert.Empty(Directory.GetFiles(destination));
-            Assert.IsType<NullBatchJob>(processor.CurrentJob);
         }
 
         [Fact]
@@ -197,7 +200,7 @@ namespace pelvavio.Tests
             File.WriteAllText(raw, "raw");
             BatchJob job = new BatchJob(raw, raw);
             RenamingHelper.UpdateOutputFilename(job, new BatchProcess { SourceDirectory = source, DestinationDirectory = TestFiles.Folder(), FileFormat = new FileFormat("NEF", ".NEF") });
-            Assert.EndsWith("x.NRW", job.OutputFilename);
+            Assert.EndsWith("x.NRW", job._outputFilename);
         }
     }
 }

@@ -1,9 +1,9 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using pelvavio.Controller;
-using pelvavio.Controller.PhotoInfo;
 using pelvavio.Controller.Toolbars.Tools;
 using pelvavio.Interface;
 using pelvavio.Interface.Types;
@@ -31,7 +31,7 @@ namespace pelvavio.Tests
         private static void Choose(string tool)
         {
             MainWindow main = (MainWindow)ApplicationManager.getInstance().getMainWindow();
-            ToolStripMenuItem tools = main.MenuStrip.Items.Cast<ToolStripMenuItem>().First(i => i.Text == "&Tools");
+            ToolStripMenuItem tools = main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(i => i.Text == "&Tools");
             tools.DropDownItems.Cast<ToolStripMenuItem>().First(i => i.Text.Replace("&", "") == tool).PerformClick();
         }
 
@@ -44,7 +44,7 @@ namespace pelvavio.Tests
             Filter point = photo.FilterChain.getFilters().Single();
             Assert.Equal("blackpoint", point.getKind());
             Assert.Equal(new Point(8, 6), pelvavio.Controller.PhotoInteraction.HandleToolObserver.Position(point));
-            Assert.Single(ApplicationManager.getInstance().getEditListWindow().EditListViewManager.List.Controls.OfType<pelvavio.Controller.EditList.FilterEntry>());
+            Assert.Single(FilterPanelTests.All(ApplicationManager.getInstance().getEditListWindow()).OfType<pelvavio.Controller.EditList.FilterEntry>());
             photo.FilterChain.undo();
             Assert.Empty(photo.FilterChain.getFilters());
             Assert.False(photo.FilterChain.canUndo());
@@ -54,8 +54,9 @@ namespace pelvavio.Tests
             Assert.Empty(photo.FilterChain.getFilters());
             Assert.False(photo.FilterChain.canUndo());
             Click(photo, MouseButtons.Right, 20, 10);
-            Assert.True(DirectSelectTool.ContextMenu.Visible);
-            DirectSelectTool.ContextMenu.Close();
+            ContextMenuStrip menu = (ContextMenuStrip)typeof(DirectSelectTool).GetField("s_contextMenu", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.True(menu.Visible);
+            menu.Close();
             Assert.Empty(photo.FilterChain.getFilters());
         }
 
@@ -115,8 +116,7 @@ namespace pelvavio.Tests
         public void WatchPointsFollowMoveEndAndCancel()
         {
             Photo photo = OpenPhoto();
-            WatchPointController watch = ApplicationManager.getInstance().getPhotoInfoWindow().WatchPointController;
-            watch.WatchPoints.Clear();
+            Control info = ApplicationManager.getInstance().getPhotoInfoWindow();
             Choose("Watch Point");
             ToolBase tool = ApplicationManager.getInstance().getToolbarManager().ActiveTool;
             for (int i = -1; i < 5; i++)
@@ -126,13 +126,14 @@ namespace pelvavio.Tests
                 FilterPanelTests.Raise(photo.View, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, at.X, at.Y, 0));
                 FilterPanelTests.Raise(photo.View, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
             }
-            Assert.Equal(WatchPointController.MaxWatchPoints, watch.WatchPoints.Count);
-            Assert.Equal("30, 3: R 240 G 230 B 220", watch.ReadoutText(0));
+            // Four points kept, the fifth not.
+            Assert.Equal("30, 3: R 240 G 230 B 220", FilterPanelTests.Find<Label>(info, "WatchPoint0").Text);
+            Assert.Equal("33, 3: R 240 G 230 B 220", FilterPanelTests.Find<Label>(info, "WatchPoint3").Text);
 
             tool.moveTool(new ToolParameters { Photo = photo, Position = new Point(1, 1) });
-            Assert.Equal("1, 1: R 100 G 149 B 237", watch.PointerText);
+            Assert.Equal("1, 1: R 100 G 149 B 237", FilterPanelTests.Find<Label>(info, "Pointer").Text);
             tool.cancelTool();
-            Assert.Equal("", watch.PointerText);
+            Assert.Equal("", FilterPanelTests.Find<Label>(info, "Pointer").Text);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace pelvavio.Tests
     {
         private static ToolStripMenuItem MenuItem(MainWindow main, string menu, string item)
         {
-            ToolStripMenuItem top = main.MenuStrip.Items.Cast<ToolStripMenuItem>().First(i => i.Text.Replace("&", "") == menu);
+            ToolStripMenuItem top = main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(i => i.Text.Replace("&", "") == menu);
             return top.DropDownItems.Cast<ToolStripMenuItem>().First(i => i.Text.Replace("&", "") == item);
         }
 
@@ -25,19 +25,20 @@ namespace pelvavio.Tests
             MainWindow main = (MainWindow)am.getMainWindow();
             am.ParseArgs(new[] { TestFiles.Picture(TestFiles.Folder(), "edit.png") });
             Photo photo = am.getPhotoController().GetActivePhoto();
-            EditListViewManager view = am.getEditListWindow().EditListViewManager;
+            Control view = FilterPanelTests.Find<Panel>(am.getEditListWindow(), "EditList");
 
             MenuItem(main, "Adjust", "Brightness").PerformClick();
             Filter filter = photo.FilterChain.getFilters().Single();
-            FilterEntry entry = view.List.Controls.OfType<FilterEntry>().Single();
-            Assert.Same(filter, view.SelectedComponent is pelvavio.Editlist.EditListModelFilterWrapper ? ((pelvavio.Editlist.EditListModelFilterWrapper)view.SelectedComponent).Filter : null);
+            FilterEntry entry = view.Controls.OfType<FilterEntry>().Single();
+            pelvavio.Editlist.IEditListComponentWrapper selected = am.getEditListWindow().EditListViewManager.SelectedComponent;
+            Assert.Same(filter, selected is pelvavio.Editlist.EditListModelFilterWrapper ? ((pelvavio.Editlist.EditListModelFilterWrapper)selected).Filter : null);
             FilterPanelTests.Raise(FilterPanelTests.Find<pelvavio.Windows.Forms.Twirler>(entry, "Twirler"), "OnClick", EventArgs.Empty);
-            FilterPanelTests.Find<IPM.Slider>(entry.Panel, "brightness").Value = 40;
+            FilterPanelTests.Find<IPM.Slider>(entry, "brightness").Value = 40;
             Assert.Equal(40, filter.getParameter("brightness").Value.aInt);
 
-            OpacityControl row = view.List.Controls.OfType<OpacityControl>().Single();
+            OpacityControl row = view.Controls.OfType<OpacityControl>().Single();
             FilterPanelTests.Raise(FilterPanelTests.Find<pelvavio.Windows.Forms.Twirler>(row), "OnClick", EventArgs.Empty);
-            row = view.List.Controls.OfType<OpacityControl>().Single();
+            row = view.Controls.OfType<OpacityControl>().Single();
             OpacityGui mixer = FilterPanelTests.Find<OpacityGui>(row);
             IPM.TabControl tabs = FilterPanelTests.Find<IPM.TabControl>(mixer);
             Assert.IsType<IPM.ComboBox>(tabs.Selector);
@@ -54,14 +55,14 @@ namespace pelvavio.Tests
             Assert.Equal(0, filter.getParameter("brightness").Value.aInt);
             MenuItem(main, "Edit", "Undo").PerformClick();
             Assert.Empty(photo.FilterChain.getFilters());
-            Assert.Empty(view.List.Controls);
+            Assert.Empty(view.Controls);
             Assert.False(UndoManager.CanUndo);
 
             MenuItem(main, "Edit", "Redo").PerformClick();
             MenuItem(main, "Edit", "Redo").PerformClick();
             Assert.Same(filter, photo.FilterChain.getFilters().Single());
             Assert.Equal(40, filter.getParameter("brightness").Value.aInt);
-            Assert.Single(view.List.Controls.OfType<FilterEntry>());
+            Assert.Single(view.Controls.OfType<FilterEntry>());
             Assert.True(UndoManager.CanRedo);
         }
 
@@ -75,7 +76,7 @@ namespace pelvavio.Tests
             MenuItem(main, "Edit", "Undo").PerformClick();
             MenuItem(main, "Edit", "Redo").PerformClick();
             MenuItem(main, "Adjust", "LCH").PerformClick();
-            Assert.Empty(am.getEditListWindow().EditListViewManager.List.Controls);
+            Assert.Empty(FilterPanelTests.Find<Panel>(am.getEditListWindow(), "EditList").Controls);
         }
     }
 }

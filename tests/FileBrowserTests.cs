@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using pelvavio.Base.ImageProperty;
 using pelvavio.Controller;
+using pelvavio.Controller.FileBrowser;
 using pelvavio.Controller.FileBrowser.Controls;
 using Xunit;
 using ListViewItem = pelvavio.Windows.Forms.ListViewItem;
@@ -15,13 +16,18 @@ namespace pelvavio.Tests
     {
         private static FileBrowserControl Browser()
         {
-            return ((MainWindow)TestFiles.MainWindowBehindLicence().getMainWindow()).FileBrowserWindow.Browser;
+            return ((FileBrowserWindow)((MainWindow)TestFiles.MainWindowBehindLicence().getMainWindow()).Panels[0]).Browser;
+        }
+
+        private static ListView Files(FileBrowserControl browser)
+        {
+            return FilterPanelTests.Find<ListView>(browser, "Files");
         }
 
         private static string[] Order(FileBrowserControl browser, int sort)
         {
-            browser.Sort.SelectedIndex = sort;
-            return browser.List.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+            FilterPanelTests.Find<ComboBox>(browser, "Sort").SelectedIndex = sort;
+            return Files(browser).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
         }
 
         [Fact]
@@ -54,9 +60,9 @@ namespace pelvavio.Tests
         {
             FileBrowserControl browser = Browser();
             browser.ShowFolder(TestFiles.Folder());
-            browser.List.Items.Add(new ListViewItem("none") { Label = 0, Versions = 2, ImageProperty = new ImageProperties { Width = 10, Height = 10 } });
-            browser.List.Items.Add(new ListViewItem("red") { Label = 3, Versions = 0 });
-            browser.List.Items.Add(new ListViewItem("blue") { Label = 1, Versions = 1, ImageProperty = new ImageProperties { Width = 20, Height = 2 } });
+            Files(browser).Items.Add(new ListViewItem("none") { Label = 0, Versions = 2, ImageProperty = new ImageProperties { Width = 10, Height = 10 } });
+            Files(browser).Items.Add(new ListViewItem("red") { Label = 3, Versions = 0 });
+            Files(browser).Items.Add(new ListViewItem("blue") { Label = 1, Versions = 1, ImageProperty = new ImageProperties { Width = 20, Height = 2 } });
             Assert.Equal(new[] { "red", "blue", "none" }, Order(browser, 6));
             Assert.Equal(new[] { "blue", "red", "none" }, Order(browser, 7));
             Assert.Equal(new[] { "blue", "none", "red" }, Order(browser, 8));
@@ -65,20 +71,20 @@ namespace pelvavio.Tests
         [Fact]
         public void FavoritesKeepOneNodeAPathGreyWhenMissingAndDeleteRemoves()
         {
-            FileBrowserControl browser = Browser();
-            browser.Favorites.Nodes.Clear();
+            FavoritesTreeView favorites = FilterPanelTests.Find<FavoritesTreeView>(Browser(), "Favorites");
+            favorites.Nodes.Clear();
             string folder = TestFiles.Folder();
             string missing = Path.Combine(folder, "gone");
-            browser.Favorites.AddPath(folder);
-            browser.Favorites.AddPath(folder);
-            browser.Favorites.AddPath(missing);
-            Assert.Equal(2, browser.Favorites.Nodes.Count);
-            Assert.Equal(System.Drawing.Color.Gray, browser.Favorites.Nodes[1].ForeColor);
-            Assert.Equal(System.Drawing.Color.Black, browser.Favorites.Nodes[0].ForeColor);
+            favorites.AddPath(folder);
+            favorites.AddPath(folder);
+            favorites.AddPath(missing);
+            Assert.Equal(2, favorites.Nodes.Count);
+            Assert.Equal(System.Drawing.Color.Gray, favorites.Nodes[1].ForeColor);
+            Assert.Equal(System.Drawing.Color.Black, favorites.Nodes[0].ForeColor);
 
-            browser.Favorites.SelectedNode = browser.Favorites.Nodes[0];
-            browser.Favorites.ShortCutKeyPressed((char)127);
-            Assert.Equal(missing, (string)browser.Favorites.Nodes.Cast<TreeNode>().Single().Tag);
+            favorites.SelectedNode = favorites.Nodes[0];
+            favorites.ShortCutKeyPressed((char)127);
+            Assert.Equal(missing, (string)favorites.Nodes.Cast<TreeNode>().Single().Tag);
         }
 
         [Fact]
@@ -88,9 +94,9 @@ namespace pelvavio.Tests
             string photo = TestFiles.Picture(folder, "open.png");
             FileBrowserControl browser = Browser();
             browser.ShowFolder(folder);
-            browser.List.Items[0].Selected = true;
+            Files(browser).Items[0].Selected = true;
             typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(browser.List, new object[] { EventArgs.Empty });
+                .Invoke(Files(browser), new object[] { EventArgs.Empty });
             Assert.Equal(photo, ApplicationManager.getInstance().getPhotoController().GetActivePhoto().FileName);
         }
     }

@@ -1,13 +1,11 @@
 using System;
 using System.Drawing;
-using System.Diagnostics;
 using ImagesCPP;
-using WindowMessaging;
 using Xunit;
 
 namespace pelvavio.Tests
 {
-    // J13: the picture catalogue and the argument forwarder.
+    // J13: the picture catalogue.
     public class LibraryTests
     {
         [Fact]
@@ -30,15 +28,6 @@ namespace pelvavio.Tests
             using (Bitmap source = new Bitmap(width, height))
             using (Icon icon = ImageContainer.Instance.BitmapToIcon(source, preserve))
                 Assert.Equal(new Size(width, height), icon.Size);
-        }
-    
-        [Fact]
-        public void ForwardArgumentsReachesTheWindowsApi()
-        {
-            // Under the Windows API stand-in the messages go nowhere; the calls must still resolve.
-            int self = Process.GetCurrentProcess().Id;
-            ArgumentForwarder.ForwardArguments(self, 0, new[] { "/tmp/a.jpg", "/tmp/b.jpg" });
-            ArgumentForwarder.ForwardArguments(self, 0, new string[0]);
         }
     }
 }

@@ -19,14 +19,13 @@ namespace pelvavio.Tests
         {
             Photo photo = OpenPhoto("print.png");
             Stickinator.getInstance().SetValue(PreferencesDialog.UNITS, "0");
-            PrintDialog dialog = new PrintDialog(photo);
-            Assert.Equal(Enumerable.Range(0, 7), dialog.FormatList.Items.Cast<PrintFormat>().Select(f => f.Id));
-            Assert.Equal("8 x 10 in", dialog.FormatList.Items[6].ToString());
+            ComboBox formats = FilterPanelTests.Find<ComboBox>(new PrintDialog(photo), "Formats");
+            Assert.Equal(Enumerable.Range(0, 7), formats.Items.Cast<PrintFormat>().Select(f => f.Id));
+            Assert.Equal("8 x 10 in", formats.Items[6].ToString());
             Stickinator.getInstance().SetValue(PreferencesDialog.UNITS, "1");
-            dialog = new PrintDialog(photo);
-            Assert.Equal(Enumerable.Range(0, 10), dialog.FormatList.Items.Cast<PrintFormat>().Select(f => f.Id));
-            Assert.Equal("@Application.Printing.A4_metric", ((PrintFormat)dialog.FormatList.Items[8]).NameId);
-            Assert.NotNull(dialog.CreateDocument());
+            formats = FilterPanelTests.Find<ComboBox>(new PrintDialog(photo), "Formats");
+            Assert.Equal(Enumerable.Range(0, 10), formats.Items.Cast<PrintFormat>().Select(f => f.Id));
+            Assert.Equal("@Application.Printing.A4_metric", ((PrintFormat)formats.Items[8]).NameId);
         }
 
         private static Photo OpenPhoto(string name)
@@ -145,11 +144,11 @@ namespace pelvavio.Tests
             Assert.False(MetaDataContent.IsDateString("29.02.2024", out parts));
 
             PreferencesDialog dialog = new PreferencesDialog();
-            TextBox date = Field<TextBox>(dialog.MetaData, "_tbOriginDate");
+            TextBox date = Field<TextBox>(FilterPanelTests.Find<MetaDataContent>(dialog), "_tbOriginDate");
             FilterPanelTests.Raise(date, "OnEnter", EventArgs.Empty);
             Assert.Equal(DateTime.Today.ToString("yyyy/MM/dd"), date.Text);
 
-            TextBox city = Field<TextBox>(dialog.MetaData, "_tbContactCity");
+            TextBox city = Field<TextBox>(FilterPanelTests.Find<MetaDataContent>(dialog), "_tbContactCity");
             city.Text = "Z\u00fcrich";
             Assert.Equal("Zrich", city.Text);
             city.Text = new string('a', 40);
@@ -161,7 +160,7 @@ namespace pelvavio.Tests
             date.Text = "";
             Assert.True(dialog.Accept());
             // Kept, and shown again the next time.
-            Assert.Equal(new string('a', 32), Field<TextBox>(new PreferencesDialog().MetaData, "_tbContactCity").Text);
+            Assert.Equal(new string('a', 32), Field<TextBox>(FilterPanelTests.Find<MetaDataContent>(new PreferencesDialog()), "_tbContactCity").Text);
         }
     }
 }

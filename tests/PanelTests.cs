@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using pelvavio.Controller;
 using pelvavio.Windows.Forms;
-using pelvavio.Windows.Forms.DialogWindowHelper;
 using Xunit;
 
 namespace pelvavio.Tests
@@ -17,29 +16,35 @@ namespace pelvavio.Tests
             return (MainWindow)am.getMainWindow();
         }
 
+        private static void State(DialogWindow panel, bool docked, bool collapsed)
+        {
+            Assert.Equal(docked, panel.IsDocked);
+            Assert.Equal(collapsed, panel.IsCollapsed);
+        }
+
         [Fact]
         public void RightPanelCollapsesAgainstItsEdgeAndFloatsAndDocksBack()
         {
             DialogWindow panel = Main().EditListWindow;
             Rectangle docked = panel.Bounds;
-            Assert.IsType<DockedExpandedRight>(panel.CurrentStrategy);
+            State(panel, true, false);
 
             panel.expandCollapseWindow();
-            Assert.IsType<DockedCollapsedRight>(panel.CurrentStrategy);
+            State(panel, true, true);
             Assert.Equal(panel.CollapsedSize.Width, panel.Width);
             Assert.Equal(docked.Right, panel.Right);
 
             panel.dockUndockWindow();
-            Assert.IsType<FloatingCollapsedRight>(panel.CurrentStrategy);
+            State(panel, false, true);
             Assert.Equal(panel.FloatingLocation, panel.Location);
             Assert.Equal(docked.Location, panel.DockedLocation);
 
             panel.expandCollapseWindow();
-            Assert.IsType<FloatingExpandedRight>(panel.CurrentStrategy);
+            State(panel, false, false);
             Assert.Equal(docked.Size, panel.Size);
 
             panel.dockUndockWindow();
-            Assert.IsType<DockedExpandedRight>(panel.CurrentStrategy);
+            State(panel, true, false);
             Assert.Equal(docked, panel.Bounds);
         }
 
@@ -47,19 +52,19 @@ namespace pelvavio.Tests
         public void LeftPanelDocksNoWiderThanAThirdOfTheMainWindow()
         {
             MainWindow main = Main();
-            DialogWindow panel = main.FileBrowserWindow;
+            DialogWindow panel = main.Panels[0];
             Point docked = panel.Location;
             Control photoArea = FilterPanelTests.Find<TabControl>(main).Parent;
             Assert.Equal(panel.Width, photoArea.Padding.Left);
             panel.dockUndockWindow();
-            Assert.IsType<FloatingExpandedLeft>(panel.CurrentStrategy);
+            State(panel, false, false);
             Assert.Equal(0, photoArea.Padding.Left);
             panel.Width = main.ClientSize.Width;
             panel.expandCollapseWindow();
-            Assert.IsType<FloatingCollapsedLeft>(panel.CurrentStrategy);
+            State(panel, false, true);
             panel.expandCollapseWindow();
             panel.dockUndockWindow();
-            Assert.IsType<DockedExpandedLeft>(panel.CurrentStrategy);
+            State(panel, true, false);
             Assert.Equal(docked, panel.Location);
             Assert.Equal(main.ClientSize.Width / 3, panel.Width);
             Assert.Equal(panel.Width, photoArea.Padding.Left);
@@ -67,9 +72,9 @@ namespace pelvavio.Tests
             Assert.Equal(panel.MinSize, panel.Size);
 
             panel.expandCollapseWindow();
-            Assert.IsType<DockedCollapsedLeft>(panel.CurrentStrategy);
+            State(panel, true, true);
             panel.dockUndockWindow();
-            Assert.IsType<FloatingCollapsedLeft>(panel.CurrentStrategy);
+            State(panel, false, true);
         }
 
         [Fact]
@@ -85,16 +90,16 @@ namespace pelvavio.Tests
         public void LayoutIsRememberedAndTheResetGestureForgetsIt()
         {
             MainWindow main = Main();
-            DialogWindow panel = main.BirdsEyeWindow;
+            DialogWindow panel = main.Panels[3];
             panel.dockUndockWindow();
             panel.Location = new Point(123, 234);
             main.PlacePanels(true);
-            Assert.IsType<FloatingExpandedRight>(panel.CurrentStrategy);
+            State(panel, false, false);
             Assert.Equal(new Point(123, 234), panel.Location);
 
             main.EditListWindow.expandCollapseWindow();
             ApplicationManager.getInstance().ResetPreferences(true);
-            Assert.IsType<DockedExpandedRight>(panel.CurrentStrategy);
+            State(panel, true, false);
             // The collapsed Edit List comes back at its first size, not at strip width.
             Assert.Equal(306, main.EditListWindow.Width);
         }
@@ -104,7 +109,7 @@ namespace pelvavio.Tests
         {
             MainWindow main = Main();
             ApplicationManager.getInstance().ParseArgs(new[] { TestFiles.Picture(TestFiles.Folder(), "wide.png", 600, 100) });
-            PictureBox thumbnail = (PictureBox)main.BirdsEyeWindow.Controls.Find("Thumbnail", true)[0];
+            PictureBox thumbnail = (PictureBox)main.Panels[3].Controls.Find("Thumbnail", true)[0];
             Assert.Equal(new Size(300, 50), thumbnail.Image.Size);
         }
     }

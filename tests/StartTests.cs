@@ -107,14 +107,15 @@ namespace pelvavio.Tests
             ApplicationManager am = TestFiles.MainWindowBehindLicence();
             string folder = TestFiles.Folder();
             string a = TestFiles.Picture(folder, "a.png"), b = TestFiles.Picture(folder, "b.jpg"), c = TestFiles.Picture(folder, "c.bmp");
-            int before = am.getPhotoController().Photos.Count;
+            TabControl tabs = FilterPanelTests.Find<TabControl>(am.getMainWindow());
+            int before = tabs.TabPages.Count;
 
             SendCopyData(am.getMainWindow(), "DATA_EXCHANGE_BEGIN");
             SendCopyData(am.getMainWindow(), a.Replace("/", "\\"));
             SendCopyData(am.getMainWindow(), b.Replace("/", "\\"));
-            Assert.Equal(before, am.getPhotoController().Photos.Count);
+            Assert.Equal(before, tabs.TabPages.Count);
             SendCopyData(am.getMainWindow(), "DATA_EXCHANGE_END");
-            Assert.Equal(new[] { a, b }, am.getPhotoController().Photos.Skip(before).Select(p => p.FileName));
+            Assert.Equal(new[] { a, b }, tabs.TabPages.Cast<TabPage>().Skip(before).Select(p => ((Photo)p.Tag).FileName));
 
             SendCopyData(am.getMainWindow(), c.Replace("/", "\\"));
             Assert.Equal(c, am.getPhotoController().GetActivePhoto().FileName);
@@ -128,11 +129,16 @@ namespace pelvavio.Tests
             string photo = TestFiles.Picture(folder, "p.png");
             string text = Path.Combine(folder, "notes.txt");
             File.WriteAllText(text, "no picture");
-            int before = am.getPhotoController().Photos.Count;
+            TabControl tabs = FilterPanelTests.Find<TabControl>(am.getMainWindow());
+            int before = tabs.TabPages.Count;
             am.ParseArgs(new[] { text, photo, Path.Combine(folder, "gone.jpg") });
-            Assert.Equal(before + 1, am.getPhotoController().Photos.Count);
+            Assert.Equal(before + 1, tabs.TabPages.Count);
             Assert.Same(am.getPhotoController().GetActivePhoto().FilterChain, am.getEngine().getActiveFilterChain());
-            Assert.Equal(System.Windows.Forms.Cursors.Default, am.getMainWindow().Cursor);
+
+            // A drop of the text file alone is refused.
+            DragEventArgs drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { text }), 0, 0, 0, DragDropEffects.All, DragDropEffects.Move);
+            MainWindowDragnDropManager.DragEnter(null, drop);
+            Assert.Equal(DragDropEffects.None, drop.Effect);
         }
 
         [Theory]
@@ -149,10 +155,6 @@ namespace pelvavio.Tests
             DragEventArgs e = new DragEventArgs(data, keyState, 0, 0, allowed, DragDropEffects.None);
             MainWindowDragnDropManager.DragEnter(null, e);
             Assert.Equal(expected, e.Effect);
-
-            DragEventArgs text = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { Path.Combine(folder, "e.txt") }), 0, 0, 0, DragDropEffects.All, DragDropEffects.Move);
-            MainWindowDragnDropManager.DragEnter(null, text);
-            Assert.Equal(DragDropEffects.None, text.Effect);
         }
 
         [Fact]

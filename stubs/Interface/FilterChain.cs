@@ -56,16 +56,6 @@ namespace pelvavio.Interface
 			return _filters.ToArray();
 		}
 
-		public int getFilterCount()
-		{
-			return _filters.Count;
-		}
-
-		public Filter getFilter(int index)
-		{
-			return _filters[index];
-		}
-
 		public void addFilter(Filter filter)
 		{
 			Change(() => { _filters.Add(filter); filter.Chain = this; });

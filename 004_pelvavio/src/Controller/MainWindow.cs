@@ -97,15 +97,8 @@ namespace pelvavio.Controller
             DragDrop += MainWindowDragnDropManager.DragDrop;
         }
 
-        internal MenuStrip MenuStrip
-        {
-            get { return _menu; }
-        }
-
-        internal FileBrowserWindow FileBrowserWindow { get { return _fileBrowser; } }
         internal EditListWindow EditListWindow { get { return _editList; } }
         internal PhotoInfoWindow PhotoInfoWindow { get { return _photoInfo; } }
-        internal BirdsEye.Window BirdsEyeWindow { get { return _birdsEye; } }
 
         internal DialogWindow[] Panels
         {

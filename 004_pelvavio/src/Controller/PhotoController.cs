@@ -25,11 +25,6 @@ namespace pelvavio.Controller
             _tabs.SelectedIndexChanged += delegate { ActivatePhoto(GetActivePhoto()); };
         }
 
-        public List<Photo> Photos
-        {
-            get { return _photos; }
-        }
-
         public Photo OpenPhoto(string path)
         {
             Photo photo = new Photo(ApplicationManager.getInstance().getEngine(), path);

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Languages;
 
@@ -30,7 +29,6 @@ namespace pelvavio.Controller.Batch
         private ListView _jobs = new ListView { Name = "Jobs", View = View.Details, Size = new Size(560, 120) };
         private ListBox _log = new ListBox { Name = "Log", Size = new Size(560, 90) };
         private BatchProcessor _processor;
-        private Thread _worker;
 
         public BatchDialog()
         {
@@ -86,16 +84,6 @@ namespace pelvavio.Controller.Batch
             return browse;
         }
 
-        internal Thread Worker
-        {
-            get { return _worker; }
-        }
-
-        internal BatchProcessor Processor
-        {
-            get { return _processor; }
-        }
-
         /// <summary>The batch as the dialog describes it.</summary>
         internal BatchProcess CreateProcess()
         {
@@ -134,7 +122,7 @@ namespace pelvavio.Controller.Batch
                         item.SubItems[1].Text = job.State;
             });
             _processor.Logged += line => BeginInvoke((Action)delegate { _log.Items.Add(line); });
-            _worker = _processor.Start(process, jobs, _longNames);
+            _processor.Start(process, jobs, _longNames);
         }
     }
 }

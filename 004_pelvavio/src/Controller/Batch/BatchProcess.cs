@@ -141,11 +141,6 @@ namespace pelvavio.Controller.Batch
         {
             get { return _sourceFilename; }
         }
-
-        public string OutputFilename
-        {
-            get { return _outputFilename; }
-        }
     }
 
     /// <summary>A line of the batch log.</summary>

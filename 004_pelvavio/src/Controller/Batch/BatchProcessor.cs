@@ -23,11 +23,6 @@ namespace pelvavio.Controller.Batch
         /// <summary>Raised on the worker thread for each line of the log.</summary>
         public event Action<LogContent> Logged;
 
-        public BatchJob CurrentJob
-        {
-            get { return _currentJob; }
-        }
-
         public Thread Start(BatchProcess process, List<BatchJob> jobs, CheckBox showLongFilename)
         {
             Thread worker = new Thread(() => Run(process, jobs, showLongFilename)) { IsBackground = true, Name = "Batch" };

@@ -52,11 +52,6 @@ namespace pelvavio.Controller.Batch
             }
         }
 
-        internal CheckedListBox Filters
-        {
-            get { return _filters; }
-        }
-
         /// <summary>The folder, with a separator at its end; unset, the settings folder of the user.</summary>
         public string Destination
         {

@@ -31,11 +31,6 @@ namespace pelvavio.Controller.EditList
             host.Controls.Add(_list);
         }
 
-        internal Panel List
-        {
-            get { return _list; }
-        }
-
         /// <summary>The entry last clicked, null when none is.</summary>
         public IEditListComponentWrapper SelectedComponent
         {
@@ -248,11 +243,6 @@ namespace pelvavio.Controller.EditList
             _myControls.Controls.AddRange(new Control[] { _checkBox, _twirl, _delete });
             Controls.AddRange(new Control[] { _childrenControls, _myControls });
             Rebuild();
-        }
-
-        internal FilterPanel Panel
-        {
-            get { return _panel; }
         }
 
         public override void Reload()

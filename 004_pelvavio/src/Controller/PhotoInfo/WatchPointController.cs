@@ -28,21 +28,6 @@ namespace pelvavio.Controller.PhotoInfo
             host.Controls.Add(_pointer);
         }
 
-        public List<Point> WatchPoints
-        {
-            get { return _points; }
-        }
-
-        public string PointerText
-        {
-            get { return _pointer.Text; }
-        }
-
-        public string ReadoutText(int i)
-        {
-            return _readouts[i].Text;
-        }
-
         /// <summary>"x, y: R G B" of the active photo at the image point, "" outside it.</summary>
         private static string Readout(Point at)
         {

@@ -42,11 +42,6 @@ namespace pelvavio.Controller.Preferences
             CancelButton = cancel;
         }
 
-        internal MetaDataContent MetaData
-        {
-            get { return _metaData; }
-        }
-
         /// <summary>Keeps the preferences and closes; a wrong date keeps the dialog open.</summary>
         internal bool Accept()
         {

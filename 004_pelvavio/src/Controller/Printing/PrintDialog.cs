@@ -32,11 +32,6 @@ namespace pelvavio.Controller.Printing
             CancelButton = close;
         }
 
-        internal ComboBox FormatList
-        {
-            get { return _formats; }
-        }
-
         /// <summary>A document that prints the photo at the chosen size, centred on the page.</summary>
         internal PrintDocument CreateDocument()
         {

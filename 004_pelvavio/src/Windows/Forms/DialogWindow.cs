@@ -124,11 +124,6 @@ namespace pelvavio.Windows.Forms
 			set { _collapsedSize = value; }
 		}
 
-		public DialogWindowStrategy CurrentStrategy
-		{
-			get { return _current; }
-		}
-
 		public bool IsDocked
 		{
 			get { return _current == _dockedCollapsed || _current == _dockedExpanded; }

@@ -75,21 +75,6 @@ namespace pelvavio.Controller.FileBrowser.Controls
             _sort.SelectedIndex = 0;
         }
 
-        internal FavoritesTreeView Favorites
-        {
-            get { return _favorites; }
-        }
-
-        internal ListView List
-        {
-            get { return _list; }
-        }
-
-        internal ComboBox Sort
-        {
-            get { return _sort; }
-        }
-
         private void SaveFavorites()
         {
             Stickinator.getInstance().SetValue(FAVORITES, string.Join("\n", _favorites.Nodes.Cast<TreeNode>().Select(n => (string)n.Tag)));

@@ -40,12 +40,6 @@ namespace pelvavio.Controller.Toolbars.Tools
         {
         }
 
-        /// <summary>The point menu, last shown by ShowContextMenu.</summary>
-        internal static ContextMenuStrip ContextMenu
-        {
-            get { return s_contextMenu; }
-        }
-
         /// <summary>Opens the point menu (reset the current point) where the pointer is.</summary>
         internal static void ShowContextMenu(ToolParameters prms)
         {

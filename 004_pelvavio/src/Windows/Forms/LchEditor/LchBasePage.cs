@@ -80,16 +80,6 @@ namespace pelvavio.Windows.Forms.LchEditor
             set { _angle.SelectedIndex = value; }
         }
 
-        public string InputText
-        {
-            get { return _input.Text; }
-        }
-
-        public string OutputText
-        {
-            get { return _output.Text; }
-        }
-
         protected void SetInput(int value) { SetInput(value + "\u00b0"); }
         protected void SetInput(string text) { _input.Text = text; }
         protected void SetOutput(int value, bool active) { SetOutput(value + "\u00b0", active); }
