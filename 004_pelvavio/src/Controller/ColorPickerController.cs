@@ -20,9 +20,12 @@ namespace pelvavio.Controller
         public void ShowColorPicker(object sender, EventArgs e)
         {
             ColorPicker picker = (ColorPicker)sender;
-            using (ColorDialog dialog = new ColorDialog { Color = picker.Color })
+            using (ColorDialog dialog = new ColorDialog())
+            {
+                dialog.Color = picker.Color;
                 if (dialog.ShowDialog() == DialogResult.OK)
                     picker.SetColor(dialog.Color);
+            }
         }
 
         public void Control_StartDropper(object sender, EventArgs e)

@@ -32,12 +32,15 @@ namespace pelvavio.Controller
         private EditListWindow _editList;
         private PhotoInfoWindow _photoInfo;
         private BirdsEye.Window _birdsEye;
-        private PictureBox _birdsEyePicture = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.CenterImage, Name = "Thumbnail" };
+        private PictureBox _birdsEyePicture = new PictureBox();
         private ToolStripMenuItem _windowMenu;
         private ToolStripMenuItem _loadSettings;
 
         public MainWindow()
         {
+            _birdsEyePicture.Dock = DockStyle.Fill;
+            _birdsEyePicture.SizeMode = PictureBoxSizeMode.CenterImage;
+            _birdsEyePicture.Name = "Thumbnail";
             Text = "pelvavio";
             Size = new System.Drawing.Size(1024, 720);
             StartPosition = FormStartPosition.CenterScreen;
@@ -84,7 +87,8 @@ namespace pelvavio.Controller
             _windowMenu = Menu("@Application.Menu.Window");
             _menu.Items.AddRange(new ToolStripItem[] { file, edit, adjust, tool, _windowMenu, help });
 
-            Panel photoArea = new Panel { Dock = DockStyle.Fill };
+            Panel photoArea = new Panel();
+            photoArea.Dock = DockStyle.Fill;
             photoArea.Controls.Add(_tabs);
             Controls.Add(photoArea);
             Controls.Add(_menu);
@@ -119,7 +123,8 @@ namespace pelvavio.Controller
             foreach (DialogWindow panel in Panels)
             {
                 DialogWindow shown = panel;
-                ToolStripMenuItem item = new ToolStripMenuItem(panel.Text) { Checked = true };
+                ToolStripMenuItem item = new ToolStripMenuItem(panel.Text);
+                item.Checked = true;
                 item.Click += delegate { shown.Visible = item.Checked = !shown.Visible; };
                 _windowMenu.DropDownItems.Add(item);
                 panel.Show(this);
@@ -167,9 +172,13 @@ namespace pelvavio.Controller
             Photo photo = PhotoController.Instance.GetActivePhoto();
             if (photo == null)
                 return;
-            using (SaveFileDialog dialog = new SaveFileDialog { Filter = SaveAsFilter(photo), FileName = Path.GetFileNameWithoutExtension(photo.FileName) })
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Filter = SaveAsFilter(photo);
+                dialog.FileName = Path.GetFileNameWithoutExtension(photo.FileName);
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                     SavePhoto(photo, dialog.FileName);
+            }
         }
 
         /// <summary>Writes the photo through the engine, in the format of the path's extension.</summary>

@@ -121,7 +121,11 @@ namespace pelvavio.Controller
 
         private Toolbars.Tools.ToolParameters Parameters(MouseEventArgs e)
         {
-            return new Toolbars.Tools.ToolParameters { Buttons = e.Button, Photo = _photo, Position = ToImage(e.Location) };
+            Toolbars.Tools.ToolParameters prms = new Toolbars.Tools.ToolParameters();
+            prms.Buttons = e.Button;
+            prms.Photo = _photo;
+            prms.Position = ToImage(e.Location);
+            return prms;
         }
 
         /// <summary>A pending pick takes the press; otherwise the active tool begins.</summary>

@@ -37,8 +37,14 @@ namespace pelvavio.Controller.HelpProvider
             AddRow(oldVersion ? "@Application.Register.OldKey" : "@Application.Register.Key", _key, 12);
             AddRow("@Application.Register.Name", _name, 42);
             AddRow("@Application.Register.Company", _company, 72);
-            Button ok = new Button { Text = Language.Instance.getStringForId("@Application.Generic.OK"), DialogResult = DialogResult.OK, Location = new Point(188, 112) };
-            Button cancel = new Button { Text = Language.Instance.getStringForId("@Application.Generic.Cancel"), DialogResult = DialogResult.Cancel, Location = new Point(272, 112) };
+            Button ok = new Button();
+            ok.Text = Language.Instance.getStringForId("@Application.Generic.OK");
+            ok.DialogResult = DialogResult.OK;
+            ok.Location = new Point(188, 112);
+            Button cancel = new Button();
+            cancel.Text = Language.Instance.getStringForId("@Application.Generic.Cancel");
+            cancel.DialogResult = DialogResult.Cancel;
+            cancel.Location = new Point(272, 112);
             Controls.Add(ok);
             Controls.Add(cancel);
             AcceptButton = ok;
@@ -47,7 +53,11 @@ namespace pelvavio.Controller.HelpProvider
 
         private void AddRow(string labelId, TextBox box, int top)
         {
-            Controls.Add(new Label { Text = Language.Instance.getStringForId(labelId), Location = new Point(12, top + 3), AutoSize = true });
+            Label label = new Label();
+            label.Text = Language.Instance.getStringForId(labelId);
+            label.Location = new Point(12, top + 3);
+            label.AutoSize = true;
+            Controls.Add(label);
             box.Location = new Point(110, top);
             box.Width = 236;
             Controls.Add(box);
@@ -65,7 +75,14 @@ namespace pelvavio.Controller.HelpProvider
 
         public RegisterInfos RegisterInfos
         {
-            get { return new RegisterInfos { Key = _key.Text, Name = _name.Text, Company = _company.Text }; }
+            get
+            {
+                RegisterInfos infos = new RegisterInfos();
+                infos.Key = _key.Text;
+                infos.Name = _name.Text;
+                infos.Company = _company.Text;
+                return infos;
+            }
             set
             {
                 _key.Text = value.Key;
@@ -91,7 +108,11 @@ namespace pelvavio.Controller.HelpProvider
             _window.TopMost = true;
             _window.ClientSize = new Size(240, 50);
             _window.StartPosition = FormStartPosition.CenterScreen;
-            _window.Controls.Add(new Label { Text = Language.Instance.getStringForId("@Application.Generic.PleaseWait"), Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter });
+            Label label = new Label();
+            label.Text = Language.Instance.getStringForId("@Application.Generic.PleaseWait");
+            label.Dock = DockStyle.Fill;
+            label.TextAlign = ContentAlignment.MiddleCenter;
+            _window.Controls.Add(label);
             _window.Show();
         }
 

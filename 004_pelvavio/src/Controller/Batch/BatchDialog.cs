@@ -13,25 +13,63 @@ namespace pelvavio.Controller.Batch
     /// </summary>
     class BatchDialog : pelvavio.Windows.Forms.Form
     {
-        private TextBox _source = new TextBox { Name = "Source", Width = 260 };
-        private System.Windows.Forms.CheckBox _subfolders = new System.Windows.Forms.CheckBox { Name = "Subfolders", AutoSize = true };
-        private ComboBox _settings = new ComboBox { Name = "Settings", Width = 290, DropDownStyle = ComboBoxStyle.DropDownList };
-        private TextBox _destination = new TextBox { Name = "Destination", Width = 260 };
-        private System.Windows.Forms.CheckBox _rename = new System.Windows.Forms.CheckBox { Name = "Rename", AutoSize = true };
-        private TextBox _prefix = new TextBox { Name = "Prefix", Width = 80 };
-        private ComboBox _connector = new ComboBox { Name = "Connector", Width = 60, DropDownStyle = ComboBoxStyle.DropDownList };
-        private ComboBox _mid = new ComboBox { Name = "Mid", Width = 100, DropDownStyle = ComboBoxStyle.DropDownList };
-        private NumericUpDown _start = new NumericUpDown { Name = "StartNumber", Width = 60, Maximum = 999999 };
-        private NumericUpDown _length = new NumericUpDown { Name = "NumberLength", Width = 40, Maximum = 9, Value = 3 };
-        private TextBox _suffix = new TextBox { Name = "Suffix", Width = 80 };
-        private ComboBox _format = new ComboBox { Name = "Format", Width = 100, DropDownStyle = ComboBoxStyle.DropDownList };
-        private pelvavio.Windows.Forms.CheckBox _longNames = new pelvavio.Windows.Forms.CheckBox { Name = "LongNames", AutoSize = true };
-        private ListView _jobs = new ListView { Name = "Jobs", View = View.Details, Size = new Size(560, 120) };
-        private ListBox _log = new ListBox { Name = "Log", Size = new Size(560, 90) };
+        private TextBox _source = new TextBox();
+        private System.Windows.Forms.CheckBox _subfolders = new System.Windows.Forms.CheckBox();
+        private ComboBox _settings = new ComboBox();
+        private TextBox _destination = new TextBox();
+        private System.Windows.Forms.CheckBox _rename = new System.Windows.Forms.CheckBox();
+        private TextBox _prefix = new TextBox();
+        private ComboBox _connector = new ComboBox();
+        private ComboBox _mid = new ComboBox();
+        private NumericUpDown _start = new NumericUpDown();
+        private NumericUpDown _length = new NumericUpDown();
+        private TextBox _suffix = new TextBox();
+        private ComboBox _format = new ComboBox();
+        private pelvavio.Windows.Forms.CheckBox _longNames = new pelvavio.Windows.Forms.CheckBox();
+        private ListView _jobs = new ListView();
+        private ListBox _log = new ListBox();
         private BatchProcessor _processor;
 
         public BatchDialog()
         {
+            _source.Name = "Source";
+            _source.Width = 260;
+            _subfolders.Name = "Subfolders";
+            _subfolders.AutoSize = true;
+            _settings.Name = "Settings";
+            _settings.Width = 290;
+            _settings.DropDownStyle = ComboBoxStyle.DropDownList;
+            _destination.Name = "Destination";
+            _destination.Width = 260;
+            _rename.Name = "Rename";
+            _rename.AutoSize = true;
+            _prefix.Name = "Prefix";
+            _prefix.Width = 80;
+            _connector.Name = "Connector";
+            _connector.Width = 60;
+            _connector.DropDownStyle = ComboBoxStyle.DropDownList;
+            _mid.Name = "Mid";
+            _mid.Width = 100;
+            _mid.DropDownStyle = ComboBoxStyle.DropDownList;
+            _start.Name = "StartNumber";
+            _start.Width = 60;
+            _start.Maximum = 999999;
+            _length.Name = "NumberLength";
+            _length.Width = 40;
+            _length.Maximum = 9;
+            _length.Value = 3;
+            _suffix.Name = "Suffix";
+            _suffix.Width = 80;
+            _format.Name = "Format";
+            _format.Width = 100;
+            _format.DropDownStyle = ComboBoxStyle.DropDownList;
+            _longNames.Name = "LongNames";
+            _longNames.AutoSize = true;
+            _jobs.Name = "Jobs";
+            _jobs.View = View.Details;
+            _jobs.Size = new Size(560, 120);
+            _log.Name = "Log";
+            _log.Size = new Size(560, 90);
             Text = Language.Instance.getStringForId("@Application.Batch.Title");
             ClientSize = new Size(584, 470);
             StartPosition = FormStartPosition.CenterParent;
@@ -53,14 +91,22 @@ namespace pelvavio.Controller.Batch
             _jobs.Columns.Add(Language.Instance.getStringForId("@Application.Batch.Source"), 420);
             _jobs.Columns.Add("", 120);
 
-            FlowLayoutPanel rows = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, Padding = new Padding(8) };
+            FlowLayoutPanel rows = new FlowLayoutPanel();
+            rows.Dock = DockStyle.Fill;
+            rows.FlowDirection = FlowDirection.TopDown;
+            rows.WrapContents = false;
+            rows.Padding = new Padding(8);
             rows.Controls.Add(Row("@Application.Batch.SourceFolder", _source, Browse(_source), _subfolders));
             rows.Controls.Add(Row("@Application.Batch.Settings", _settings));
             rows.Controls.Add(Row("@Application.Batch.Destination", _destination, Browse(_destination)));
             rows.Controls.Add(Row("", _rename, _prefix, _connector, _mid, _start, _length, _suffix));
-            Button start = new Button { Text = Language.Instance.getStringForId("@Application.Batch.Start"), Name = "Start" };
+            Button start = new Button();
+            start.Text = Language.Instance.getStringForId("@Application.Batch.Start");
+            start.Name = "Start";
             start.Click += delegate { Start(); };
-            Button cancel = new Button { Text = Language.Instance.getStringForId("@Application.Generic.Cancel"), Name = "Cancel" };
+            Button cancel = new Button();
+            cancel.Text = Language.Instance.getStringForId("@Application.Generic.Cancel");
+            cancel.Name = "Cancel";
             cancel.Click += delegate { if (_processor != null) _processor.Cancel(); };
             rows.Controls.Add(Row("@Application.Batch.Format", _format, _longNames, start, cancel));
             rows.Controls.Add(_jobs);
@@ -70,16 +116,26 @@ namespace pelvavio.Controller.Batch
 
         private static FlowLayoutPanel Row(string labelId, params Control[] controls)
         {
-            FlowLayoutPanel row = new FlowLayoutPanel { AutoSize = true, WrapContents = false };
+            FlowLayoutPanel row = new FlowLayoutPanel();
+            row.AutoSize = true;
+            row.WrapContents = false;
             if (labelId != "")
-                row.Controls.Add(new Label { Text = Language.Instance.getStringForId(labelId), Width = 90, TextAlign = ContentAlignment.MiddleLeft });
+            {
+                Label label = new Label();
+                label.Text = Language.Instance.getStringForId(labelId);
+                label.Width = 90;
+                label.TextAlign = ContentAlignment.MiddleLeft;
+                row.Controls.Add(label);
+            }
             row.Controls.AddRange(controls);
             return row;
         }
 
         private static Button Browse(TextBox box)
         {
-            Button browse = new Button { Text = "...", Width = 28 };
+            Button browse = new Button();
+            browse.Text = "...";
+            browse.Width = 28;
             browse.Click += delegate { StandardFunctions.BrowseForFileOrDirectory(box, false, box.Text); };
             return browse;
         }
@@ -113,7 +169,11 @@ namespace pelvavio.Controller.Batch
             _jobs.Items.Clear();
             _log.Items.Clear();
             foreach (BatchJob job in jobs)
-                _jobs.Items.Add(new ListViewItem(new[] { job.SourceFilename, job.State }) { Tag = job });
+            {
+                ListViewItem item = new ListViewItem(new string[] { job.SourceFilename, job.State });
+                item.Tag = job;
+                _jobs.Items.Add(item);
+            }
             _processor = new BatchProcessor();
             _processor.JobStateChanged += job => BeginInvoke((Action)delegate
             {

@@ -25,7 +25,9 @@ namespace pelvavio.Controller.Batch
 
         public Thread Start(BatchProcess process, List<BatchJob> jobs, CheckBox showLongFilename)
         {
-            Thread worker = new Thread(() => Run(process, jobs, showLongFilename)) { IsBackground = true, Name = "Batch" };
+            Thread worker = new Thread(() => Run(process, jobs, showLongFilename));
+            worker.IsBackground = true;
+            worker.Name = "Batch";
             worker.Start();
             return worker;
         }

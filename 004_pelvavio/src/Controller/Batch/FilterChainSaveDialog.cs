@@ -17,25 +17,50 @@ namespace pelvavio.Controller.Batch
     {
         public const string EXTENSION = ".xml";
 
-        private CheckedListBox _filters = new CheckedListBox { Location = new Point(12, 12), Size = new Size(296, 110), CheckOnClick = true, Name = "Filters" };
-        private TextBox _name = new TextBox { Location = new Point(110, 130), Width = 198, Name = "SaveAs" };
-        private TextBox _destination = new TextBox { Location = new Point(110, 158), Width = 170, Name = "Destination" };
+        private CheckedListBox _filters = new CheckedListBox();
+        private TextBox _name = new TextBox();
+        private TextBox _destination = new TextBox();
         private Filter[] _chain = new Filter[0];
 
         public FilterChainSaveDialog()
         {
+            _filters.Location = new Point(12, 12);
+            _filters.Size = new Size(296, 110);
+            _filters.CheckOnClick = true;
+            _filters.Name = "Filters";
+            _name.Location = new Point(110, 130);
+            _name.Width = 198;
+            _name.Name = "SaveAs";
+            _destination.Location = new Point(110, 158);
+            _destination.Width = 170;
+            _destination.Name = "Destination";
             Text = Language.Instance.getStringForId("@Application.Settings.SaveTitle");
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MinimizeBox = MaximizeBox = ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
             ClientSize = new Size(320, 226);
-            Button browse = new Button { Text = "...", Location = new Point(284, 157), Size = new Size(24, 22) };
+            Button browse = new Button();
+            browse.Text = "...";
+            browse.Location = new Point(284, 157);
+            browse.Size = new Size(24, 22);
             browse.Click += delegate { StandardFunctions.BrowseForFileOrDirectory(_destination, false, _destination.Text); };
-            Button ok = new Button { Text = Language.Instance.getStringForId("@Application.Generic.OK"), DialogResult = DialogResult.OK, Location = new Point(152, 192) };
-            Button cancel = new Button { Text = Language.Instance.getStringForId("@Application.Generic.Cancel"), DialogResult = DialogResult.Cancel, Location = new Point(234, 192) };
-            Controls.AddRange(new Control[] { _filters, _name, _destination, browse, ok, cancel,
-                new Label { Text = Language.Instance.getStringForId("@Application.Settings.SaveAs"), Location = new Point(12, 133), AutoSize = true },
-                new Label { Text = Language.Instance.getStringForId("@Application.Settings.Folder"), Location = new Point(12, 161), AutoSize = true } });
+            Button ok = new Button();
+            ok.Text = Language.Instance.getStringForId("@Application.Generic.OK");
+            ok.DialogResult = DialogResult.OK;
+            ok.Location = new Point(152, 192);
+            Button cancel = new Button();
+            cancel.Text = Language.Instance.getStringForId("@Application.Generic.Cancel");
+            cancel.DialogResult = DialogResult.Cancel;
+            cancel.Location = new Point(234, 192);
+            Label saveAs = new Label();
+            saveAs.Text = Language.Instance.getStringForId("@Application.Settings.SaveAs");
+            saveAs.Location = new Point(12, 133);
+            saveAs.AutoSize = true;
+            Label folder = new Label();
+            folder.Text = Language.Instance.getStringForId("@Application.Settings.Folder");
+            folder.Location = new Point(12, 161);
+            folder.AutoSize = true;
+            Controls.AddRange(new Control[] { _filters, _name, _destination, browse, ok, cancel, saveAs, folder });
             AcceptButton = ok;
             CancelButton = cancel;
         }

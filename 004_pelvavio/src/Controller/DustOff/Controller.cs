@@ -13,7 +13,9 @@ namespace pelvavio.Controller.DustOff
 
         public MainControl GetControl()
         {
-            return new MainControl { Name = Name };
+            MainControl control = new MainControl();
+            control.Name = Name;
+            return control;
         }
     }
 
@@ -24,12 +26,18 @@ namespace pelvavio.Controller.DustOff
     public class MainControl : Panel, IFilterControl
     {
         public Filter Filter;
-        private System.Windows.Forms.Label _path = new System.Windows.Forms.Label { Location = new Point(0, 26), Size = new Size(220, 16), Name = "Path" };
+        private System.Windows.Forms.Label _path = new System.Windows.Forms.Label();
 
         public MainControl()
         {
+            _path.Location = new Point(0, 26);
+            _path.Size = new Size(220, 16);
+            _path.Name = "Path";
             Size = new Size(220, 44);
-            System.Windows.Forms.Button choose = new System.Windows.Forms.Button { Text = Languages.Language.Instance.getStringForId("@Application.DustOff.Choose"), Size = new Size(160, 22), Name = "Choose" };
+            System.Windows.Forms.Button choose = new System.Windows.Forms.Button();
+            choose.Text = Languages.Language.Instance.getStringForId("@Application.DustOff.Choose");
+            choose.Size = new Size(160, 22);
+            choose.Name = "Choose";
             choose.Click += delegate
             {
                 using (OpenFileDialog dialog = new OpenFileDialog())

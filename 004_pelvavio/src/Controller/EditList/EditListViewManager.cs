@@ -22,12 +22,15 @@ namespace pelvavio.Controller.EditList
     /// </summary>
     public class EditListViewManager
     {
-        private Panel _list = new Panel { Dock = DockStyle.Fill, AutoScroll = true, Name = "EditList" };
+        private Panel _list = new Panel();
         private Photo _photo;
         private IEditListComponentWrapper _selected;
 
         public EditListViewManager(Control host)
         {
+            _list.Dock = DockStyle.Fill;
+            _list.AutoScroll = true;
+            _list.Name = "EditList";
             host.Controls.Add(_list);
         }
 
@@ -224,10 +227,19 @@ namespace pelvavio.Controller.EditList
             : base(viewManager, component)
         {
             Dock = DockStyle.Top;
-            _myControls = new ContentControl { Dock = DockStyle.Top, Height = 25, Text = component.Name };
+            _myControls = new ContentControl();
+            _myControls.Dock = DockStyle.Top;
+            _myControls.Height = 25;
+            _myControls.Text = component.Name;
             _myControls.Click += _myControls_Click;
-            _childrenControls = new ContentControl { Dock = DockStyle.Top, Height = 0 };
-            _checkBox = new CheckBox(true) { Location = new Point(4, 5), Size = new Size(16, 16), Checked = true, Name = "Enabled" };
+            _childrenControls = new ContentControl();
+            _childrenControls.Dock = DockStyle.Top;
+            _childrenControls.Height = 0;
+            _checkBox = new CheckBox(true);
+            _checkBox.Location = new Point(4, 5);
+            _checkBox.Size = new Size(16, 16);
+            _checkBox.Checked = true;
+            _checkBox.Name = "Enabled";
             _checkBox.Click += delegate
             {
                 IPMParameter parameter = new IPMParameter();
@@ -235,9 +247,14 @@ namespace pelvavio.Controller.EditList
                 parameter.Value.aInt = _checkBox.Checked ? 1 : 0;
                 component.Filter.setParameter(parameter);
             };
-            _twirl = new Twirler { Location = new Point(24, 5), Name = "Twirler" };
+            _twirl = new Twirler();
+            _twirl.Location = new Point(24, 5);
+            _twirl.Name = "Twirler";
             _twirl.twirlerStateChangedEvent += delegate { Rebuild(); };
-            _delete = new Button(s_deleteImages[0], s_deleteImages[1], s_deleteImages[2], s_deleteImages[3], false) { Size = new Size(16, 16), Anchor = AnchorStyles.Top | AnchorStyles.Right, Name = "Delete" };
+            _delete = new Button(s_deleteImages[0], s_deleteImages[1], s_deleteImages[2], s_deleteImages[3], false);
+            _delete.Size = new Size(16, 16);
+            _delete.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            _delete.Name = "Delete";
             _delete.Location = new Point(Width - 20, 5);
             _delete.Click += _myControls_Delete;
             _myControls.Controls.AddRange(new Control[] { _checkBox, _twirl, _delete });

@@ -55,7 +55,8 @@ namespace pelvavio.Controller.Factory
 
         public static T Build<T>(Filter filter, string layout) where T : FilterPanel, new()
         {
-            T panel = new T { Filter = filter };
+            T panel = new T();
+            panel.Filter = filter;
             panel.Size = Stack(panel, filter, LayoutParser.Parse(layout), new Point(Gap, Gap)) + new Size(Gap, Gap);
             panel.UpdateContent();
             return panel;

@@ -55,7 +55,9 @@ namespace pelvavio.Controller.Factory
             ControlTypes kind;
             if (!s_kinds.TryGetValue(element.Name, out kind))
                 return null;
-            ControlDummy dummy = new ControlDummy { ControlType = kind, Node = element };
+            ControlDummy dummy = new ControlDummy();
+            dummy.ControlType = kind;
+            dummy.Node = element;
             foreach (XmlAttribute attribute in element.Attributes)
                 dummy.Attributes[attribute.Name] = attribute.Value;
             if (!dummy.Attributes.ContainsKey("enabled"))

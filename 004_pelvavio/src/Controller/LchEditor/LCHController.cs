@@ -24,8 +24,14 @@ namespace pelvavio.Controller.LchEditor
         {
             HuePage page = new HuePage();
             page.Filter = _filter;
-            Panel control = new Panel { Name = Name, Size = new Size(page.Width, page.Height + 24) };
-            System.Windows.Forms.Button pick = new System.Windows.Forms.Button { Text = Languages.Language.Instance.getStringForId("@Application.Lch.Pick"), Location = new Point(4, page.Height), Size = new Size(80, 22), Name = "Pick" };
+            Panel control = new Panel();
+            control.Name = Name;
+            control.Size = new Size(page.Width, page.Height + 24);
+            System.Windows.Forms.Button pick = new System.Windows.Forms.Button();
+            pick.Text = Languages.Language.Instance.getStringForId("@Application.Lch.Pick");
+            pick.Location = new Point(4, page.Height);
+            pick.Size = new Size(80, 22);
+            pick.Name = "Pick";
             pick.Click += delegate
             {
                 PhotoView.PendingPick = (image, view, color) =>

@@ -9,11 +9,14 @@ namespace pelvavio.Controller.PhotoInfo
     /// </summary>
     public class PhotoInfoWindow : DialogWindowRight
     {
-        private System.Windows.Forms.Label _info = new System.Windows.Forms.Label { Dock = DockStyle.Top, Height = 36, Name = "Info" };
+        private System.Windows.Forms.Label _info = new System.Windows.Forms.Label();
 
         public PhotoInfoWindow(string dialogName)
             : base(dialogName, DialogWindowDockingPosition.Right, DialogWindowDisplayState.Expand, DialogWindowDockingState.Docking)
         {
+            _info.Dock = DockStyle.Top;
+            _info.Height = 36;
+            _info.Name = "Info";
             Size = new Size(306, 150);
             MinSize = Size;
             _collapsedSize = new Size(18, 150);

@@ -13,16 +13,22 @@ namespace pelvavio.Controller.PhotoInfo
     {
         public const int MaxWatchPoints = 4;
 
-        private System.Windows.Forms.Label _pointer = new System.Windows.Forms.Label { Dock = DockStyle.Top, Height = 18, Name = "Pointer" };
+        private System.Windows.Forms.Label _pointer = new System.Windows.Forms.Label();
         private System.Windows.Forms.Label[] _readouts = new System.Windows.Forms.Label[MaxWatchPoints];
         private List<Point> _points = new List<Point>();
         private Point? _pending;
 
         public WatchPointController(Control host)
         {
+            _pointer.Dock = DockStyle.Top;
+            _pointer.Height = 18;
+            _pointer.Name = "Pointer";
             for (int i = MaxWatchPoints - 1; i >= 0; i--)
             {
-                _readouts[i] = new System.Windows.Forms.Label { Dock = DockStyle.Top, Height = 16, Name = "WatchPoint" + i };
+                _readouts[i] = new System.Windows.Forms.Label();
+                _readouts[i].Dock = DockStyle.Top;
+                _readouts[i].Height = 16;
+                _readouts[i].Name = "WatchPoint" + i;
                 host.Controls.Add(_readouts[i]);
             }
             host.Controls.Add(_pointer);

@@ -192,25 +192,39 @@ namespace pelvavio.Controller.Preferences
         {
             components = new System.ComponentModel.Container();
             SuspendLayout();
-            _page = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true, FlowDirection = FlowDirection.TopDown, WrapContents = false };
+            _page = new FlowLayoutPanel();
+            _page.Dock = DockStyle.Fill;
+            _page.AutoScroll = true;
+            _page.FlowDirection = FlowDirection.TopDown;
+            _page.WrapContents = false;
             _cbSelectAll = Check("@Application.MetaData.SelectAll", _cbSelectAll_Click);
             _page.Controls.Add(_cbSelectAll);
 
-            _comboTagsLabel = new pelvavio.Windows.Forms.ComboBox { Width = 120 };
+            _comboTagsLabel = new pelvavio.Windows.Forms.ComboBox();
+            _comboTagsLabel.Width = 120;
             _comboTagsLabel.Items.AddRange(new object[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" });
-            _rsTagsRating = new NumericUpDown { Maximum = 5, Width = 50 };
-            _comboKeyword = new pelvavio.Windows.Forms.EditableComboBox { Width = 160 };
+            _rsTagsRating = new NumericUpDown();
+            _rsTagsRating.Maximum = 5;
+            _rsTagsRating.Width = 50;
+            _comboKeyword = new pelvavio.Windows.Forms.EditableComboBox();
+            _comboKeyword.Width = 160;
             _comboKeyword.TextChanged += _comboKeyword_TextChanged;
             _btnKeywordAdd = ListButton("@Application.MetaData.Add", _btnKeywordAdd_Click);
             _btnKeywordDelete = ListButton("@Application.MetaData.Delete", _btnKeywordDelete_Click);
-            _lbTagsKeyword = new pelvavio.Windows.Forms.ListBox { Width = 160, Height = 60 };
+            _lbTagsKeyword = new pelvavio.Windows.Forms.ListBox();
+            _lbTagsKeyword.Width = 160;
+            _lbTagsKeyword.Height = 60;
             _lbTagsKeyword.selectedItemChangeEvent += _lbTagsKeyword_selectedItemChangeEvent;
-            _comboCategorriesCategorries = new pelvavio.Windows.Forms.EditableComboBox { Width = 60 };
-            _comboCategorriesSub = new pelvavio.Windows.Forms.EditableComboBox { Width = 160 };
+            _comboCategorriesCategorries = new pelvavio.Windows.Forms.EditableComboBox();
+            _comboCategorriesCategorries.Width = 60;
+            _comboCategorriesSub = new pelvavio.Windows.Forms.EditableComboBox();
+            _comboCategorriesSub.Width = 160;
             _comboCategorriesSub.TextChanged += _comboCategorriesSub_TextChanged;
             _btnCategorriesSubAdd = ListButton("@Application.MetaData.Add", _btnCategorriesSubAdd_Click);
             _btnCategorriesSubDelete = ListButton("@Application.MetaData.Delete", _btnCategorriesSubDelete_Click);
-            _lbCategorriesSub = new pelvavio.Windows.Forms.ListBox { Width = 160, Height = 60 };
+            _lbCategorriesSub = new pelvavio.Windows.Forms.ListBox();
+            _lbCategorriesSub.Width = 160;
+            _lbCategorriesSub.Height = 60;
             _lbCategorriesSub.selectedItemChangeEvent += _lbCategorriesSub_selectedItemChangeEvent;
             _tbDescriptionDescription = Ascii(2000);
             _tbDescriptionTitle = Ascii(64);
@@ -297,14 +311,19 @@ namespace pelvavio.Controller.Preferences
 
         private pelvavio.Windows.Forms.CheckBox Check(string textId, EventHandler click)
         {
-            pelvavio.Windows.Forms.CheckBox check = new pelvavio.Windows.Forms.CheckBox { Text = Language.Instance.getStringForId(textId), AutoSize = true };
+            pelvavio.Windows.Forms.CheckBox check = new pelvavio.Windows.Forms.CheckBox();
+            check.Text = Language.Instance.getStringForId(textId);
+            check.AutoSize = true;
             check.Click += click;
             return check;
         }
 
         private System.Windows.Forms.Button ListButton(string textId, EventHandler click)
         {
-            System.Windows.Forms.Button button = new System.Windows.Forms.Button { Text = Language.Instance.getStringForId(textId), Enabled = false, AutoSize = true };
+            System.Windows.Forms.Button button = new System.Windows.Forms.Button();
+            button.Text = Language.Instance.getStringForId(textId);
+            button.Enabled = false;
+            button.AutoSize = true;
             button.Click += click;
             return button;
         }
@@ -312,15 +331,20 @@ namespace pelvavio.Controller.Preferences
         /// <summary>A field of ASCII characters, at most maxLength of them.</summary>
         private pelvavio.Windows.Forms.TextBox Ascii(int maxLength)
         {
-            pelvavio.Windows.Forms.TextBox box = new pelvavio.Windows.Forms.TextBox { MaxLength = maxLength, Width = 220 };
+            pelvavio.Windows.Forms.TextBox box = new pelvavio.Windows.Forms.TextBox();
+            box.MaxLength = maxLength;
+            box.Width = 220;
             box.TextChanged += Ascii_TextChanged;
             return box;
         }
 
         private static Control List(Control combo, Control add, Control delete, Control list)
         {
-            FlowLayoutPanel panel = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown };
-            FlowLayoutPanel line = new FlowLayoutPanel { AutoSize = true };
+            FlowLayoutPanel panel = new FlowLayoutPanel();
+            panel.AutoSize = true;
+            panel.FlowDirection = FlowDirection.TopDown;
+            FlowLayoutPanel line = new FlowLayoutPanel();
+            line.AutoSize = true;
             line.Controls.AddRange(new[] { combo, add, delete });
             panel.Controls.AddRange(new[] { line, list });
             return panel;
@@ -329,10 +353,16 @@ namespace pelvavio.Controller.Preferences
         /// <summary>A field's row: its checkbox, its label and the control holding its value.</summary>
         private pelvavio.Windows.Forms.CheckBox Row(string id, out pelvavio.Windows.Forms.Label label, Control value)
         {
-            pelvavio.Windows.Forms.CheckBox check = new pelvavio.Windows.Forms.CheckBox { Width = 20 };
+            pelvavio.Windows.Forms.CheckBox check = new pelvavio.Windows.Forms.CheckBox();
+            check.Width = 20;
             check.Click += _metaCheckbox_Click;
-            label = new pelvavio.Windows.Forms.Label { Text = Language.Instance.getStringForId("@Application.MetaData." + id), Width = 120 };
-            FlowLayoutPanel row = new FlowLayoutPanel { AutoSize = true, WrapContents = false, Margin = new Padding(16, 0, 0, 0) };
+            label = new pelvavio.Windows.Forms.Label();
+            label.Text = Language.Instance.getStringForId("@Application.MetaData." + id);
+            label.Width = 120;
+            FlowLayoutPanel row = new FlowLayoutPanel();
+            row.AutoSize = true;
+            row.WrapContents = false;
+            row.Margin = new Padding(16, 0, 0, 0);
             row.Controls.AddRange(new[] { check, label, value });
             _page.Controls.Add(row);
             return check;

@@ -12,12 +12,19 @@ namespace pelvavio.Controller.Preferences
     {
         public const string UNITS = "Preferences.General.DefaultUnits";
 
-        private RadioButton _imperial = new RadioButton { Name = "Imperial", AutoSize = true, Location = new Point(12, 12) };
-        private RadioButton _metric = new RadioButton { Name = "Metric", AutoSize = true, Location = new Point(12, 36) };
-        private MetaDataContent _metaData = new MetaDataContent { Dock = DockStyle.Fill };
+        private RadioButton _imperial = new RadioButton();
+        private RadioButton _metric = new RadioButton();
+        private MetaDataContent _metaData = new MetaDataContent();
 
         public PreferencesDialog()
         {
+            _imperial.Name = "Imperial";
+            _imperial.AutoSize = true;
+            _imperial.Location = new Point(12, 12);
+            _metric.Name = "Metric";
+            _metric.AutoSize = true;
+            _metric.Location = new Point(12, 36);
+            _metaData.Dock = DockStyle.Fill;
             Text = Language.Instance.getStringForId("@Application.Preferences.Title");
             StartPosition = FormStartPosition.CenterParent;
             ClientSize = new Size(460, 440);
@@ -26,15 +33,23 @@ namespace pelvavio.Controller.Preferences
             int units = Stickinator.getInstance().GetInteger(UNITS, Language.Instance.IsImperial ? 0 : 1);
             _imperial.Checked = units == 0;
             _metric.Checked = units != 0;
-            TabControl pages = new TabControl { Dock = DockStyle.Fill };
+            TabControl pages = new TabControl();
+            pages.Dock = DockStyle.Fill;
             TabPage general = new TabPage(Language.Instance.getStringForId("@Application.Preferences.General"));
             general.Controls.AddRange(new Control[] { _imperial, _metric });
             TabPage metaData = new TabPage(Language.Instance.getStringForId("@Application.Preferences.MetaData"));
             metaData.Controls.Add(_metaData);
             pages.TabPages.AddRange(new[] { general, metaData });
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
-            Button cancel = new Button { Text = Language.Instance.getStringForId("@Application.Generic.Cancel"), DialogResult = DialogResult.Cancel };
-            Button ok = new Button { Text = Language.Instance.getStringForId("@Application.Generic.OK"), Name = "OK" };
+            FlowLayoutPanel buttons = new FlowLayoutPanel();
+            buttons.Dock = DockStyle.Bottom;
+            buttons.FlowDirection = FlowDirection.RightToLeft;
+            buttons.Height = 34;
+            Button cancel = new Button();
+            cancel.Text = Language.Instance.getStringForId("@Application.Generic.Cancel");
+            cancel.DialogResult = DialogResult.Cancel;
+            Button ok = new Button();
+            ok.Text = Language.Instance.getStringForId("@Application.Generic.OK");
+            ok.Name = "OK";
             ok.Click += delegate { Accept(); };
             buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(pages);

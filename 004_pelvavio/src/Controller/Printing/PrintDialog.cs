@@ -12,11 +12,15 @@ namespace pelvavio.Controller.Printing
     /// </summary>
     class PrintDialog : pelvavio.Windows.Forms.Form
     {
-        private ComboBox _formats = new ComboBox { Name = "Formats", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(12, 12), Width = 260 };
+        private ComboBox _formats = new ComboBox();
         private Photo _photo;
 
         public PrintDialog(Photo photo)
         {
+            _formats.Name = "Formats";
+            _formats.DropDownStyle = ComboBoxStyle.DropDownList;
+            _formats.Location = new Point(12, 12);
+            _formats.Width = 260;
             _photo = photo;
             Text = Language.Instance.getStringForId("@Application.Printing.Title");
             FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -25,9 +29,15 @@ namespace pelvavio.Controller.Printing
             ClientSize = new Size(284, 80);
             _formats.Items.AddRange(Formats.AvailableFormats().ToArray());
             _formats.SelectedIndex = 0;
-            Button print = new Button { Text = Language.Instance.getStringForId("@Application.Printing.Print"), Location = new Point(116, 46), Name = "Print" };
+            Button print = new Button();
+            print.Text = Language.Instance.getStringForId("@Application.Printing.Print");
+            print.Location = new Point(116, 46);
+            print.Name = "Print";
             print.Click += delegate { Print(); };
-            Button close = new Button { Text = Language.Instance.getStringForId("@Application.Generic.Close"), DialogResult = DialogResult.Cancel, Location = new Point(198, 46) };
+            Button close = new Button();
+            close.Text = Language.Instance.getStringForId("@Application.Generic.Close");
+            close.DialogResult = DialogResult.Cancel;
+            close.Location = new Point(198, 46);
             Controls.AddRange(new Control[] { _formats, print, close });
             CancelButton = close;
         }
@@ -36,7 +46,8 @@ namespace pelvavio.Controller.Printing
         internal PrintDocument CreateDocument()
         {
             SizeF inches = ((PrintFormat)_formats.SelectedItem).Inches;
-            PrintDocument document = new PrintDocument { DocumentName = _photo.FileName };
+            PrintDocument document = new PrintDocument();
+            document.DocumentName = _photo.FileName;
             document.PrintPage += delegate(object sender, PrintPageEventArgs e)
             {
                 // Page units are hundredths of an inch.
@@ -56,8 +67,11 @@ namespace pelvavio.Controller.Printing
             if (PrinterSettings.InstalledPrinters.Count > 0)
                 document.Print();
             else
-                using (PrintPreviewDialog preview = new PrintPreviewDialog { Document = document })
+                using (PrintPreviewDialog preview = new PrintPreviewDialog())
+                {
+                    preview.Document = document;
                     preview.ShowDialog(this);
+                }
         }
     }
 }

@@ -63,7 +63,10 @@ namespace pelvavio.Windows.Forms
 			_header.Dock = DockStyle.Top;
 			_header.Height = HeaderHeight;
 			_header.BackColor = Color.FromArgb(32, 32, 32);
-			Label title = new Label { Text = name, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft };
+			Label title = new Label();
+			title.Text = name;
+			title.Dock = DockStyle.Fill;
+			title.TextAlign = ContentAlignment.MiddleLeft;
 			_expandButton.Dock = DockStyle.Left;
 			_expandButton.Width = HeaderHeight;
 			_expandButton.Height = HeaderHeight;
@@ -88,7 +91,10 @@ namespace pelvavio.Windows.Forms
 			Controls.Add(_dialogContent);
 			if (!noResizer)
 			{
-				Panel grip = new Panel { Dock = DockStyle.Bottom, Height = 6, Cursor = System.Windows.Forms.Cursors.SizeNWSE };
+				Panel grip = new Panel();
+				grip.Dock = DockStyle.Bottom;
+				grip.Height = 6;
+				grip.Cursor = System.Windows.Forms.Cursors.SizeNWSE;
 				grip.MouseDown += delegate(object sender, MouseEventArgs e) { _grabberOffset = new Point(e.X - grip.Width, e.Y - grip.Height); };
 				grip.MouseMove += delegate(object sender, MouseEventArgs e)
 				{

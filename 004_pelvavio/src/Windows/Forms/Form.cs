@@ -39,7 +39,11 @@ namespace pelvavio.Windows.Forms
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MinimizeBox = MaximizeBox = ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            Label message = new Label { Text = text, AutoSize = true, MaximumSize = new Size(400, 0), Location = new Point(12, 12) };
+            Label message = new Label();
+            message.Text = text;
+            message.AutoSize = true;
+            message.MaximumSize = new Size(400, 0);
+            message.Location = new Point(12, 12);
             Controls.Add(message);
             Size textSize = message.GetPreferredSize(new Size(400, 0));
             ClientSize = new Size(Math.Max(textSize.Width + 24, 260), textSize.Height + 64);
@@ -56,7 +60,9 @@ namespace pelvavio.Windows.Forms
             // Right-aligned under the text, the last result rightmost.
             for (int i = results.Length - 1; i >= 0; i--)
             {
-                Button button = new Button { Text = results[i].ToString(), DialogResult = results[i] };
+                Button button = new Button();
+                button.Text = results[i].ToString();
+                button.DialogResult = results[i];
                 button.Location = new Point(ClientSize.Width - 12 - (results.Length - i) * 84, ClientSize.Height - 36);
                 Controls.Add(button);
                 if (i == 0)

@@ -13,25 +13,37 @@ namespace pelvavio.Windows.IPMControls
     public class QuickFix
     {
         private static readonly string[] s_parts = { "brightness", "contrast", "saturation" };
-        private pelvavio.Windows.Forms.IPM.Histogram _histogram = new pelvavio.Windows.Forms.IPM.Histogram { Location = new Point(0, 0), Size = new Size(256, 64) };
+        private pelvavio.Windows.Forms.IPM.Histogram _histogram = new pelvavio.Windows.Forms.IPM.Histogram();
         private pelvavio.Windows.Forms.IPM.Slider[] _sliders = new pelvavio.Windows.Forms.IPM.Slider[s_parts.Length];
         private pelvavio.Windows.Forms.IPM.ComboBox _channel;
-        public readonly Panel QuickFixCtrl = new Panel { Size = new Size(260, 68 + 36 * 3 + 26) };
+        public readonly Panel QuickFixCtrl = new Panel();
 
         public QuickFix(Filter filter, bool multipleMode)
         {
+            _histogram.Location = new Point(0, 0);
+            _histogram.Size = new Size(256, 64);
+            QuickFixCtrl.Size = new Size(260, 68 + 36 * 3 + 26);
             _histogram.Filter = filter;
             QuickFixCtrl.Controls.Add(_histogram);
             for (int i = 0; i < s_parts.Length; i++)
             {
-                _sliders[i] = new pelvavio.Windows.Forms.IPM.Slider { Location = new Point(0, 68 + 36 * i), Width = 256, Minimum = -100, Maximum = 100, MinProposed = -100, MaxProposed = 100 };
+                _sliders[i] = new pelvavio.Windows.Forms.IPM.Slider();
+                _sliders[i].Location = new Point(0, 68 + 36 * i);
+                _sliders[i].Width = 256;
+                _sliders[i].Minimum = -100;
+                _sliders[i].Maximum = 100;
+                _sliders[i].MinProposed = -100;
+                _sliders[i].MaxProposed = 100;
                 _sliders[i].Text = Languages.Language.Instance.getStringForId("@Application.QuickFix." + s_parts[i]);
                 _sliders[i].Filter = filter;
                 QuickFixCtrl.Controls.Add(_sliders[i]);
             }
             if (multipleMode)
             {
-                _channel = new pelvavio.Windows.Forms.IPM.ComboBox { Location = new Point(0, 68 + 36 * 3), Width = 100, Filter = filter };
+                _channel = new pelvavio.Windows.Forms.IPM.ComboBox();
+                _channel.Location = new Point(0, 68 + 36 * 3);
+                _channel.Width = 100;
+                _channel.Filter = filter;
                 _channel.Items.AddRange(new object[] { "RGB", "R", "G", "B" });
                 QuickFixCtrl.Controls.Add(_channel);
             }

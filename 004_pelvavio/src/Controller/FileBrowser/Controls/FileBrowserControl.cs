@@ -20,11 +20,11 @@ namespace pelvavio.Controller.FileBrowser.Controls
     {
         private const string FAVORITES = "FileBrowser.Favorites";
 
-        private TextBox _folder = new TextBox { Dock = DockStyle.Fill, Name = "Folder" };
-        private FavoritesTreeView _favorites = new FavoritesTreeView { Dock = DockStyle.Top, Height = 90, Name = "Favorites" };
-        private ComboBox _sort = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, Name = "Sort" };
-        private ListView _list = new ListView { Dock = DockStyle.Fill, Name = "Files" };
-        private ImageList _thumbnails = new ImageList { ImageSize = new Size(FileBrowserController.ThumbnailSize, FileBrowserController.ThumbnailSize), ColorDepth = ColorDepth.Depth32Bit };
+        private TextBox _folder = new TextBox();
+        private FavoritesTreeView _favorites = new FavoritesTreeView();
+        private ComboBox _sort = new ComboBox();
+        private ListView _list = new ListView();
+        private ImageList _thumbnails = new ImageList();
 
         // The nine orders of the sort choice, in its order.
         private static readonly ListViewComparer[] s_comparers =
@@ -36,6 +36,18 @@ namespace pelvavio.Controller.FileBrowser.Controls
 
         public FileBrowserControl()
         {
+            _folder.Dock = DockStyle.Fill;
+            _folder.Name = "Folder";
+            _favorites.Dock = DockStyle.Top;
+            _favorites.Height = 90;
+            _favorites.Name = "Favorites";
+            _sort.Dock = DockStyle.Top;
+            _sort.DropDownStyle = ComboBoxStyle.DropDownList;
+            _sort.Name = "Sort";
+            _list.Dock = DockStyle.Fill;
+            _list.Name = "Files";
+            _thumbnails.ImageSize = new Size(FileBrowserController.ThumbnailSize, FileBrowserController.ThumbnailSize);
+            _thumbnails.ColorDepth = ColorDepth.Depth32Bit;
             Dock = DockStyle.Fill;
             ImageList folders = new ImageList();
             folders.Images.Add(ImageContainer.Instance[ImageEnum.dir_folder_simple]);
@@ -62,9 +74,15 @@ namespace pelvavio.Controller.FileBrowser.Controls
             _list.DoubleClick += delegate { ApplicationManager.getInstance().ParseArgs(_list.SelectedItems.Cast<ListViewItem>().Select(i => i.FullName).ToArray()); };
 
             _folder.KeyDown += delegate(object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Enter) ShowFolder(_folder.Text); };
-            Button add = new Button { Text = "+", Dock = DockStyle.Right, Width = 24, Name = "AddFavorite" };
+            Button add = new Button();
+            add.Text = "+";
+            add.Dock = DockStyle.Right;
+            add.Width = 24;
+            add.Name = "AddFavorite";
             add.Click += delegate { _favorites.AddPath(_folder.Text); SaveFavorites(); };
-            Panel folderRow = new Panel { Dock = DockStyle.Top, Height = 22 };
+            Panel folderRow = new Panel();
+            folderRow.Dock = DockStyle.Top;
+            folderRow.Height = 22;
             folderRow.Controls.Add(_folder);
             folderRow.Controls.Add(add);
 
@@ -117,7 +135,9 @@ namespace pelvavio.Controller.FileBrowser.Controls
             item.FileSize = file.Length;
             item.LastModified = file.LastWriteTime;
             item.FileExtensionType = file.Extension.TrimStart('.').ToLowerInvariant();
-            item.ImageProperty = new ImageProperties { Width = picture.getBitmap().Width, Height = picture.getBitmap().Height };
+            item.ImageProperty = new ImageProperties();
+            item.ImageProperty.Width = picture.getBitmap().Width;
+            item.ImageProperty.Height = picture.getBitmap().Height;
             int rating = picture.getRating();
             item.Rating = rating > 0 ? (Rating)rating : Rating.Without;
             try

@@ -325,7 +325,7 @@ namespace pelvavio.Windows.Forms.IPM
 
 		public TabControl(int pages) : this(null, pages) { }
 
-		public TabControl(pelvavio.Windows.Forms.RadioButton[] buttons, Size size) : this(new Panel { Size = size }, buttons.Length)
+		public TabControl(pelvavio.Windows.Forms.RadioButton[] buttons, Size size) : this(SizedPanel(size), buttons.Length)
 		{
 			for (int i = 0; i < buttons.Length; i++)
 			{
@@ -340,6 +340,13 @@ namespace pelvavio.Windows.Forms.IPM
 			twirler.twirlerStateChangedEvent += delegate(object sender, bool open) { SelectPage(open ? 0 : -1); };
 		}
 
+		private static Panel SizedPanel(Size size)
+		{
+			Panel panel = new Panel();
+			panel.Size = size;
+			return panel;
+		}
+
 		private TabControl(Control selector, int pages)
 		{
 			_selector = selector;
@@ -350,7 +357,9 @@ namespace pelvavio.Windows.Forms.IPM
 			}
 			for (int i = 0; i < pages; i++)
 			{
-				Panel page = new Panel { Location = new Point(0, SelectorHeight), Visible = false };
+				Panel page = new Panel();
+				page.Location = new Point(0, SelectorHeight);
+				page.Visible = false;
 				Pages.Add(page);
 				Controls.Add(page);
 			}
@@ -448,16 +457,22 @@ namespace pelvavio.Windows.Forms.IPM
 		public event EventHandler ShowColorPicker;
 		public event EventHandler StartEyeDropper;
 		public event EventHandler EndEyeDropper;
-		private Panel _swatch = new Panel { Size = new Size(40, 18), BorderStyle = BorderStyle.FixedSingle, BackColor = Color.Gray };
+		private Panel _swatch = new Panel();
 
 		public ColorPicker(bool eyedropper)
 		{
+			_swatch.Size = new Size(40, 18);
+			_swatch.BorderStyle = BorderStyle.FixedSingle;
+			_swatch.BackColor = Color.Gray;
 			Size = new Size(eyedropper ? 64 : 40, 20);
 			_swatch.Click += delegate { if (ShowColorPicker != null) ShowColorPicker(this, EventArgs.Empty); };
 			Controls.Add(_swatch);
 			if (eyedropper)
 			{
-				pelvavio.Windows.Forms.Button dropper = new pelvavio.Windows.Forms.Button { Location = new Point(44, 0), Size = new Size(18, 18), Name = "Eyedropper" };
+				pelvavio.Windows.Forms.Button dropper = new pelvavio.Windows.Forms.Button();
+				dropper.Location = new Point(44, 0);
+				dropper.Size = new Size(18, 18);
+				dropper.Name = "Eyedropper";
 				dropper.Click += delegate { if (StartEyeDropper != null) StartEyeDropper(this, EventArgs.Empty); };
 				Controls.Add(dropper);
 			}

@@ -17,7 +17,11 @@ namespace pelvavio.Windows.Forms.LchEditor
 
         public static LchColor FromColor(Color color)
         {
-            return new LchColor { l = color.GetBrightness(), c = color.GetSaturation(), h = color.GetHue() / 360.0 };
+            LchColor lch = new LchColor();
+            lch.l = color.GetBrightness();
+            lch.c = color.GetSaturation();
+            lch.h = color.GetHue() / 360.0;
+            return lch;
         }
     }
 
@@ -29,13 +33,13 @@ namespace pelvavio.Windows.Forms.LchEditor
     public class LchBasePage : UserControl
     {
         protected bool _init;
-        protected pelvavio.Windows.Forms.CheckBox _exclude = new pelvavio.Windows.Forms.CheckBox { Text = "Exclude", Location = new Point(4, 176) };
-        protected pelvavio.Windows.Forms.Slider _pointWidthSlider = new pelvavio.Windows.Forms.Slider { Location = new Point(4, 200), Width = 256 };
-        protected Panel _spectrum = new DoubleBufferedPanel { Location = new Point(4, 4), Size = new Size(256, 121), BorderStyle = BorderStyle.FixedSingle };
-        protected pelvavio.Windows.Forms.IPM.Slider _slider = new pelvavio.Windows.Forms.IPM.Slider { Location = new Point(4, 130), Width = 180 };
-        protected pelvavio.Windows.Forms.ComboBox _angle = new pelvavio.Windows.Forms.ComboBox { Location = new Point(190, 134), Width = 70, Name = "Angle" };
-        private System.Windows.Forms.Label _input = new System.Windows.Forms.Label { Location = new Point(4, 162), Size = new Size(120, 14), Name = "Input" };
-        private System.Windows.Forms.Label _output = new System.Windows.Forms.Label { Location = new Point(130, 162), Size = new Size(130, 14), Name = "Output" };
+        protected pelvavio.Windows.Forms.CheckBox _exclude = new pelvavio.Windows.Forms.CheckBox();
+        protected pelvavio.Windows.Forms.Slider _pointWidthSlider = new pelvavio.Windows.Forms.Slider();
+        protected Panel _spectrum = new DoubleBufferedPanel();
+        protected pelvavio.Windows.Forms.IPM.Slider _slider = new pelvavio.Windows.Forms.IPM.Slider();
+        protected pelvavio.Windows.Forms.ComboBox _angle = new pelvavio.Windows.Forms.ComboBox();
+        private System.Windows.Forms.Label _input = new System.Windows.Forms.Label();
+        private System.Windows.Forms.Label _output = new System.Windows.Forms.Label();
         private List<PointF> _curve = new List<PointF> { new PointF(0, 0.5f), new PointF(1, 0.5f) };
         private Filter _filter;
 
@@ -48,6 +52,24 @@ namespace pelvavio.Windows.Forms.LchEditor
 
         public LchBasePage()
         {
+            _exclude.Text = "Exclude";
+            _exclude.Location = new Point(4, 176);
+            _pointWidthSlider.Location = new Point(4, 200);
+            _pointWidthSlider.Width = 256;
+            _spectrum.Location = new Point(4, 4);
+            _spectrum.Size = new Size(256, 121);
+            _spectrum.BorderStyle = BorderStyle.FixedSingle;
+            _slider.Location = new Point(4, 130);
+            _slider.Width = 180;
+            _angle.Location = new Point(190, 134);
+            _angle.Width = 70;
+            _angle.Name = "Angle";
+            _input.Location = new Point(4, 162);
+            _input.Size = new Size(120, 14);
+            _input.Name = "Input";
+            _output.Location = new Point(130, 162);
+            _output.Size = new Size(130, 14);
+            _output.Name = "Output";
             Size = new Size(264, 226);
             _angle.Items.AddRange(new object[] { "\u00b160\u00b0", "\u00b1120\u00b0", "\u00b1180\u00b0" });
             _angle.SelectedIndex = 0;
