@@ -30,8 +30,17 @@ namespace pelvavio.Controller
 
         public void Control_StartDropper(object sender, EventArgs e)
         {
-            ColorPicker picker = (ColorPicker)sender;
-            PhotoView.PendingPick = (image, view, color) => { picker.SetColor(color); picker.EndDropper(); };
+            _dropperPicker = (ColorPicker)sender;
+            PhotoView.PendingPick = new Action<System.Drawing.Point, System.Drawing.Point, System.Drawing.Color>(Dropper_Picked);
+        }
+
+        // The picker whose eyedropper waits for a click on the photo.
+        private ColorPicker _dropperPicker;
+
+        private void Dropper_Picked(System.Drawing.Point image, System.Drawing.Point view, System.Drawing.Color color)
+        {
+            _dropperPicker.SetColor(color);
+            _dropperPicker.EndDropper();
         }
 
         public void Control_EndDropper(object sender, EventArgs e)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ImagesCPP;
@@ -35,6 +34,8 @@ namespace pelvavio.Controller
         private PictureBox _birdsEyePicture = new PictureBox();
         private ToolStripMenuItem _windowMenu;
         private ToolStripMenuItem _loadSettings;
+        private ToolStripMenuItem _undo;
+        private ToolStripMenuItem _redo;
 
         public MainWindow()
         {
@@ -48,43 +49,43 @@ namespace pelvavio.Controller
             _tabs.Dock = DockStyle.Fill;
             new PhotoController(_tabs);
 
-            _loadSettings = Menu("@Application.Menu.File.LoadSettings");
-            ToolStripMenuItem file = Menu("@Application.Menu.File",
-                Item("@Application.Menu.File.Open", delegate { OpenFiles(); }, Keys.Control | Keys.O),
-                Item("@Application.Menu.File.SaveAs", delegate { SaveAs(); }, Keys.Control | Keys.Shift | Keys.S),
+            _loadSettings = DropDownMenu("@Application.Menu.File.LoadSettings");
+            ToolStripMenuItem file = DropDownMenu("@Application.Menu.File",
+                Item("@Application.Menu.File.Open", new EventHandler(Open_Click), Keys.Control | Keys.O),
+                Item("@Application.Menu.File.SaveAs", new EventHandler(SaveAs_Click), Keys.Control | Keys.Shift | Keys.S),
                 _loadSettings,
-                Item("@Application.Menu.File.SaveSettings", delegate { SaveSettings(); }, Keys.None),
-                Item("@Application.Menu.File.Batch", delegate { new Batch.BatchDialog().Show(this); }, Keys.Control | Keys.B),
-                Item("@Application.Menu.File.Print", delegate { Print(); }, Keys.Control | Keys.P),
-                Item("@Application.Menu.File.Exit", delegate { Close(); }, Keys.None));
+                Item("@Application.Menu.File.SaveSettings", new EventHandler(SaveSettings_Click), Keys.None),
+                Item("@Application.Menu.File.Batch", new EventHandler(Batch_Click), Keys.Control | Keys.B),
+                Item("@Application.Menu.File.Print", new EventHandler(Print_Click), Keys.Control | Keys.P),
+                Item("@Application.Menu.File.Exit", new EventHandler(Exit_Click), Keys.None));
             UpdateLoadSettings();
-            _registerItem = Item("@Application.Menu.Help.Register", delegate { Register(); }, Keys.None);
-            ToolStripMenuItem help = Menu("@Application.Menu.Help",
-                Item("@Application.Menu.Help.About", delegate { ShowAbout(); }, Keys.None), _registerItem);
-            ToolStripMenuItem undo = Item("@Application.Menu.Edit.Undo", UndoManager.MakeUndo, Keys.Control | Keys.Z);
-            ToolStripMenuItem redo = Item("@Application.Menu.Edit.Redo", UndoManager.MakeRedo, Keys.Control | Keys.Y);
-            ToolStripMenuItem edit = Menu("@Application.Menu.Edit", undo, redo,
-                Item("@Application.Menu.Edit.Copy", delegate { CopyToClipboard(); }, Keys.Control | Keys.C),
-                Item("@Application.Menu.Edit.Preferences", delegate { new Preferences.PreferencesDialog().ShowDialog(this); }, Keys.None));
-            edit.DropDownOpening += delegate { undo.Enabled = UndoManager.CanUndo; redo.Enabled = UndoManager.CanRedo; };
-            ToolStripMenuItem adjust = Menu("@Application.Menu.Adjust");
+            _registerItem = Item("@Application.Menu.Help.Register", new EventHandler(Register_Click), Keys.None);
+            ToolStripMenuItem help = DropDownMenu("@Application.Menu.Help",
+                Item("@Application.Menu.Help.About", new EventHandler(About_Click), Keys.None), _registerItem);
+            _undo = Item("@Application.Menu.Edit.Undo", new EventHandler(UndoManager.MakeUndo), Keys.Control | Keys.Z);
+            _redo = Item("@Application.Menu.Edit.Redo", new EventHandler(UndoManager.MakeRedo), Keys.Control | Keys.Y);
+            ToolStripMenuItem edit = DropDownMenu("@Application.Menu.Edit", _undo, _redo,
+                Item("@Application.Menu.Edit.Copy", new EventHandler(Copy_Click), Keys.Control | Keys.C),
+                Item("@Application.Menu.Edit.Preferences", new EventHandler(Preferences_Click), Keys.None));
+            edit.DropDownOpening += new EventHandler(Edit_DropDownOpening);
+            ToolStripMenuItem adjust = DropDownMenu("@Application.Menu.Adjust");
             foreach (string name in ApplicationManager.getInstance().getEngine().getFilterNames())
             {
-                string filter = name;
-                adjust.DropDownItems.Add(new ToolStripMenuItem(name.Replace("&", "&&"), null, delegate { AddFilter(filter); }));
+                ToolStripMenuItem item = new ToolStripMenuItem(name.Replace("&", "&&"), null, new EventHandler(Adjust_Click));
+                item.Tag = name;
+                adjust.DropDownItems.Add(item);
             }
-            Toolbars.ToolbarManager tools = ApplicationManager.getInstance().getToolbarManager();
-            ToolStripMenuItem tool = Menu("@Application.Menu.Tools",
-                Item("@Application.Menu.Tools.DirectSelect", delegate { tools.RegisterTool(new Toolbars.Tools.DirectSelectTool(), 1); }, Keys.None),
-                Item("@Application.Menu.Tools.BlackPoint", MenuControllerHandle.RegisterBlackPointHandle, Keys.None),
-                Item("@Application.Menu.Tools.WhitePoint", MenuControllerHandle.RegisterWhitePointHandle, Keys.None),
-                Item("@Application.Menu.Tools.NeutralPoint", MenuControllerHandle.RegisterNeutralPointHandle, Keys.None),
-                Item("@Application.Menu.Tools.ColorPoint", delegate(object sender, EventArgs e) { MenuControllerHandle.RegisterAdjustColorHandle(sender, e); }, Keys.None),
-                Item("@Application.Menu.Tools.RedEyePoint", MenuControllerHandle.RegisterRedeyeHandle, Keys.None),
-                Item("@Application.Menu.Tools.SelectionPoint", delegate(object sender, EventArgs e) { MenuControllerHandle.RegisterSelectionHandle(sender, e); }, Keys.None),
-                Item("@Application.Menu.Tools.ResetPoint", MenuControllerHandle.ResetCurrentHandle, Keys.None),
-                Item("@Application.Menu.Tools.WatchPoint", delegate { tools.RegisterTool(new Toolbars.Tools.WatchPointTool(), 1); }, Keys.None));
-            _windowMenu = Menu("@Application.Menu.Window");
+            ToolStripMenuItem tool = DropDownMenu("@Application.Menu.Tools",
+                Item("@Application.Menu.Tools.DirectSelect", new EventHandler(DirectSelect_Click), Keys.None),
+                Item("@Application.Menu.Tools.BlackPoint", new EventHandler(MenuControllerHandle.RegisterBlackPointHandle), Keys.None),
+                Item("@Application.Menu.Tools.WhitePoint", new EventHandler(MenuControllerHandle.RegisterWhitePointHandle), Keys.None),
+                Item("@Application.Menu.Tools.NeutralPoint", new EventHandler(MenuControllerHandle.RegisterNeutralPointHandle), Keys.None),
+                Item("@Application.Menu.Tools.ColorPoint", new EventHandler(ColorPoint_Click), Keys.None),
+                Item("@Application.Menu.Tools.RedEyePoint", new EventHandler(MenuControllerHandle.RegisterRedeyeHandle), Keys.None),
+                Item("@Application.Menu.Tools.SelectionPoint", new EventHandler(SelectionPoint_Click), Keys.None),
+                Item("@Application.Menu.Tools.ResetPoint", new EventHandler(MenuControllerHandle.ResetCurrentHandle), Keys.None),
+                Item("@Application.Menu.Tools.WatchPoint", new EventHandler(WatchPoint_Click), Keys.None));
+            _windowMenu = DropDownMenu("@Application.Menu.Window");
             _menu.Items.AddRange(new ToolStripItem[] { file, edit, adjust, tool, _windowMenu, help });
 
             Panel photoArea = new Panel();
@@ -95,10 +96,92 @@ namespace pelvavio.Controller
             MainMenuStrip = _menu;
 
             AllowDrop = true;
-            DragEnter += MainWindowDragnDropManager.DragEnter;
-            DragOver += MainWindowDragnDropManager.DragOver;
-            DragLeave += MainWindowDragnDropManager.DragLeave;
-            DragDrop += MainWindowDragnDropManager.DragDrop;
+            DragEnter += new DragEventHandler(MainWindowDragnDropManager.DragEnter);
+            DragOver += new DragEventHandler(MainWindowDragnDropManager.DragOver);
+            DragLeave += new EventHandler(MainWindowDragnDropManager.DragLeave);
+            DragDrop += new DragEventHandler(MainWindowDragnDropManager.DragDrop);
+        }
+
+        private void Open_Click(object sender, EventArgs e)
+        {
+            OpenFiles();
+        }
+
+        private void SaveAs_Click(object sender, EventArgs e)
+        {
+            SaveAs();
+        }
+
+        private void SaveSettings_Click(object sender, EventArgs e)
+        {
+            SaveSettings();
+        }
+
+        private void Batch_Click(object sender, EventArgs e)
+        {
+            new Batch.BatchDialog().Show(this);
+        }
+
+        private void Print_Click(object sender, EventArgs e)
+        {
+            Print();
+        }
+
+        private void Exit_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void Register_Click(object sender, EventArgs e)
+        {
+            Register();
+        }
+
+        private void About_Click(object sender, EventArgs e)
+        {
+            ShowAbout();
+        }
+
+        private void Copy_Click(object sender, EventArgs e)
+        {
+            CopyToClipboard();
+        }
+
+        private void Preferences_Click(object sender, EventArgs e)
+        {
+            new Preferences.PreferencesDialog().ShowDialog(this);
+        }
+
+        private void Edit_DropDownOpening(object sender, EventArgs e)
+        {
+            _undo.Enabled = UndoManager.CanUndo;
+            _redo.Enabled = UndoManager.CanRedo;
+        }
+
+        // Each Adjust item carries its filter's name.
+        private void Adjust_Click(object sender, EventArgs e)
+        {
+            AddFilter((string)((ToolStripMenuItem)sender).Tag);
+        }
+
+        private void DirectSelect_Click(object sender, EventArgs e)
+        {
+            ApplicationManager.getInstance().getToolbarManager().RegisterTool(new Toolbars.Tools.DirectSelectTool(), 1);
+        }
+
+        private void ColorPoint_Click(object sender, EventArgs e)
+        {
+            MenuControllerHandle.RegisterAdjustColorHandle(sender, e);
+        }
+
+        private void SelectionPoint_Click(object sender, EventArgs e)
+        {
+            MenuControllerHandle.RegisterSelectionHandle(sender, e);
+        }
+
+        private void WatchPoint_Click(object sender, EventArgs e)
+        {
+            ApplicationManager.getInstance().getToolbarManager().RegisterTool(new Toolbars.Tools.WatchPointTool(), 1);
         }
 
         internal EditListWindow EditListWindow { get { return _editList; } }
@@ -122,19 +205,37 @@ namespace pelvavio.Controller
             _birdsEye.AddControl(_birdsEyePicture);
             foreach (DialogWindow panel in Panels)
             {
-                DialogWindow shown = panel;
                 ToolStripMenuItem item = new ToolStripMenuItem(panel.Text);
                 item.Checked = true;
-                item.Click += delegate { shown.Visible = item.Checked = !shown.Visible; };
+                item.Tag = panel;
+                item.Click += new EventHandler(WindowItem_Click);
                 _windowMenu.DropDownItems.Add(item);
                 panel.Show(this);
-                panel.LocationChanged += delegate { UpdatePhotoArea(); };
-                panel.SizeChanged += delegate { UpdatePhotoArea(); };
-                panel.VisibleChanged += delegate { UpdatePhotoArea(); };
+                panel.LocationChanged += new EventHandler(Panel_Changed);
+                panel.SizeChanged += new EventHandler(Panel_Changed);
+                panel.VisibleChanged += new EventHandler(Panel_Changed);
             }
             PlacePanels(true);
-            Move += delegate { PlacePanels(false); };
-            Resize += delegate { PlacePanels(false); };
+            Move += new EventHandler(MainWindow_MoveOrResize);
+            Resize += new EventHandler(MainWindow_MoveOrResize);
+        }
+
+        // Each Window item carries its panel: a click shows or hides it.
+        private void WindowItem_Click(object sender, EventArgs e)
+        {
+            ToolStripMenuItem item = (ToolStripMenuItem)sender;
+            DialogWindow panel = (DialogWindow)item.Tag;
+            panel.Visible = item.Checked = !panel.Visible;
+        }
+
+        private void Panel_Changed(object sender, EventArgs e)
+        {
+            UpdatePhotoArea();
+        }
+
+        private void MainWindow_MoveOrResize(object sender, EventArgs e)
+        {
+            PlacePanels(false);
         }
 
         /// <summary>The file browser against the inner left edge, the others stacked on the right.</summary>
@@ -161,7 +262,10 @@ namespace pelvavio.Controller
         /// <summary>The types Save As offers: the formats the engine writes, NEF only for a raw picture.</summary>
         internal static string SaveAsFilter(Photo photo)
         {
-            string filter = string.Join("|", Batch.FileFormat.Writable.Select(f => f.Name + " (*" + f.Extension + ")|*" + f.Extension));
+            List<string> types = new List<string>();
+            foreach (Batch.FileFormat format in Batch.FileFormat.Writable)
+                types.Add(format.Name + " (*" + format.Extension + ")|*" + format.Extension);
+            string filter = string.Join("|", types.ToArray());
             if (StandardFunctions.CheckCurrentPictureIsRaw(photo.FilterChain))
                 filter += "|NEF (*.nef)|*.nef";
             return filter;
@@ -246,10 +350,17 @@ namespace pelvavio.Controller
             _loadSettings.DropDownItems.Clear();
             foreach (Stickinator.BatchSettings setting in Stickinator.getInstance().BatchSetting)
             {
-                string file = setting.Value;
-                _loadSettings.DropDownItems.Add(new ToolStripMenuItem(Path.GetFileNameWithoutExtension(file), null, delegate { LoadSettings(file); }));
+                ToolStripMenuItem item = new ToolStripMenuItem(Path.GetFileNameWithoutExtension(setting.Value), null, new EventHandler(LoadSettings_Click));
+                item.Tag = setting.Value;
+                _loadSettings.DropDownItems.Add(item);
             }
             _loadSettings.Enabled = _loadSettings.DropDownItems.Count > 0;
+        }
+
+        // Each Load Settings item carries its settings file.
+        private void LoadSettings_Click(object sender, EventArgs e)
+        {
+            LoadSettings((string)((ToolStripMenuItem)sender).Tag);
         }
 
         /// <summary>Saves filters of the active photo's chain, the selected entry's ticked.</summary>
@@ -298,7 +409,10 @@ namespace pelvavio.Controller
         private void UpdatePhotoArea()
         {
             int left = _fileBrowser.Visible && _fileBrowser.IsDocked ? _fileBrowser.Width : 0;
-            int right = Panels.Where(p => p != _fileBrowser && p.Visible && p.IsDocked).Select(p => p.Width).DefaultIfEmpty(0).Max();
+            int right = 0;
+            foreach (DialogWindow panel in Panels)
+                if (panel != _fileBrowser && panel.Visible && panel.IsDocked)
+                    right = Math.Max(right, panel.Width);
             _tabs.Parent.Padding = new Padding(left, 0, right, 0);
         }
 
@@ -319,7 +433,7 @@ namespace pelvavio.Controller
             _birdsEyePicture.Image = thumbnail;
         }
 
-        internal static ToolStripMenuItem Menu(string id, params ToolStripItem[] items)
+        internal static ToolStripMenuItem DropDownMenu(string id, params ToolStripItem[] items)
         {
             ToolStripMenuItem menu = new ToolStripMenuItem(Language.Instance.getStringForId(id));
             menu.DropDownItems.AddRange(items);
@@ -390,9 +504,11 @@ namespace pelvavio.Controller
                         _exchange = new List<string>();
                     else if (text == DATA_EXCHANGE_END)
                     {
-                        List<string> paths = _exchange ?? new List<string>();
+                        // An end without a begin opens nothing.
+                        List<string> paths = _exchange;
                         _exchange = null;
-                        ApplicationManager.getInstance().ParseArgs(paths.ToArray());
+                        if (paths != null)
+                            ApplicationManager.getInstance().ParseArgs(paths.ToArray());
                     }
                     else if (_exchange != null)
                         _exchange.Add(text);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
@@ -22,7 +23,12 @@ namespace pelvavio.Controller
         {
             s_instance = this;
             _tabs = tabs;
-            _tabs.SelectedIndexChanged += delegate { ActivatePhoto(GetActivePhoto()); };
+            _tabs.SelectedIndexChanged += new EventHandler(_tabs_SelectedIndexChanged);
+        }
+
+        private void _tabs_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            ActivatePhoto(GetActivePhoto());
         }
 
         public Photo OpenPhoto(string path)

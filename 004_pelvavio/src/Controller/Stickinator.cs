@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Xml.Linq;
 using Microsoft.Win32;
 
@@ -76,16 +75,21 @@ namespace pelvavio.Controller
         /// <summary>Forgets every value whose name starts with the prefix.</summary>
         public void RemoveValues(string prefix)
         {
-            foreach (string key in _values.Keys.Where(k => k.StartsWith(prefix)).ToList())
-                _values.Remove(key);
+            List<string> keys = new List<string>(_values.Keys);
+            foreach (string key in keys)
+                if (key.StartsWith(prefix))
+                    _values.Remove(key);
         }
 
         public void SaveDirectory()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(SettingsFile));
-            new XElement("settings",
-                _values.Select(v => new XElement("value", new XAttribute("name", v.Key), v.Value)),
-                BatchSetting.Select(b => new XElement("batchsetting", new XAttribute("enabled", b.Enabled), b.Value))).Save(SettingsFile);
+            XElement root = new XElement("settings");
+            foreach (KeyValuePair<string, string> value in _values)
+                root.Add(new XElement("value", new XAttribute("name", value.Key), value.Value));
+            foreach (BatchSettings setting in BatchSetting)
+                root.Add(new XElement("batchsetting", new XAttribute("enabled", setting.Enabled), setting.Value));
+            root.Save(SettingsFile);
         }
 
         /// <summary>null when the key or the value does not exist.</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using ImagesCPP;
@@ -25,15 +26,26 @@ namespace pelvavio.Controller
             Button open = new Button();
             open.Text = Language.Instance.getStringForId("@Application.Welcome.OpenImage");
             open.Bounds = new Rectangle(130, 164, 100, 24);
-            open.Click += delegate { Close(); ((MainWindow)ApplicationManager.getInstance().getMainWindow()).OpenFiles(); };
+            open.Click += new EventHandler(open_Click);
             Button close = new Button();
             close.Text = Language.Instance.getStringForId("@Application.Generic.Close");
             close.DialogResult = DialogResult.Cancel;
             close.Bounds = new Rectangle(236, 164, 74, 24);
-            close.Click += delegate { Close(); };
+            close.Click += new EventHandler(close_Click);
             Controls.Add(open);
             Controls.Add(close);
             CancelButton = close;
+        }
+
+        private void open_Click(object sender, EventArgs e)
+        {
+            Close();
+            ((MainWindow)ApplicationManager.getInstance().getMainWindow()).OpenFiles();
+        }
+
+        private void close_Click(object sender, EventArgs e)
+        {
+            Close();
         }
     }
 }

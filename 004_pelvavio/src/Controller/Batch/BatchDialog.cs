@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using Languages;
 
@@ -77,8 +76,9 @@ namespace pelvavio.Controller.Batch
             _rename.Text = Language.Instance.getStringForId("@Application.Batch.Rename");
             _longNames.Text = Language.Instance.getStringForId("@Application.Batch.LongNames");
             _settings.Items.Add(Language.Instance.getStringForId("@Application.Batch.None"));
-            foreach (Stickinator.BatchSettings setting in Stickinator.getInstance().BatchSetting.Where(b => b.Enabled))
-                _settings.Items.Add(setting.Value);
+            foreach (Stickinator.BatchSettings setting in Stickinator.getInstance().BatchSetting)
+                if (setting.Enabled)
+                    _settings.Items.Add(setting.Value);
             _settings.SelectedIndex = 0;
             _connector.Items.AddRange(new object[] { "_", "-", "' '", "" });
             _connector.SelectedIndex = 0;
@@ -103,15 +103,26 @@ namespace pelvavio.Controller.Batch
             Button start = new Button();
             start.Text = Language.Instance.getStringForId("@Application.Batch.Start");
             start.Name = "Start";
-            start.Click += delegate { Start(); };
+            start.Click += new EventHandler(Start_Click);
             Button cancel = new Button();
             cancel.Text = Language.Instance.getStringForId("@Application.Generic.Cancel");
             cancel.Name = "Cancel";
-            cancel.Click += delegate { if (_processor != null) _processor.Cancel(); };
+            cancel.Click += new EventHandler(Cancel_Click);
             rows.Controls.Add(Row("@Application.Batch.Format", _format, _longNames, start, cancel));
             rows.Controls.Add(_jobs);
             rows.Controls.Add(_log);
             Controls.Add(rows);
+        }
+
+        private void Start_Click(object sender, EventArgs e)
+        {
+            Start();
+        }
+
+        private void Cancel_Click(object sender, EventArgs e)
+        {
+            if (_processor != null)
+                _processor.Cancel();
         }
 
         private static FlowLayoutPanel Row(string labelId, params Control[] controls)
@@ -136,8 +147,16 @@ namespace pelvavio.Controller.Batch
             Button browse = new Button();
             browse.Text = "...";
             browse.Width = 28;
-            browse.Click += delegate { StandardFunctions.BrowseForFileOrDirectory(box, false, box.Text); };
+            browse.Tag = box;
+            browse.Click += new EventHandler(Browse_Click);
             return browse;
+        }
+
+        // Each browse button carries the box it fills.
+        private static void Browse_Click(object sender, EventArgs e)
+        {
+            TextBox box = (TextBox)((Button)sender).Tag;
+            StandardFunctions.BrowseForFileOrDirectory(box, false, box.Text);
         }
 
         /// <summary>The batch as the dialog describes it.</summary>
@@ -175,14 +194,32 @@ namespace pelvavio.Controller.Batch
                 _jobs.Items.Add(item);
             }
             _processor = new BatchProcessor();
-            _processor.JobStateChanged += job => BeginInvoke((Action)delegate
-            {
-                foreach (ListViewItem item in _jobs.Items)
-                    if (item.Tag == job)
-                        item.SubItems[1].Text = job.State;
-            });
-            _processor.Logged += line => BeginInvoke((Action)delegate { _log.Items.Add(line); });
+            _processor.JobStateChanged += new Action<BatchJob>(Processor_JobStateChanged);
+            _processor.Logged += new Action<LogContent>(Processor_Logged);
             _processor.Start(process, jobs, _longNames);
+        }
+
+        // The processor reports on its worker thread; the dialog shows it on its own.
+        private void Processor_JobStateChanged(BatchJob job)
+        {
+            BeginInvoke(new Action<BatchJob>(ShowJobState), job);
+        }
+
+        private void ShowJobState(BatchJob job)
+        {
+            foreach (ListViewItem item in _jobs.Items)
+                if (item.Tag == job)
+                    item.SubItems[1].Text = job.State;
+        }
+
+        private void Processor_Logged(LogContent line)
+        {
+            BeginInvoke(new Action<LogContent>(AddLogLine), line);
+        }
+
+        private void AddLogLine(LogContent line)
+        {
+            _log.Items.Add(line);
         }
     }
 }

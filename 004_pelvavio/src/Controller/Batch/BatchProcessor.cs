@@ -23,13 +23,26 @@ namespace pelvavio.Controller.Batch
         /// <summary>Raised on the worker thread for each line of the log.</summary>
         public event Action<LogContent> Logged;
 
+        // What Start hands to the worker thread.
+        private BatchProcess _process;
+        private List<BatchJob> _jobs;
+        private CheckBox _showLongFilename;
+
         public Thread Start(BatchProcess process, List<BatchJob> jobs, CheckBox showLongFilename)
         {
-            Thread worker = new Thread(() => Run(process, jobs, showLongFilename));
+            _process = process;
+            _jobs = jobs;
+            _showLongFilename = showLongFilename;
+            Thread worker = new Thread(new ThreadStart(RunStarted));
             worker.IsBackground = true;
             worker.Name = "Batch";
             worker.Start();
             return worker;
+        }
+
+        private void RunStarted()
+        {
+            Run(_process, _jobs, _showLongFilename);
         }
 
         public void Cancel()
@@ -76,10 +89,17 @@ namespace pelvavio.Controller.Batch
                     job.State = JobStateFlag.canceled;
                     Raise(job);
                 }
-                catch (Exception ex) when (ex is EngineException || ex is IOException || ex is UnauthorizedAccessException)
+                catch (EngineException)
                 {
-                    job.State = JobStateFlag.failed;
-                    Raise(job);
+                    Failed(job);
+                }
+                catch (IOException)
+                {
+                    Failed(job);
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    Failed(job);
                 }
                 finally
                 {
@@ -99,6 +119,12 @@ namespace pelvavio.Controller.Batch
             if (_cancel)
                 throw new CancelCurrentJobException();
             job.State = state;
+            Raise(job);
+        }
+
+        private void Failed(BatchJob job)
+        {
+            job.State = JobStateFlag.failed;
             Raise(job);
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using Languages;
 using pelvavio.Editlist;
@@ -43,7 +42,7 @@ namespace pelvavio.Controller.Batch
             browse.Text = "...";
             browse.Location = new Point(284, 157);
             browse.Size = new Size(24, 22);
-            browse.Click += delegate { StandardFunctions.BrowseForFileOrDirectory(_destination, false, _destination.Text); };
+            browse.Click += new EventHandler(browse_Click);
             Button ok = new Button();
             ok.Text = Language.Instance.getStringForId("@Application.Generic.OK");
             ok.DialogResult = DialogResult.OK;
@@ -63,6 +62,11 @@ namespace pelvavio.Controller.Batch
             Controls.AddRange(new Control[] { _filters, _name, _destination, browse, ok, cancel, saveAs, folder });
             AcceptButton = ok;
             CancelButton = cancel;
+        }
+
+        private void browse_Click(object sender, EventArgs e)
+        {
+            StandardFunctions.BrowseForFileOrDirectory(_destination, false, _destination.Text);
         }
 
         /// <summary>Lists the chain's filters; the entry's filter is ticked.</summary>

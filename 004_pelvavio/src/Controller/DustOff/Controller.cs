@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using pelvavio.Interface;
@@ -38,14 +39,16 @@ namespace pelvavio.Controller.DustOff
             choose.Text = Languages.Language.Instance.getStringForId("@Application.DustOff.Choose");
             choose.Size = new Size(160, 22);
             choose.Name = "Choose";
-            choose.Click += delegate
-            {
-                using (OpenFileDialog dialog = new OpenFileDialog())
-                    if (dialog.ShowDialog() == DialogResult.OK)
-                        SetReference(dialog.FileName);
-            };
+            choose.Click += new EventHandler(choose_Click);
             Controls.Add(choose);
             Controls.Add(_path);
+        }
+
+        private void choose_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+                if (dialog.ShowDialog() == DialogResult.OK)
+                    SetReference(dialog.FileName);
         }
 
         public void SetReference(string path)

@@ -240,17 +240,11 @@ namespace pelvavio.Controller.EditList
             _checkBox.Size = new Size(16, 16);
             _checkBox.Checked = true;
             _checkBox.Name = "Enabled";
-            _checkBox.Click += delegate
-            {
-                IPMParameter parameter = new IPMParameter();
-                parameter.Name = ENABLED;
-                parameter.Value.aInt = _checkBox.Checked ? 1 : 0;
-                component.Filter.setParameter(parameter);
-            };
+            _checkBox.Click += new EventHandler(_checkBox_Click);
             _twirl = new Twirler();
             _twirl.Location = new Point(24, 5);
             _twirl.Name = "Twirler";
-            _twirl.twirlerStateChangedEvent += delegate { Rebuild(); };
+            _twirl.twirlerStateChangedEvent += new Twirler.TwirlerStateChangedEvent(_twirl_twirlerStateChangedEvent);
             _delete = new Button(s_deleteImages[0], s_deleteImages[1], s_deleteImages[2], s_deleteImages[3], false);
             _delete.Size = new Size(16, 16);
             _delete.Anchor = AnchorStyles.Top | AnchorStyles.Right;
@@ -262,10 +256,28 @@ namespace pelvavio.Controller.EditList
             Rebuild();
         }
 
+        private void _checkBox_Click(object sender, EventArgs e)
+        {
+            IPMParameter parameter = new IPMParameter();
+            parameter.Name = ENABLED;
+            parameter.Value.aInt = _checkBox.Checked ? 1 : 0;
+            ((EditListModelFilterWrapper)_component).Filter.setParameter(parameter);
+        }
+
+        private void _twirl_twirlerStateChangedEvent(object sender, bool open)
+        {
+            Rebuild();
+        }
+
         public override void Reload()
         {
             Filter filter = ((EditListModelFilterWrapper)_component).Filter;
-            _checkBox.Checked = !Array.Exists(filter.getParameters(), p => p.Name == ENABLED) || filter.getParameter(ENABLED).Value.aInt != 0;
+            // A filter without the parameter applies.
+            bool enabled = true;
+            foreach (IPMParameter parameter in filter.getParameters())
+                if (parameter.Name == ENABLED)
+                    enabled = parameter.Value.aInt != 0;
+            _checkBox.Checked = enabled;
             if (_panel != null)
                 _panel.UpdateContent();
             Repaint();

@@ -32,17 +32,26 @@ namespace pelvavio.Controller.LchEditor
             pick.Location = new Point(4, page.Height);
             pick.Size = new Size(80, 22);
             pick.Name = "Pick";
-            pick.Click += delegate
-            {
-                PhotoView.PendingPick = (image, view, color) =>
-                {
-                    if (Mode == pelvavio.Controller.Pipette.Mode.Color)
-                        page.HighLight(LchColor.FromColor(color));
-                };
-            };
+            pick.Tag = page;
+            pick.Click += new System.EventHandler(pick_Click);
             control.Controls.Add(page);
             control.Controls.Add(pick);
             return control;
+        }
+
+        // The page whose pick button was clicked last; the next click on the photo highlights there.
+        private HuePage _pickPage;
+
+        private void pick_Click(object sender, System.EventArgs e)
+        {
+            _pickPage = (HuePage)((Control)sender).Tag;
+            PhotoView.PendingPick = new System.Action<Point, Point, Color>(Picked);
+        }
+
+        private void Picked(Point image, Point view, Color color)
+        {
+            if (Mode == pelvavio.Controller.Pipette.Mode.Color)
+                _pickPage.HighLight(LchColor.FromColor(color));
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace pelvavio.Controller.PhotoInfo
@@ -72,7 +71,10 @@ namespace pelvavio.Controller.PhotoInfo
         public void Tool_ShowDialog()
         {
             UpdateReadouts();
-            MessageBox.Show(string.Join("\n", _points.Select(p => Readout(p))), Languages.Language.Instance.getStringForId("@Application.Panel.PhotoInfo"));
+            List<string> readouts = new List<string>();
+            foreach (Point point in _points)
+                readouts.Add(Readout(point));
+            MessageBox.Show(string.Join("\n", readouts.ToArray()), Languages.Language.Instance.getStringForId("@Application.Panel.PhotoInfo"));
         }
 
         public void UpdateReadouts()

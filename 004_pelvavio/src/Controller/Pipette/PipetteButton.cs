@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using pelvavio.Interface;
@@ -27,8 +28,13 @@ namespace pelvavio.Controller.Pipette
         {
             Size = button.Size;
             button.Location = Point.Empty;
-            button.Click += delegate { PhotoView.PendingPick = Picked; };
+            button.Click += new EventHandler(button_Click);
             Controls.Add(button);
+        }
+
+        private void button_Click(object sender, EventArgs e)
+        {
+            PhotoView.PendingPick = new Action<Point, Point, Color>(Picked);
         }
 
         private void Picked(Point image, Point view, Color color)

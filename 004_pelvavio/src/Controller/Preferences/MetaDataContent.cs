@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using Languages;
 
@@ -264,7 +263,8 @@ namespace pelvavio.Controller.Preferences
             _cbTagsKeyword = Row("TagsKeyword", out _lblTagsKeyword, List(_comboKeyword, _btnKeywordAdd, _btnKeywordDelete, _lbTagsKeyword));
             _cbDescriptionHeader = Check("@Application.MetaData.Description", _cbDescriptionHeader_Click);
             _page.Controls.Add(_cbDescriptionHeader);
-            _cbDescriptionDescription = Row("DescriptionDescription", out _, _tbDescriptionDescription);
+            pelvavio.Windows.Forms.Label descriptionLabel;
+            _cbDescriptionDescription = Row("DescriptionDescription", out descriptionLabel, _tbDescriptionDescription);
             _cbDescriptionTitle = Row("DescriptionTitle", out _lblDescriptionTitle, _tbDescriptionTitle);
             _cbDescriptionCopyright = Row("DescriptionCopyright", out _lblDescriptionCopyright, _tbDescriptionCopyright);
             _cbContactHeader = Check("@Application.MetaData.Contact", _cbContactHeader_Click);
@@ -372,7 +372,12 @@ namespace pelvavio.Controller.Preferences
         private static string ValueOf(Control control)
         {
             if (control is System.Windows.Forms.ListBox)
-                return string.Join("\n", ((System.Windows.Forms.ListBox)control).Items.Cast<object>());
+            {
+                List<string> items = new List<string>();
+                foreach (object item in ((System.Windows.Forms.ListBox)control).Items)
+                    items.Add(item.ToString());
+                return string.Join("\n", items.ToArray());
+            }
             if (control is NumericUpDown)
                 return ((NumericUpDown)control).Value.ToString();
             return control.Text;

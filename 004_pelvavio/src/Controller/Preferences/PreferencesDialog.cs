@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Languages;
@@ -50,11 +51,16 @@ namespace pelvavio.Controller.Preferences
             Button ok = new Button();
             ok.Text = Language.Instance.getStringForId("@Application.Generic.OK");
             ok.Name = "OK";
-            ok.Click += delegate { Accept(); };
+            ok.Click += new EventHandler(ok_Click);
             buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(pages);
             Controls.Add(buttons);
             CancelButton = cancel;
+        }
+
+        private void ok_Click(object sender, EventArgs e)
+        {
+            Accept();
         }
 
         /// <summary>Keeps the preferences and closes; a wrong date keeps the dialog open.</summary>

@@ -33,7 +33,7 @@ namespace pelvavio.Controller.Printing
             print.Text = Language.Instance.getStringForId("@Application.Printing.Print");
             print.Location = new Point(116, 46);
             print.Name = "Print";
-            print.Click += delegate { Print(); };
+            print.Click += new EventHandler(print_Click);
             Button close = new Button();
             close.Text = Language.Instance.getStringForId("@Application.Generic.Close");
             close.DialogResult = DialogResult.Cancel;
@@ -45,20 +45,27 @@ namespace pelvavio.Controller.Printing
         /// <summary>A document that prints the photo at the chosen size, centred on the page.</summary>
         internal PrintDocument CreateDocument()
         {
-            SizeF inches = ((PrintFormat)_formats.SelectedItem).Inches;
             PrintDocument document = new PrintDocument();
             document.DocumentName = _photo.FileName;
-            document.PrintPage += delegate(object sender, PrintPageEventArgs e)
-            {
-                // Page units are hundredths of an inch.
-                SizeF size = new SizeF(inches.Width * 100, inches.Height * 100);
-                Bitmap bitmap = _photo.Picture.getBitmap();
-                if ((bitmap.Width > bitmap.Height) != (size.Width > size.Height))
-                    size = new SizeF(size.Height, size.Width);
-                Rectangle page = e.MarginBounds;
-                e.Graphics.DrawImage(bitmap, page.Left + (page.Width - size.Width) / 2, page.Top + (page.Height - size.Height) / 2, size.Width, size.Height);
-            };
+            document.PrintPage += new PrintPageEventHandler(document_PrintPage);
             return document;
+        }
+
+        private void document_PrintPage(object sender, PrintPageEventArgs e)
+        {
+            SizeF inches = ((PrintFormat)_formats.SelectedItem).Inches;
+            // Page units are hundredths of an inch.
+            SizeF size = new SizeF(inches.Width * 100, inches.Height * 100);
+            Bitmap bitmap = _photo.Picture.getBitmap();
+            if ((bitmap.Width > bitmap.Height) != (size.Width > size.Height))
+                size = new SizeF(size.Height, size.Width);
+            Rectangle page = e.MarginBounds;
+            e.Graphics.DrawImage(bitmap, page.Left + (page.Width - size.Width) / 2, page.Top + (page.Height - size.Height) / 2, size.Width, size.Height);
+        }
+
+        private void print_Click(object sender, EventArgs e)
+        {
+            Print();
         }
 
         private void Print()

@@ -72,17 +72,17 @@ namespace pelvavio.Windows.Forms
 			_expandButton.Height = HeaderHeight;
 			_expandButton.SizeMode = PictureBoxSizeMode.CenterImage;
 			_expandButton.Name = "ExpandButton";
-			_expandButton.MouseEnter += delegate { _expandButton.Image = _current.getExpandIcon()[1]; };
-			_expandButton.MouseLeave += delegate { _expandButton.Image = _current.getExpandIcon()[0]; };
-			_expandButton.MouseDown += delegate { _expandButton.Image = _current.getExpandIcon()[2]; };
-			_expandButton.Click += delegate { UserExpanded = true; expandCollapseWindow(); };
+			_expandButton.MouseEnter += new EventHandler(_expandButton_MouseEnter);
+			_expandButton.MouseLeave += new EventHandler(_expandButton_MouseLeave);
+			_expandButton.MouseDown += new MouseEventHandler(_expandButton_MouseDown);
+			_expandButton.Click += new EventHandler(_expandButton_Click);
 			_dockButton.Dock = DockStyle.Right;
 			_dockButton.Width = HeaderHeight;
 			_dockButton.Height = HeaderHeight;
 			_dockButton.FlatStyle = FlatStyle.Flat;
 			_dockButton.Name = "DockButton";
-			_dockButton.Click += delegate { dockUndockWindow(); };
-			title.MouseDown += delegate(object sender, MouseEventArgs e) { if (e.Button == MouseButtons.Left) _current.moveWindow(); };
+			_dockButton.Click += new EventHandler(_dockButton_Click);
+			title.MouseDown += new MouseEventHandler(title_MouseDown);
 			_header.Controls.Add(title);
 			_header.Controls.Add(_expandButton);
 			_header.Controls.Add(_dockButton);
@@ -95,13 +95,9 @@ namespace pelvavio.Windows.Forms
 				grip.Dock = DockStyle.Bottom;
 				grip.Height = 6;
 				grip.Cursor = System.Windows.Forms.Cursors.SizeNWSE;
-				grip.MouseDown += delegate(object sender, MouseEventArgs e) { _grabberOffset = new Point(e.X - grip.Width, e.Y - grip.Height); };
-				grip.MouseMove += delegate(object sender, MouseEventArgs e)
-				{
-					if (e.Button == MouseButtons.Left)
-						resizeWindow(grip.PointToScreen(e.Location));
-				};
-				grip.MouseUp += delegate { EndResize(); };
+				grip.MouseDown += new MouseEventHandler(grip_MouseDown);
+				grip.MouseMove += new MouseEventHandler(grip_MouseMove);
+				grip.MouseUp += new MouseEventHandler(grip_MouseUp);
 				Controls.Add(grip);
 			}
 			Controls.Add(_header);
@@ -110,6 +106,55 @@ namespace pelvavio.Windows.Forms
 			createFloatingExpanded();
 			createDockingCollapsed();
 			createDockingExpanded();
+		}
+
+		private void _expandButton_MouseEnter(object sender, EventArgs e)
+		{
+			_expandButton.Image = _current.getExpandIcon()[1];
+		}
+
+		private void _expandButton_MouseLeave(object sender, EventArgs e)
+		{
+			_expandButton.Image = _current.getExpandIcon()[0];
+		}
+
+		private void _expandButton_MouseDown(object sender, MouseEventArgs e)
+		{
+			_expandButton.Image = _current.getExpandIcon()[2];
+		}
+
+		private void _expandButton_Click(object sender, EventArgs e)
+		{
+			UserExpanded = true;
+			expandCollapseWindow();
+		}
+
+		private void _dockButton_Click(object sender, EventArgs e)
+		{
+			dockUndockWindow();
+		}
+
+		private void title_MouseDown(object sender, MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left)
+				_current.moveWindow();
+		}
+
+		private void grip_MouseDown(object sender, MouseEventArgs e)
+		{
+			Control grip = (Control)sender;
+			_grabberOffset = new Point(e.X - grip.Width, e.Y - grip.Height);
+		}
+
+		private void grip_MouseMove(object sender, MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left)
+				resizeWindow(((Control)sender).PointToScreen(e.Location));
+		}
+
+		private void grip_MouseUp(object sender, MouseEventArgs e)
+		{
+			EndResize();
 		}
 
 		public abstract ScreenComponent ScreenComponent { get; }

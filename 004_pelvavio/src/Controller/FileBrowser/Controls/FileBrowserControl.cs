@@ -1,7 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using ImagesCPP;
 using Languages;
@@ -53,33 +53,26 @@ namespace pelvavio.Controller.FileBrowser.Controls
             folders.Images.Add(ImageContainer.Instance[ImageEnum.dir_folder_simple]);
             folders.Images.Add(ImageContainer.Instance[ImageEnum.dir_internal_disk]);
             _favorites.ImageList = folders;
-            _favorites.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { ShowFolder((string)e.Node.Tag); };
-            _favorites.PreviewKeyDown += delegate(object sender, PreviewKeyDownEventArgs e)
-            {
-                if (e.KeyCode == Keys.Delete && _favorites.SelectedNode != null)
-                {
-                    _favorites.Nodes.Remove(_favorites.SelectedNode);
-                    SaveFavorites();
-                }
-            };
+            _favorites.NodeMouseClick += new TreeNodeMouseClickEventHandler(_favorites_NodeMouseClick);
+            _favorites.PreviewKeyDown += new PreviewKeyDownEventHandler(_favorites_PreviewKeyDown);
             foreach (string path in Stickinator.getInstance().GetValue(FAVORITES).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
                 _favorites.AddPath(path);
 
             foreach (string id in new[] { "Name", "Date", "Size", "Type", "Rating", "ShootDate", "Status", "Label", "Extra" })
                 _sort.Items.Add(Language.Instance.getStringForId("@Application.FileBrowser.SortBy" + id));
-            _sort.SelectedIndexChanged += delegate { _list.ListViewItemSorter = s_comparers[_sort.SelectedIndex]; _list.Sort(); };
+            _sort.SelectedIndexChanged += new EventHandler(_sort_SelectedIndexChanged);
 
             _list.View = View.LargeIcon;
             _list.LargeImageList = _thumbnails;
-            _list.DoubleClick += delegate { ApplicationManager.getInstance().ParseArgs(_list.SelectedItems.Cast<ListViewItem>().Select(i => i.FullName).ToArray()); };
+            _list.DoubleClick += new EventHandler(_list_DoubleClick);
 
-            _folder.KeyDown += delegate(object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Enter) ShowFolder(_folder.Text); };
+            _folder.KeyDown += new KeyEventHandler(_folder_KeyDown);
             Button add = new Button();
             add.Text = "+";
             add.Dock = DockStyle.Right;
             add.Width = 24;
             add.Name = "AddFavorite";
-            add.Click += delegate { _favorites.AddPath(_folder.Text); SaveFavorites(); };
+            add.Click += new EventHandler(add_Click);
             Panel folderRow = new Panel();
             folderRow.Dock = DockStyle.Top;
             folderRow.Height = 22;
@@ -93,9 +86,52 @@ namespace pelvavio.Controller.FileBrowser.Controls
             _sort.SelectedIndex = 0;
         }
 
+        private void _favorites_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            ShowFolder((string)e.Node.Tag);
+        }
+
+        private void _favorites_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+        {
+            if (e.KeyCode == Keys.Delete && _favorites.SelectedNode != null)
+            {
+                _favorites.Nodes.Remove(_favorites.SelectedNode);
+                SaveFavorites();
+            }
+        }
+
+        private void _sort_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            _list.ListViewItemSorter = s_comparers[_sort.SelectedIndex];
+            _list.Sort();
+        }
+
+        private void _list_DoubleClick(object sender, EventArgs e)
+        {
+            List<string> paths = new List<string>();
+            foreach (ListViewItem item in _list.SelectedItems)
+                paths.Add(item.FullName);
+            ApplicationManager.getInstance().ParseArgs(paths.ToArray());
+        }
+
+        private void _folder_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+                ShowFolder(_folder.Text);
+        }
+
+        private void add_Click(object sender, EventArgs e)
+        {
+            _favorites.AddPath(_folder.Text);
+            SaveFavorites();
+        }
+
         private void SaveFavorites()
         {
-            Stickinator.getInstance().SetValue(FAVORITES, string.Join("\n", _favorites.Nodes.Cast<TreeNode>().Select(n => (string)n.Tag)));
+            List<string> paths = new List<string>();
+            foreach (TreeNode node in _favorites.Nodes)
+                paths.Add((string)node.Tag);
+            Stickinator.getInstance().SetValue(FAVORITES, string.Join("\n", paths.ToArray()));
             _favorites.UpdateNodes();
         }
 
@@ -152,7 +188,10 @@ namespace pelvavio.Controller.FileBrowser.Controls
             picture.erase();
             // Versions: the settings files saved under this photo's name.
             string name = Path.GetFileNameWithoutExtension(file.Name);
-            item.Versions = Stickinator.getInstance().BatchSetting.Count(b => Path.GetFileNameWithoutExtension(b.Value) == name);
+            item.Versions = 0;
+            foreach (Stickinator.BatchSettings setting in Stickinator.getInstance().BatchSetting)
+                if (Path.GetFileNameWithoutExtension(setting.Value) == name)
+                    item.Versions++;
             _thumbnails.Images.Add(file.FullName, FileBrowserController.GetThumbnail(file.FullName));
             item.ImageKey = file.FullName;
             return item;

@@ -46,7 +46,7 @@ namespace pelvavio.Controller.Toolbars.Tools
             if (s_contextMenu == null)
             {
                 s_contextMenu = new ContextMenuStrip();
-                s_contextMenu.Items.Add(Languages.Language.Instance.getStringForId("@Application.Menu.Tools.ResetPoint"), null, delegate(object sender, EventArgs e) { MenuControllerHandle.ResetCurrentHandle(sender, e); });
+                s_contextMenu.Items.Add(Languages.Language.Instance.getStringForId("@Application.Menu.Tools.ResetPoint"), null, new EventHandler(MenuControllerHandle.ResetCurrentHandle));
             }
             s_contextMenu.Show(prms.Photo.View, prms.Photo.View.ToView(prms.Position));
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using pelvavio.Interface;
 using pelvavio.Interface.Types;
@@ -46,17 +45,25 @@ namespace pelvavio.Windows.Forms.IPM
 		internal static void RemoveItem(Filter filter, string name, System.Collections.IList items, int index)
 		{
 			items.RemoveAt(index);
-			Write(filter, name + ".value", IPMParameterType.pARRAYSTRING, 0, 0, items.Cast<object>().Select(i => i.ToString()).ToArray(), null);
+			List<string> values = new List<string>();
+			foreach (object item in items)
+				values.Add(item.ToString());
+			Write(filter, name + ".value", IPMParameterType.pARRAYSTRING, 0, 0, values.ToArray(), null);
 		}
 
 		/// <summary>False when the filter holds no value of that name yet.</summary>
 		internal static bool TryRead(Filter filter, string name, out IPMParameter parameter)
 		{
 			parameter = default(IPMParameter);
-			if (filter == null || !filter.getParameters().Any(p => p.Name == name))
+			if (filter == null)
 				return false;
-			parameter = filter.getParameter(name);
-			return true;
+			foreach (IPMParameter held in filter.getParameters())
+				if (held.Name == name)
+				{
+					parameter = filter.getParameter(name);
+					return true;
+				}
+			return false;
 		}
 	}
 
@@ -316,7 +323,7 @@ namespace pelvavio.Windows.Forms.IPM
 
 		public TabControl(pelvavio.Windows.Forms.ComboBox combobox) : this(combobox, combobox.Items.Count)
 		{
-			combobox.SelectedIndexChanged += delegate { SelectPage(combobox.SelectedIndex); };
+			combobox.SelectedIndexChanged += new EventHandler(combobox_SelectedIndexChanged);
 			_updating = true;
 			if (combobox.Items.Count > 0)
 				combobox.SelectedIndex = 0;
@@ -329,15 +336,32 @@ namespace pelvavio.Windows.Forms.IPM
 		{
 			for (int i = 0; i < buttons.Length; i++)
 			{
-				int index = i;
-				buttons[i].CheckedChanged += delegate { if (buttons[index].Checked) SelectPage(index); };
+				buttons[i].CheckedChanged += new EventHandler(button_CheckedChanged);
 				_selector.Controls.Add(buttons[i]);
 			}
 		}
 
 		public TabControl(Twirler twirler) : this(twirler, 1)
 		{
-			twirler.twirlerStateChangedEvent += delegate(object sender, bool open) { SelectPage(open ? 0 : -1); };
+			twirler.twirlerStateChangedEvent += new Twirler.TwirlerStateChangedEvent(twirler_twirlerStateChangedEvent);
+		}
+
+		private void combobox_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			SelectPage(((System.Windows.Forms.ComboBox)sender).SelectedIndex);
+		}
+
+		// The buttons sit in the selector in the order of their pages.
+		private void button_CheckedChanged(object sender, EventArgs e)
+		{
+			System.Windows.Forms.RadioButton button = (System.Windows.Forms.RadioButton)sender;
+			if (button.Checked)
+				SelectPage(_selector.Controls.GetChildIndex(button));
+		}
+
+		private void twirler_twirlerStateChangedEvent(object sender, bool open)
+		{
+			SelectPage(open ? 0 : -1);
 		}
 
 		private static Panel SizedPanel(Size size)
@@ -465,7 +489,7 @@ namespace pelvavio.Windows.Forms.IPM
 			_swatch.BorderStyle = BorderStyle.FixedSingle;
 			_swatch.BackColor = Color.Gray;
 			Size = new Size(eyedropper ? 64 : 40, 20);
-			_swatch.Click += delegate { if (ShowColorPicker != null) ShowColorPicker(this, EventArgs.Empty); };
+			_swatch.Click += new EventHandler(_swatch_Click);
 			Controls.Add(_swatch);
 			if (eyedropper)
 			{
@@ -473,9 +497,21 @@ namespace pelvavio.Windows.Forms.IPM
 				dropper.Location = new Point(44, 0);
 				dropper.Size = new Size(18, 18);
 				dropper.Name = "Eyedropper";
-				dropper.Click += delegate { if (StartEyeDropper != null) StartEyeDropper(this, EventArgs.Empty); };
+				dropper.Click += new EventHandler(dropper_Click);
 				Controls.Add(dropper);
 			}
+		}
+
+		private void _swatch_Click(object sender, EventArgs e)
+		{
+			if (ShowColorPicker != null)
+				ShowColorPicker(this, EventArgs.Empty);
+		}
+
+		private void dropper_Click(object sender, EventArgs e)
+		{
+			if (StartEyeDropper != null)
+				StartEyeDropper(this, EventArgs.Empty);
 		}
 
 		public Color Color
@@ -544,7 +580,9 @@ namespace pelvavio.Windows.Forms.IPM
 			Pen[] pens = { Pens.Red, Pens.Blue };
 			for (int i = 0; i < Parameters.Length; i++)
 			{
-				double[] end = Parameters[i].Value.aVector ?? new double[] { i == 0 ? 0.5 : 1.0, i == 0 ? 0.5 : 1.0 };
+				double[] end = Parameters[i].Value.aVector;
+				if (end == null)
+					end = new double[] { i == 0 ? 0.5 : 1.0, i == 0 ? 0.5 : 1.0 };
 				int startX = i == 0 ? 0 : Width / 2;
 				e.Graphics.DrawLine(pens[i % 2], startX, Height - 1, (int)(end[0] * Width), (int)((1 - end[1]) * Height));
 			}
