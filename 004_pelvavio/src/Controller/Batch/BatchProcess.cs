@@ -100,7 +100,12 @@ namespace pelvavio.Controller.Batch
         public RenamingPattern RenameFilePattern
         {
             get { return _renameFilePattern; }
-            set { _renameFilePattern = value ?? new RenamingPattern(); }
+            set
+            {
+                if (value == null)
+                    value = new RenamingPattern();
+                _renameFilePattern = value;
+            }
         }
 
         /// <summary>A job for each loadable file of the source folder (and its subfolders), by name.</summary>

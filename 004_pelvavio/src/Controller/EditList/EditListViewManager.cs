@@ -231,7 +231,7 @@ namespace pelvavio.Controller.EditList
             _myControls.Dock = DockStyle.Top;
             _myControls.Height = 25;
             _myControls.Text = component.Name;
-            _myControls.Click += _myControls_Click;
+            _myControls.Click += new EventHandler(_myControls_Click);
             _childrenControls = new ContentControl();
             _childrenControls.Dock = DockStyle.Top;
             _childrenControls.Height = 0;
@@ -250,7 +250,7 @@ namespace pelvavio.Controller.EditList
             _delete.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             _delete.Name = "Delete";
             _delete.Location = new Point(Width - 20, 5);
-            _delete.Click += _myControls_Delete;
+            _delete.Click += new EventHandler(_myControls_Delete);
             _myControls.Controls.AddRange(new Control[] { _checkBox, _twirl, _delete });
             Controls.AddRange(new Control[] { _childrenControls, _myControls });
             Rebuild();

@@ -111,8 +111,13 @@ namespace pelvavio.Controller.Factory
         /// <summary>The tab's other controls above it, its pages filled in turn.</summary>
         private static Size PlaceTab(Control parent, Filter filter, ControlDummy tab, Control control, Point at)
         {
-            List<ControlDummy> pages = tab.Children.FindAll(c => c.ControlType == ControlTypes.TabPage);
-            List<ControlDummy> others = tab.Children.FindAll(c => c.ControlType != ControlTypes.TabPage);
+            List<ControlDummy> pages = new List<ControlDummy>();
+            List<ControlDummy> others = new List<ControlDummy>();
+            foreach (ControlDummy child in tab.Children)
+                if (child.ControlType == ControlTypes.TabPage)
+                    pages.Add(child);
+                else
+                    others.Add(child);
             Size above = others.Count == 0 ? Size.Empty : Stack(parent, filter, others, at) - new Size(at);
             control.Location = new Point(at.X, at.Y + (above.Height > 0 ? above.Height + Gap : 0));
             Size content = Size.Empty;
@@ -140,7 +145,9 @@ namespace pelvavio.Controller.Factory
         /// <summary>The size the control wants, from its factory's size helpers where there are some.</summary>
         private static Size NeededSize(Filter filter, ControlDummy element, Control control)
         {
-            string text = (string)element.Attributes["text"] ?? "";
+            string text = "";
+            if (element.Attributes["text"] != null)
+                text = (string)element.Attributes["text"];
             switch (element.ControlType)
             {
                 case ControlTypes.Label: return LabelFactory.getInstance().getNeededSize(text, FontTypes.Default);
@@ -150,36 +157,6 @@ namespace pelvavio.Controller.Factory
                 case ControlTypes.TextBoxType: return new Size(80, 20);
             }
             return control.Size;
-        }
-    }
-
-    /// <summary>Builds the slider of a &lt;slider&gt; element: its caption, unit and limits.</summary>
-    internal class SliderFactory : IControlFactory
-    {
-        private static SliderFactory _instance = new SliderFactory();
-
-        internal static SliderFactory getInstance()
-        {
-            return _instance;
-        }
-
-        public Control buildFromControlDummy(Filter filter, ControlDummy dummy)
-        {
-            if (dummy.ControlType != ControlTypes.Slider)
-                return null;
-            pelvavio.Windows.Forms.IPM.Slider slider = new pelvavio.Windows.Forms.IPM.Slider();
-            slider.Name = dummy.Name;
-            slider.Text = Languages.Language.Instance.getStringForId((string)dummy.Attributes["text"] ?? "");
-            slider.Unit = (string)dummy.Attributes["unit"] ?? "";
-            slider.Enabled = string.Compare((string)dummy.Attributes["enabled"], "true", true) == 0;
-            int limit;
-            if (int.TryParse((string)dummy.Attributes["minvalue"], out limit))
-                slider.Minimum = slider.MinProposed = limit;
-            if (int.TryParse((string)dummy.Attributes["maxvalue"], out limit))
-                slider.Maximum = slider.MaxProposed = limit;
-            // The filter is set last, so setting the limits writes nothing into it.
-            slider.Filter = filter;
-            return slider;
         }
     }
 }

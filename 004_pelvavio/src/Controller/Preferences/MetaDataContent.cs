@@ -207,24 +207,24 @@ namespace pelvavio.Controller.Preferences
             _rsTagsRating.Width = 50;
             _comboKeyword = new pelvavio.Windows.Forms.EditableComboBox();
             _comboKeyword.Width = 160;
-            _comboKeyword.TextChanged += _comboKeyword_TextChanged;
+            _comboKeyword.TextChanged += new EventHandler(_comboKeyword_TextChanged);
             _btnKeywordAdd = ListButton("@Application.MetaData.Add", _btnKeywordAdd_Click);
             _btnKeywordDelete = ListButton("@Application.MetaData.Delete", _btnKeywordDelete_Click);
             _lbTagsKeyword = new pelvavio.Windows.Forms.ListBox();
             _lbTagsKeyword.Width = 160;
             _lbTagsKeyword.Height = 60;
-            _lbTagsKeyword.selectedItemChangeEvent += _lbTagsKeyword_selectedItemChangeEvent;
+            _lbTagsKeyword.selectedItemChangeEvent += new pelvavio.Windows.Forms.ListBox.SelectedItemChangeEvent(_lbTagsKeyword_selectedItemChangeEvent);
             _comboCategorriesCategorries = new pelvavio.Windows.Forms.EditableComboBox();
             _comboCategorriesCategorries.Width = 60;
             _comboCategorriesSub = new pelvavio.Windows.Forms.EditableComboBox();
             _comboCategorriesSub.Width = 160;
-            _comboCategorriesSub.TextChanged += _comboCategorriesSub_TextChanged;
+            _comboCategorriesSub.TextChanged += new EventHandler(_comboCategorriesSub_TextChanged);
             _btnCategorriesSubAdd = ListButton("@Application.MetaData.Add", _btnCategorriesSubAdd_Click);
             _btnCategorriesSubDelete = ListButton("@Application.MetaData.Delete", _btnCategorriesSubDelete_Click);
             _lbCategorriesSub = new pelvavio.Windows.Forms.ListBox();
             _lbCategorriesSub.Width = 160;
             _lbCategorriesSub.Height = 60;
-            _lbCategorriesSub.selectedItemChangeEvent += _lbCategorriesSub_selectedItemChangeEvent;
+            _lbCategorriesSub.selectedItemChangeEvent += new pelvavio.Windows.Forms.ListBox.SelectedItemChangeEvent(_lbCategorriesSub_selectedItemChangeEvent);
             _tbDescriptionDescription = Ascii(2000);
             _tbDescriptionTitle = Ascii(64);
             _tbDescriptionCopyright = Ascii(128);
@@ -254,7 +254,7 @@ namespace pelvavio.Controller.Preferences
             _tbOriginProvider = Ascii(32);
             _tbOriginSource = Ascii(32);
             _tbOriginRights = Ascii(128);
-            _tbOriginDate.Enter += _tbOriginDate_Enter;
+            _tbOriginDate.Enter += new EventHandler(_tbOriginDate_Enter);
 
             _cbTagsHeader = Check("@Application.MetaData.Tags", _cbTagsHeader_Click);
             _page.Controls.Add(_cbTagsHeader);
@@ -334,7 +334,7 @@ namespace pelvavio.Controller.Preferences
             pelvavio.Windows.Forms.TextBox box = new pelvavio.Windows.Forms.TextBox();
             box.MaxLength = maxLength;
             box.Width = 220;
-            box.TextChanged += Ascii_TextChanged;
+            box.TextChanged += new EventHandler(Ascii_TextChanged);
             return box;
         }
 
@@ -355,7 +355,7 @@ namespace pelvavio.Controller.Preferences
         {
             pelvavio.Windows.Forms.CheckBox check = new pelvavio.Windows.Forms.CheckBox();
             check.Width = 20;
-            check.Click += _metaCheckbox_Click;
+            check.Click += new EventHandler(_metaCheckbox_Click);
             label = new pelvavio.Windows.Forms.Label();
             label.Text = Language.Instance.getStringForId("@Application.MetaData." + id);
             label.Width = 120;

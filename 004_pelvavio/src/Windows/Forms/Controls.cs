@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using ImagesCPP;
 
@@ -143,7 +142,9 @@ namespace pelvavio.Windows.Forms
 
 		public static int GetLargestStringWidth(string text, int width)
 		{
-			return Math.Max(width, TextRenderer.MeasureText(text ?? "", Control.DefaultFont).Width);
+			if (text == null)
+				text = "";
+			return Math.Max(width, TextRenderer.MeasureText(text, Control.DefaultFont).Width);
 		}
 
 		public string TooltipText
@@ -521,7 +522,9 @@ namespace pelvavio.Windows.Forms
 			if (source == null)
 				return;
 			int[] counts = Count(source, _channels);
-			int max = Math.Max(1, counts.Max());
+			int max = 1;
+			foreach (int count in counts)
+				max = Math.Max(max, count);
 			for (int level = 0; level < 256; level++)
 			{
 				int h = counts[level] * Height / max;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using pelvavio.Interface;
 using pelvavio.Interface.Types;
@@ -52,7 +51,7 @@ namespace pelvavio.Windows.Forms.LchEditor
 
         public LchBasePage()
         {
-            _exclude.Text = "Exclude";
+            _exclude.Text = Languages.Language.Instance.getStringForId("@Application.Lch.Exclude");
             _exclude.Location = new Point(4, 176);
             _pointWidthSlider.Location = new Point(4, 200);
             _pointWidthSlider.Width = 256;
@@ -75,8 +74,13 @@ namespace pelvavio.Windows.Forms.LchEditor
             _angle.SelectedIndex = 0;
             _slider.Minimum = _slider.MinProposed = -60;
             _slider.Maximum = _slider.MaxProposed = 60;
-            _spectrum.MouseDown += delegate(object sender, MouseEventArgs e) { SetCurvePoint(e.Location); };
+            _spectrum.MouseDown += new MouseEventHandler(_spectrum_MouseDown);
             Controls.AddRange(new Control[] { _spectrum, _slider, _angle, _input, _output, _exclude, _pointWidthSlider });
+        }
+
+        private void _spectrum_MouseDown(object sender, MouseEventArgs e)
+        {
+            SetCurvePoint(e.Location);
         }
 
         public Filter Filter
@@ -125,8 +129,15 @@ namespace pelvavio.Windows.Forms.LchEditor
         /// <summary>The curve's output at x, straight between its points.</summary>
         protected double GetCurveOutput(double x)
         {
-            PointF left = _curve.Last(p => p.X <= x || p == _curve[0]);
-            PointF right = _curve.First(p => p.X >= x || p == _curve[_curve.Count - 1]);
+            // The points lie sorted by input: left is the last at or before x, right the first at or after.
+            PointF left = _curve[0];
+            foreach (PointF p in _curve)
+                if (p.X <= x)
+                    left = p;
+            PointF right = _curve[_curve.Count - 1];
+            for (int i = _curve.Count - 1; i >= 0; i--)
+                if (_curve[i].X >= x)
+                    right = _curve[i];
             return right.X == left.X ? left.Y : left.Y + (right.Y - left.Y) * (x - left.X) / (right.X - left.X);
         }
 
@@ -134,19 +145,32 @@ namespace pelvavio.Windows.Forms.LchEditor
         private void SetCurvePoint(Point at)
         {
             PointF point = new PointF(NormalizeX(at.X), NormalizeY(_spectrum.ClientRectangle.Height - 1 - at.Y));
-            _curve.RemoveAll(p => Math.Abs(p.X - point.X) < 0.02f && p.X > 0 && p.X < 1);
+            for (int i = _curve.Count - 1; i >= 0; i--)
+                if (Math.Abs(_curve[i].X - point.X) < 0.02f && _curve[i].X > 0 && _curve[i].X < 1)
+                    _curve.RemoveAt(i);
             _curve.Add(point);
-            _curve.Sort((a, b) => a.X.CompareTo(b.X));
+            _curve.Sort(new Comparison<PointF>(CompareInput));
             if (_filter != null)
             {
                 IPMParameter parameter = new IPMParameter();
                 parameter.Name = Name + "curve";
                 parameter.Type = IPMParameterType.VECTOR;
-                parameter.Value.aVector = _curve.SelectMany(p => new double[] { p.X, p.Y }).ToArray();
+                List<double> values = new List<double>();
+                foreach (PointF p in _curve)
+                {
+                    values.Add(p.X);
+                    values.Add(p.Y);
+                }
+                parameter.Value.aVector = values.ToArray();
                 _filter.setParameter(parameter);
             }
             UpdateInputOutput(point);
             _spectrum.Refresh();
+        }
+
+        private static int CompareInput(PointF a, PointF b)
+        {
+            return a.X.CompareTo(b.X);
         }
 
         protected virtual void UpdateInputOutput(PointF pt)
@@ -162,7 +186,9 @@ namespace pelvavio.Windows.Forms.LchEditor
         protected void PaintSpectrum(Graphics g)
         {
             Rectangle r = _spectrum.ClientRectangle;
-            PointF[] points = _curve.Select(p => new PointF(p.X * (r.Width - 1), (1 - p.Y) * (r.Height - 1))).ToArray();
+            PointF[] points = new PointF[_curve.Count];
+            for (int i = 0; i < points.Length; i++)
+                points[i] = new PointF(_curve[i].X * (r.Width - 1), (1 - _curve[i].Y) * (r.Height - 1));
             g.DrawLines(Pens.White, points);
             if (HighlightedColor != null)
                 g.DrawLine(Pens.Yellow, (float)(HighlightedColor.h * (r.Width - 1)), 0, (float)(HighlightedColor.h * (r.Width - 1)), r.Height);
