@@ -60,6 +60,15 @@ namespace pelvavio.Tests
             Assert.False(continueEnabled);
             Assert.Equal(Languages.Language.Instance.getStringForId("@Application.Errors.WrongProductKey") + "11111-22222-33333-44444-55555", message);
             Assert.Equal(5, step);
+
+            // Without Purchase, a row wider than the picture is cropped at its right edge.
+            using (AboutWindow about = new AboutWindow("", "", "", 0))
+            {
+                Control exit = Find(about, "_btnExit");
+                exit.Text = new string('W', 60);
+                typeof(AboutWindow).GetMethod("positionButtonsWOPurchase", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(about, null);
+                Assert.Equal(600 - exit.Left, exit.BackgroundImage.Width);
+            }
         }
 
         [Fact]

@@ -463,17 +463,26 @@ namespace pelvavio
             Bitmap bkGrnd = this.BackgroundImage as Bitmap;
             if(bkGrnd == null)
                 return;
+            Rectangle background = new Rectangle(new Point(0,0), bkGrnd.Size);
 
             _btnContinue.Location = new Point(pxLoc, 295); // default button
 
-            Bitmap contBK = bkGrnd.Clone(new Rectangle(pxLoc,295, contWidth, 21), System.Drawing.Imaging.PixelFormat.Undefined);
+            Rectangle cont = Rectangle.Intersect(background, new Rectangle(pxLoc,295, contWidth, 21));
 
             _btnEnterKey.Location = new Point(pxLoc+(contWidth+8), 295);
-            Bitmap enterBK = bkGrnd.Clone(new Rectangle(pxLoc+(contWidth+8),295, enterWidth, 21), System.Drawing.Imaging.PixelFormat.Undefined);
+            Rectangle enter = Rectangle.Intersect(background, new Rectangle(pxLoc+(contWidth+8),295, enterWidth, 21));
 
 
             _btnExit.Location = new Point(pxLoc+(contWidth+8+enterWidth+8), 295);
-            Bitmap exitBK = bkGrnd.Clone(new Rectangle(pxLoc+(contWidth+8+enterWidth+8), 295, exitWidth, 21), System.Drawing.Imaging.PixelFormat.Undefined);
+            Rectangle exit = Rectangle.Intersect(background, new Rectangle(pxLoc+(contWidth+8+enterWidth+8), 295, exitWidth, 21));
+
+            // A row wider than the image is cropped at its edge, as in positionButtons. A button
+            // wholly outside it has nothing to crop, so layout stops there.
+            if(cont.Size.IsEmpty || enter.Size.IsEmpty || exit.Size.IsEmpty)
+                return;
+            Bitmap contBK = bkGrnd.Clone(cont, System.Drawing.Imaging.PixelFormat.Undefined);
+            Bitmap enterBK = bkGrnd.Clone(enter, System.Drawing.Imaging.PixelFormat.Undefined);
+            Bitmap exitBK = bkGrnd.Clone(exit, System.Drawing.Imaging.PixelFormat.Undefined);
                                                                                             
             // Sizes and backgrounds are applied only after all three crops have succeeded.
             _btnContinue.Size = new Size(contWidth, 21);

@@ -36,7 +36,9 @@ namespace pelvavio
 		    	ControlStyles.OptimizedDoubleBuffer, true);
 
 		    // The font is static, so each new button replaces it for every instance and the last
-		    // DPI factor wins. At factor 1.5 it is 15 pt.
+		    // DPI factor wins. At factor 1.5 it is 15 pt. The replaced font is released.
+		    if (_font != null)
+		        _font.Dispose();
 		    _font = new Font("Arial", dpiCorrection * 10);
 
 		    Assembly myAssembly = Assembly.GetExecutingAssembly();

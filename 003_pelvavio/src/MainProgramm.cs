@@ -168,10 +168,14 @@ namespace pelvavio
 	        		// dialogs.
 	        		ApplicationManager am = ApplicationManager.getInstance();
 					if(am == null)
+					{
+						s_Mutex.ReleaseMutex();
 						return;
+					}
 					
 					CommandLineParser.ParseCommandLineArgs(args);
 					ApplicationManager.DisposeInstance();
+					s_Mutex.ReleaseMutex();
 	        	}
         	}
         }
@@ -211,7 +215,7 @@ namespace pelvavio
 					if (!noErr)
 						Console.WriteLine("Error with code " + Kernel32.GetLastError());   
 				}
-				else if (osVersion.Minor == 1) //Win7 
+				else if (osVersion.Minor >= 1) //Win7 and later
 				{
 					Shell32.DragAcceptFiles(hWnd, true);
 					User32.PCHANGEFILTERSTRUCT pcfs = new User32.PCHANGEFILTERSTRUCT();
