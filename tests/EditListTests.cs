@@ -38,7 +38,6 @@ namespace pelvavio.Tests
 
             OpacityControl row = view.Controls.OfType<OpacityControl>().Single();
             FilterPanelTests.Raise(FilterPanelTests.Find<pelvavio.Windows.Forms.Twirler>(row), "OnClick", EventArgs.Empty);
-            row = view.Controls.OfType<OpacityControl>().Single();
             OpacityGui mixer = FilterPanelTests.Find<OpacityGui>(row);
             IPM.TabControl tabs = FilterPanelTests.Find<IPM.TabControl>(mixer);
             Assert.IsType<IPM.ComboBox>(tabs.Selector);
@@ -47,6 +46,10 @@ namespace pelvavio.Tests
             FilterPanelTests.Find<IPM.Slider>(tabs.Pages[0], "pelvavio.Opacity1").Value = 60;
             Assert.Equal(1, filter.getParameter("pelvavio.OpacityOn").Value.aInt);
             Assert.Equal(60, filter.getParameter("pelvavio.Opacity1").Value.aInt);
+            // Closed again, the row lets the mixer go and shrinks to its header.
+            FilterPanelTests.Raise(FilterPanelTests.Find<pelvavio.Windows.Forms.Twirler>(row), "OnClick", EventArgs.Empty);
+            Assert.Empty(FilterPanelTests.All(row).OfType<OpacityGui>());
+            Assert.Equal(25, row.Height);
 
             MenuItem(main, "Edit", "Undo").PerformClick();
             Assert.Equal(0, filter.getParameter("pelvavio.Opacity1").Value.aInt);

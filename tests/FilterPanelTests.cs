@@ -196,6 +196,12 @@ namespace pelvavio.Tests
             text = (TextBox)TextBoxFactory.getInstance().buildFromControlDummy(null, Dummy(ControlTypes.TextBoxType, "readonly", "true"));
             Assert.True(text.ReadOnly);
             Assert.Equal(Color.FromArgb(75, 75, 75), text.ForeColor);
+            // Built from an element: its own name, and enabled "true" leaves readonly as given.
+            System.Xml.XmlDocument layout = new System.Xml.XmlDocument();
+            layout.LoadXml("<textbox name=\"caption\" enabled=\"true\" readonly=\"true\"/>");
+            text = (TextBox)TextBoxFactory.getInstance().buildControl(layout.DocumentElement);
+            Assert.Equal("caption", text.Name);
+            Assert.True(text.ReadOnly);
         }
 
         [Fact]

@@ -77,7 +77,7 @@ namespace pelvavio.Tests
             string folder = TestFiles.Folder();
             string input = TestFiles.Picture(folder, "in.png");
             string output = Path.Combine(folder, "out.jpg");
-            CommandLineParser.ParseCommandLineArgs(new[] { "-cl", "-i", input, "-o", output });
+            Assert.True(CommandLineParser.ParseCommandLineArgs(new[] { "-cl", "-i", input, "-o", output }));
             using (Image written = Image.FromFile(output))
                 Assert.Equal(ImageFormat.Jpeg, written.RawFormat);
 
@@ -93,7 +93,7 @@ namespace pelvavio.Tests
                 Assert.Equal(ImageFormat.Bmp, written.RawFormat);
 
             string missing = Path.Combine(folder, "none.png");
-            CommandLineParser.ParseCommandLineArgs(new[] { "-cl", "-i", Path.Combine(folder, "absent.png"), "-o", missing });
+            Assert.False(CommandLineParser.ParseCommandLineArgs(new[] { "-cl", "-i", Path.Combine(folder, "absent.png"), "-o", missing }));
             Assert.False(File.Exists(missing));
         }
 
@@ -153,7 +153,7 @@ namespace pelvavio.Tests
         [Theory]
         [InlineData(8 + 32, DragDropEffects.Link, DragDropEffects.Move)]
         [InlineData(4, DragDropEffects.Copy, DragDropEffects.None)]
-        [InlineData(8, DragDropEffects.Copy, DragDropEffects.Move)]
+        [InlineData(8, DragDropEffects.Copy, DragDropEffects.Copy)]
         [InlineData(0, DragDropEffects.Move, DragDropEffects.Move)]
         public void DragEnterEffectFollowsTheKeys(int keyState, DragDropEffects allowed, DragDropEffects expected)
         {

@@ -119,10 +119,11 @@ namespace pelvavio.Controller
 				// unreadable file.
 				if (profileFilename != "")
 				{
-					FileStream fileStream = File.OpenRead(profileFilename);
-					array = new byte[fileStream.Length];
-					fileStream.Read(array, 0, (int)fileStream.Length);
-					fileStream.Close();
+					using (FileStream fileStream = File.OpenRead(profileFilename))
+					{
+						array = new byte[fileStream.Length];
+						fileStream.Read(array, 0, (int)fileStream.Length);
+					}
 				}
 				else
 				{

@@ -74,7 +74,8 @@ namespace pelvavio.Controller
                 }
             }
             // Nothing is processed unless both input and output were given, yet the method still
-            // returns true.
+            // returns true. Only a failed load or save returns false.
+            bool succeeded = true;
             if((inputFile != "") && (outputFile != ""))
             {
                 PoorMansProfiler profiler = new PoorMansProfiler();
@@ -103,11 +104,12 @@ namespace pelvavio.Controller
 						filterChain = ApplicationManager.getInstance().getEngine().createFilterChain(false);
                         filterChain.setPicture(picture,true);
                     }
-                    // Any failure while loading or saving is swallowed silently.
+                    // Any failure while loading or saving is reported by the result alone.
                     savePicture = filterChain.createSavePicture(CompleteFileName(outputFile),false);
                     savePicture.save();
                 }
                 catch {
+                    succeeded = false;
                 }
                 finally
                 {
@@ -128,7 +130,7 @@ namespace pelvavio.Controller
                 }
                 profiler.stop();
             }
-            return(true);
+            return(succeeded);
         }
 	}
 }

@@ -31,7 +31,7 @@ namespace pelvavio.Controller
                 if(can_load_files)
                 {
                     // KeyState bits are 4 for Shift, 8 for Ctrl and 32 for Alt; every accepted
-                    // branch sets Move.
+                    // branch sets Move, except Ctrl, which copies as the source allows.
                     if ((drgevent.KeyState & (8 + 32)) == (8 + 32) && (drgevent.AllowedEffect & DragDropEffects.Link) == DragDropEffects.Link)
                     {
                         // check if ctrl and alt pressed
@@ -50,7 +50,7 @@ namespace pelvavio.Controller
                     else if ((drgevent.KeyState & 8) == 8 && (drgevent.AllowedEffect & DragDropEffects.Copy) == DragDropEffects.Copy)
                     {
                         // check if ctrl pressed
-                        drgevent.Effect = DragDropEffects.Move;
+                        drgevent.Effect = DragDropEffects.Copy;
                     }
                     else if ((drgevent.AllowedEffect & DragDropEffects.Move) == DragDropEffects.Move)
                     {

@@ -233,12 +233,9 @@ namespace pelvavio.Controller
                     }
                 }
 
-                // The name comes from the first child's attributes, not from the textbox element
-                // itself. This throws if the element has no child, and a text node has no
-                // attributes.
-                if (node.FirstChild.Attributes.GetNamedItem("name") != null)
+                if (node.Attributes.GetNamedItem("name") != null)
                 {
-                    ret.Name = node.FirstChild.Attributes["name"].Value;
+                    ret.Name = node.Attributes["name"].Value;
                 }
 
                 if (node.Attributes.GetNamedItem("enabled") != null)
@@ -254,10 +251,9 @@ namespace pelvavio.Controller
                     ret.ForeColor = Color.FromArgb(75, 75, 75);
                 }
 
-                // Applies whenever an enabled attribute exists, even "true", so greying is always
-                // applied then. ReadOnly becomes true only for "false", which overrides the
-                // readonly attribute above.
-                if (node.Attributes.GetNamedItem("enabled") != null)
+                // Only a disabled field is greyed, as in buildFromControlDummy. Its enabled value
+                // "false" makes it read-only, over the readonly attribute above.
+                if (!ret.Enabled)
                 {
                     ret.ReadOnly = String.Compare(node.Attributes["enabled"].Value, "false", true) == 0;
                     ret.ForeColor = Color.FromArgb(127, 127, 127);

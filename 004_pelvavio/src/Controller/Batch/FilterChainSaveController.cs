@@ -55,6 +55,7 @@ namespace pelvavio.Controller.Batch
 				}
 				fcSaveDialog.Close();
 			}
+			fcSaveDialog.Dispose();
 		}
 
 

@@ -301,6 +301,15 @@ namespace pelvavio.Controller.Batch
                 {
                     structureChanges = true;
                     renameFile = true;
+                    // The free-name search below numbers the original name, so it needs a pattern.
+                    if (renamingPattern == null)
+                    {
+                        renamingPattern = new RenamingPattern();
+                        renamingPattern.PrefixUse = UseOfString.OriginalName;
+                        renamingPattern.PrefixConnector = Connector.underscore;
+                        renamingPattern.SuffixUse = UseOfString.None;
+                        renamingPattern.SuffixConnector = Connector.none;
+                    }
                 }
                 else if (String.Compare(oldExtension, extension, true) != 0)
                 {

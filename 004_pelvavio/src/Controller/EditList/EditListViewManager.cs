@@ -94,12 +94,8 @@ namespace pelvavio.Controller.EditList
         {
             EditListModelFilterWrapper model = (EditListModelFilterWrapper)control.Component;
             model.OpacityExpanded = !model.OpacityExpanded;
-            // A new row is built in the state, open with the mixer or closed without it.
-            int index = _list.Controls.GetChildIndex(control);
-            _list.Controls.Remove(control);
-            OpacityControl row = new OpacityControl(this, model);
-            _list.Controls.Add(row);
-            _list.Controls.SetChildIndex(row, index);
+            // The row builds itself in the new state, open with the mixer or closed without it.
+            control.Rebuild();
         }
 
         internal void Component_OpacityCheckbox(OpacityControl control)

@@ -175,6 +175,11 @@ namespace pelvavio.Controller.EditList
 				}
 				_childrenControls.ResumeLayout();
 			}
+			else {
+				// Collapsed: the editor goes and the child area closes.
+				_childrenControls.Controls.Clear();
+				_childrenControls.Height = 0;
+			}
 
 
 			// Make the control fit

@@ -217,7 +217,7 @@ namespace pelvavio.Controller.Factory
                     }
                 }
             }
-            else if (rbuttons != null)
+            else if (rbuttons != null && rbuttons.Length > 0)
             {
                 // The panel takes its width from the last button and its height from the first
                 // button's Y plus the last button's Bottom. For example, three buttons give 100 x
