@@ -114,14 +114,23 @@ namespace ImagesCPP {
 				}
 				// Clone copies only the rectangle and keeps the pixel format, so the result has
 				// the box size as long as the rectangle lies inside bm_temp.
+				Bitmap bm_scaled	= bm_temp;
 				bm_temp				= bm_temp.Clone(r_rect, bm_temp.PixelFormat);
+				bm_scaled.Dispose();
 			}
 			// GetHicon creates a separate icon handle from the pixels, so the icon no longer
 			// depends on bm_temp. The handle has to be taken before bm_temp is disposed below.
-			Icon icon			= System.Drawing.Icon.FromHandle(bm_temp.GetHicon());
+			// An icon from a handle does not own it: the clone owns a copy, and the handle is
+			// destroyed here.
+			IntPtr h_icon		= bm_temp.GetHicon();
+			Icon icon			= (Icon)System.Drawing.Icon.FromHandle(h_icon).Clone();
+			DestroyIcon(h_icon);
 			if (bm_temp != null) bm_temp.Dispose();
 			return icon;
 		}
+
+		[System.Runtime.InteropServices.DllImport("user32.dll")]
+		private static extern bool DestroyIcon(IntPtr hIcon);
 
 		/// <summary>
 		/// Takes any Image, but one that is not a Bitmap becomes null here. BitmapToIcon then

@@ -63,6 +63,11 @@ int ChangeWindowMessageFilterEx(intptr_t hwnd, unsigned int message, unsigned in
 }
 int ReleaseCapture(void) { return 1; }
 void DragAcceptFiles(intptr_t hwnd, int accept) { (void)hwnd; (void)accept; }
+
+/* Under Mono, Bitmap.GetHicon hands out a GDI+ image as the icon handle; destroying the
+ * icon disposes that image. */
+int GdipDisposeImage(void *image);
+int DestroyIcon(intptr_t icon) { return GdipDisposeImage((void *)icon) == 0; }
 void SwitchToThisWindow(intptr_t hwnd, int altTab) { (void)hwnd; (void)altTab; }
 
 /* No Windows messages here: nothing receives them. */
