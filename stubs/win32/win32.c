@@ -68,6 +68,7 @@ void DragAcceptFiles(intptr_t hwnd, int accept) { (void)hwnd; (void)accept; }
  * icon disposes that image. */
 int GdipDisposeImage(void *image);
 int DestroyIcon(intptr_t icon) { return GdipDisposeImage((void *)icon) == 0; }
+
 void SwitchToThisWindow(intptr_t hwnd, int altTab) { (void)hwnd; (void)altTab; }
 
 /* No Windows messages here: nothing receives them. */
