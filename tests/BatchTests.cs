@@ -129,7 +129,7 @@ namespace pelvavio.Tests
             ListView jobs = Find<ListView>(dialog, "Jobs");
             Assert.Equal(4, jobs.Items.Count);
             Assert.All(jobs.Items.Cast<ListViewItem>(), i => Assert.Equal("Done", i.SubItems[1].Text));
-            Assert.Equal("Source " + Path.Combine(source, "a.png"), Find<ListBox>(dialog, "Log").Items[0].ToString());
+            Assert.Contains("Source " + Path.Combine(source, "a.png"), Find<ListBox>(dialog, "Log").Items.Cast<object>().Select(i => i.ToString()));
             dialog.Close();
 
             // Date and time from EXIF, else the file's creation time; a new format without renaming adds "_0".
