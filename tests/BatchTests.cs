@@ -11,7 +11,7 @@ using Xunit;
 
 namespace pelvavio.Tests
 {
-    // J9 and J10: settings files saved and loaded, and batches over a folder.
+    // Settings files saved and loaded, and batches over a folder.
     public class BatchTests
     {
         private static T Find<T>(Control parent, string name) where T : Control

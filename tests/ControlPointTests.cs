@@ -11,7 +11,7 @@ using Xunit;
 
 namespace pelvavio.Tests
 {
-    // J8: control points placed by the tools, the current point reset, black and white point, watch points.
+    // Control points placed by the tools, the current point reset, black and white point, watch points.
     public class ControlPointTests
     {
         private static Photo OpenPhoto()

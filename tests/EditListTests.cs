@@ -9,7 +9,7 @@ using IPM = pelvavio.Windows.Forms.IPM;
 
 namespace pelvavio.Tests
 {
-    // J7: filters added from the Adjust menu, their entries, panels and opacity rows, undo and redo.
+    // Filters added from the Adjust menu, their entries, panels and opacity rows, undo and redo.
     public class EditListTests
     {
         private static ToolStripMenuItem MenuItem(MainWindow main, string menu, string item)

@@ -11,7 +11,7 @@ using ListViewItem = pelvavio.Windows.Forms.ListViewItem;
 
 namespace pelvavio.Tests
 {
-    // J6: the file browser's listing, its nine sort orders, favourites and opening.
+    // The file browser's listing, its nine sort orders, favourites and opening.
     public class FileBrowserTests
     {
         private static FileBrowserControl Browser()

@@ -15,7 +15,7 @@ using IPM = pelvavio.Windows.Forms.IPM;
 
 namespace pelvavio.Tests
 {
-    // J7, part one: a filter's panel built from its layout description by the factories.
+    // A filter's panel built from its layout description by the factories.
     public class FilterPanelTests
     {
         internal static IEnumerable<Control> All(Control parent)

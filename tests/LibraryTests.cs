@@ -5,7 +5,7 @@ using Xunit;
 
 namespace pelvavio.Tests
 {
-    // J13: the picture catalogue.
+    // The picture catalogue.
     public class LibraryTests
     {
         [Fact]

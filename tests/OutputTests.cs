@@ -11,7 +11,7 @@ using Xunit;
 
 namespace pelvavio.Tests
 {
-    // J11 and J12: print formats, copy with colour profile, Save As with the raw check, preferences.
+    // Print formats, copy with colour profile, Save As with the raw check, preferences.
     public class OutputTests
     {
         [Fact]

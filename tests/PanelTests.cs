@@ -6,7 +6,7 @@ using Xunit;
 
 namespace pelvavio.Tests
 {
-    // J5: the panels' eight strategies, their remembered layout and the birds-eye thumbnail.
+    // The panels' eight strategies, their remembered layout and the birds-eye thumbnail.
     public class PanelTests
     {
         private static MainWindow Main()

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace pelvavio.Tests
 {
-    // J1 to J4: start, command line, hand-over and the main window.
+    // Start, command line, hand-over and the main window.
     public class StartTests
     {
         private static Control Find(Control parent, string name)
