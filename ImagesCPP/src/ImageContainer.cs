@@ -77,25 +77,25 @@ namespace ImagesCPP {
 			// box. With preserve true it is scaled keeping its proportions, and the middle of the
 			// longer side is cut out to fill the box. obm must not be null.
 			Bitmap bm_temp;
-			// The target box is the source's own size: i_height takes the width and i_width the
+			// The target box is the source's own size: i_width takes the width and i_height the
 			// height. Both sizes below are built from these two values.
-			int i_height 			= obm.Width;
-			int i_width 			= obm.Height;
+			int i_width 			= obm.Width;
+			int i_height 			= obm.Height;
 			// The Bitmap(Image, int, int) constructor redraws the source at the given size without
 			// keeping its proportions.
 			if (preserve == false)
-				bm_temp				= new Bitmap(obm, i_height, i_width);
+				bm_temp				= new Bitmap(obm, i_width, i_height);
 			else {
-				Rectangle r_rect 	= new Rectangle(0, 0, i_height, i_width);
+				Rectangle r_rect 	= new Rectangle(0, 0, i_width, i_height);
 				// Wider or square sources scale to the box height and crop across. Taller ones
 				// scale to the box width and crop down.
 				if (obm.Width >= obm.Height) {
-					// Scaled width = obm.Width * i_width / obm.Height, multiplied first so the
+					// Scaled width = obm.Width * i_height / obm.Height, multiplied first so the
 					// integer division truncates only once. For a 64x48 source: 64 * 48 = 3072,
 					// 3072 / 48 = 64, giving a 64x48 bitmap and X = (64 - 64) / 2 = 0.
-					int ix			= obm.Width * i_width;
-					bm_temp 		= new Bitmap(obm, ix / obm.Height, i_width);
-					r_rect.X 		= (bm_temp.Width - i_height) / 2;
+					int ix			= obm.Width * i_height;
+					bm_temp 		= new Bitmap(obm, ix / obm.Height, i_height);
+					r_rect.X 		= (bm_temp.Width - i_width) / 2;
 					// Clamped so the crop rectangle never starts left of the bitmap. Bitmap.Clone
 					// throws OutOfMemoryException for a rectangle that falls outside the source.
 					if (r_rect.X < 0)
@@ -103,12 +103,12 @@ namespace ImagesCPP {
 				}
 				else {
 					// Same as the wider case with the axes swapped: scaled height = obm.Height *
-					// i_height / obm.Width. For a 48x64 source: 64 * 48 = 3072, 3072 / 48 = 64,
+					// i_width / obm.Width. For a 48x64 source: 64 * 48 = 3072, 3072 / 48 = 64,
 					// giving a 48x64 bitmap and Y = (64 - 64) / 2 = 0.
-					int iy			= obm.Height * i_height;
-					bm_temp 		= new Bitmap(obm, i_height, iy / obm.Width);
+					int iy			= obm.Height * i_width;
+					bm_temp 		= new Bitmap(obm, i_width, iy / obm.Width);
 					// Same clamp for the top edge, so the rectangle never starts above the bitmap.
-					r_rect.Y 		= (bm_temp.Height - i_width) / 2;
+					r_rect.Y 		= (bm_temp.Height - i_height) / 2;
 					if (r_rect.Y < 0)
 						r_rect.Y 	= 0;
 				}

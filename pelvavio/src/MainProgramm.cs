@@ -25,7 +25,7 @@ namespace pelvavio
         private const string REGISTRYVALUEPROCESS = "ProcessId";
         private static Mutex s_Mutex;
         private static SplashScreenShow s_SplashScreen;
-        private static bool s_ResetPrefereneces;
+        private static bool s_ResetPreferences;
 
         [STAThread]
         private static void Main(string[] args)
@@ -79,12 +79,12 @@ namespace pelvavio
 				{
 		        	// Polls the modifier keys every 150 ms during startup so the preference-reset
 		        	// gesture is seen even while dialogs block.
-		        	System.Timers.Timer ti = new System.Timers.Timer(150);
-					ti.BeginInit();
-					ti.AutoReset = true;
-					ti.Elapsed += new ElapsedEventHandler(TElapsed);
-					ti.EndInit();
-					ti.Start();
+		        	System.Timers.Timer resetKeysTimer = new System.Timers.Timer(150);
+					resetKeysTimer.BeginInit();
+					resetKeysTimer.AutoReset = true;
+					resetKeysTimer.Elapsed += new ElapsedEventHandler(ResetKeysTimerElapsed);
+					resetKeysTimer.EndInit();
+					resetKeysTimer.Start();
 					pelvavio.GUIBase.Helper.Language.Instance = new LanguageAdapter();
 				
 			        try
@@ -105,7 +105,7 @@ namespace pelvavio
 					ApplicationManager am = ApplicationManager.getInstance();
 					if (am == null)
 					{
-						ti.Stop();
+						resetKeysTimer.Stop();
 						s_Mutex.ReleaseMutex();
 					
 						return;
@@ -133,9 +133,9 @@ namespace pelvavio
 
 					// Has to follow the startup dialogs, because the timer stops right after and
 					// the flag no longer changes.
-					am.ResetPreferences(s_ResetPrefereneces);
+					am.ResetPreferences(s_ResetPreferences);
 				
-					ti.Stop();
+					resetKeysTimer.Stop();
 				
 					// Handle and process id are written before the mutex is released, so a waiting
 					// second instance always finds them.
@@ -239,13 +239,13 @@ namespace pelvavio
 		#endregion
 		
 		
-		private static void TElapsed(object sender, ElapsedEventArgs e)
+		private static void ResetKeysTimerElapsed(object sender, ElapsedEventArgs e)
 		{
 			Keys modifierKeys = Control.ModifierKeys;
 			
 			// Check if user pressed OCL modifier key to reset the window preferences after NCX has started
 		    if ((modifierKeys & resetKeys) == resetKeys)
-				s_ResetPrefereneces = true;
+				s_ResetPreferences = true;
 		}
     }
 }

@@ -86,33 +86,33 @@ namespace pelvavio.Controller
 		/// </summary>
 		internal static IntPtr CreateBITMAPV5HEADER(Size imageSize, string profileFilename)
 		{
-			Win32.BITMAPV5HEADER bITMAPV5HEADER = default(Win32.BITMAPV5HEADER);
-			bITMAPV5HEADER.bV5Size = (uint)Marshal.SizeOf(typeof(Win32.BITMAPV5HEADER));
-			bITMAPV5HEADER.bV5Width = imageSize.Width;
+			Win32.BITMAPV5HEADER header = default(Win32.BITMAPV5HEADER);
+			header.bV5Size = (uint)Marshal.SizeOf(typeof(Win32.BITMAPV5HEADER));
+			header.bV5Width = imageSize.Width;
 			// A negative height marks rows as stored top-down.
-			bITMAPV5HEADER.bV5Height = -imageSize.Height;
-			bITMAPV5HEADER.bV5Planes = 1;
-			bITMAPV5HEADER.bV5BitCount = 24;
-			bITMAPV5HEADER.bV5Compression = 0u;
-			bITMAPV5HEADER.bV5SizeImage = 0u;
-			bITMAPV5HEADER.bV5XPelsPerMeter = 0;
-			bITMAPV5HEADER.bV5YPelsPerMeter = 0;
-			bITMAPV5HEADER.bV5ClrUsed = 0u;
-			bITMAPV5HEADER.bV5ClrImportant = 0u;
+			header.bV5Height = -imageSize.Height;
+			header.bV5Planes = 1;
+			header.bV5BitCount = 24;
+			header.bV5Compression = 0u;
+			header.bV5SizeImage = 0u;
+			header.bV5XPelsPerMeter = 0;
+			header.bV5YPelsPerMeter = 0;
+			header.bV5ClrUsed = 0u;
+			header.bV5ClrImportant = 0u;
 			// The masks select one byte each: blue 0xFF, green 0xFF00, red 0xFF0000, alpha
 			// 0xFF000000.
-			bITMAPV5HEADER.bV5BlueMask = 255u;
-			bITMAPV5HEADER.bV5GreenMask = 65280u;
-			bITMAPV5HEADER.bV5RedMask = 16711680u;
-			bITMAPV5HEADER.bV5AlphaMask = 4278190080u;
-			bITMAPV5HEADER.bV5CSType = 1296188740u;
-			bITMAPV5HEADER.bV5Endpoints = default(Win32.CIEXYZTRIPLE);
-			bITMAPV5HEADER.bV5GammaRed = 0u;
-			bITMAPV5HEADER.bV5GammaGreen = 0u;
-			bITMAPV5HEADER.bV5GammaBlue = 0u;
-			bITMAPV5HEADER.bV5Intent = default(Win32.LCSGAMUTMATCH);
-			bITMAPV5HEADER.bV5Reserved = 0u;
-			byte[] array;
+			header.bV5BlueMask = 255u;
+			header.bV5GreenMask = 65280u;
+			header.bV5RedMask = 16711680u;
+			header.bV5AlphaMask = 4278190080u;
+			header.bV5CSType = 1296188740u;
+			header.bV5Endpoints = default(Win32.CIEXYZTRIPLE);
+			header.bV5GammaRed = 0u;
+			header.bV5GammaGreen = 0u;
+			header.bV5GammaBlue = 0u;
+			header.bV5Intent = default(Win32.LCSGAMUTMATCH);
+			header.bV5Reserved = 0u;
+			byte[] profile;
 			try
 			{
 				// A null file name fails to open and falls into the catch, the same as an
@@ -121,41 +121,41 @@ namespace pelvavio.Controller
 				{
 					using (FileStream fileStream = File.OpenRead(profileFilename))
 					{
-						array = new byte[fileStream.Length];
-						fileStream.Read(array, 0, (int)fileStream.Length);
+						profile = new byte[fileStream.Length];
+						fileStream.Read(profile, 0, (int)fileStream.Length);
 					}
 				}
 				else
 				{
-					array = new byte[0];
+					profile = new byte[0];
 				}
 			}
 			catch
 			{
-				array = new byte[0];
+				profile = new byte[0];
 			}
 			// With no profile bytes, a different colour-space type is set, and the profile offset
 			// and size stay zero.
-			if (array.Length == 0)
+			if (profile.Length == 0)
 			{
-				bITMAPV5HEADER.bV5CSType = 1934772034u;
+				header.bV5CSType = 1934772034u;
 			}
 			else
 			{
 				// The profile offset counts from the start of the header, so the data sits right
 				// after the header.
-				bITMAPV5HEADER.bV5ProfileData = bITMAPV5HEADER.bV5Size;
-				bITMAPV5HEADER.bV5ProfileSize = (uint)array.Length;
+				header.bV5ProfileData = header.bV5Size;
+				header.bV5ProfileSize = (uint)profile.Length;
 			}
 			// The block size is the header size plus the profile length; with no profile it is the
 			// header alone.
-			IntPtr intPtr = Marshal.AllocHGlobal((int)bITMAPV5HEADER.bV5Size + array.Length);
-			Marshal.StructureToPtr(bITMAPV5HEADER, intPtr, true);
-			for (int i = 0; i < array.Length; i++)
+			IntPtr headerBlock = Marshal.AllocHGlobal((int)header.bV5Size + profile.Length);
+			Marshal.StructureToPtr(header, headerBlock, true);
+			for (int i = 0; i < profile.Length; i++)
 			{
-				Marshal.WriteByte(intPtr, (int)bITMAPV5HEADER.bV5Size + i, array[i]);
+				Marshal.WriteByte(headerBlock, (int)header.bV5Size + i, profile[i]);
 			}
-			return intPtr;
+			return headerBlock;
 		}
 
 		internal static void DestroyBITMAPV5HEADER(IntPtr ptr)

@@ -111,10 +111,10 @@ namespace pelvavio.Controller
                     {
                         try
                         {
-                            FileInfo chechFile = new FileInfo(fileDialog.FileName);
-                            if (chechFile.Exists)
+                            FileInfo checkFile = new FileInfo(fileDialog.FileName);
+                            if (checkFile.Exists)
                             {
-                                result = chechFile.FullName;
+                                result = checkFile.FullName;
                             }
                         }
                         catch (Exception e)

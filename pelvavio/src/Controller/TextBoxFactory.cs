@@ -43,7 +43,7 @@ namespace pelvavio.Controller
             /// <summary>
             /// if the string is not convertable, exception is thrown
             /// </summary>
-            private static double savelyParseDouble(String doubleString)
+            private static double safelyParseDouble(String doubleString)
             {
                 try
                 {
@@ -154,7 +154,7 @@ namespace pelvavio.Controller
                         String value = (string)dummy.Attributes["maximum"];
                         if (instance is DoubleTextBox)
                         {
-                            ((pelvavio.Windows.Forms.IPM.DoubleTextBox)instance).Maximum = savelyParseDouble(value);
+                            ((pelvavio.Windows.Forms.IPM.DoubleTextBox)instance).Maximum = safelyParseDouble(value);
                         }
                         else if (instance is IntegerTextBox)
                         {
@@ -172,7 +172,7 @@ namespace pelvavio.Controller
                         String value = (string)dummy.Attributes["minimum"];
                         if (instance is DoubleTextBox)
                         {
-                            ((pelvavio.Windows.Forms.IPM.DoubleTextBox)instance).Minimum = savelyParseDouble(value);
+                            ((pelvavio.Windows.Forms.IPM.DoubleTextBox)instance).Minimum = safelyParseDouble(value);
                         }
                         else if (instance is IntegerTextBox)
                         {
@@ -203,7 +203,7 @@ namespace pelvavio.Controller
                 }
 
                 // determine what kind of textbox I should create
-                bool myIsNumeric = false;
+                bool isNumeric = false;
                 pelvavio.Windows.Forms.TextBox ret;
                 if (node.Attributes.GetNamedItem("isNumeric") != null)
                 {
@@ -218,7 +218,7 @@ namespace pelvavio.Controller
                         ret = new pelvavio.Windows.Forms.IPM.IntegerTextBox();
                     }
                     ret.Multiline = false;
-                    myIsNumeric = true;
+                    isNumeric = true;
                 }
                 else
                 {
@@ -287,11 +287,11 @@ namespace pelvavio.Controller
                             ret.Text = Languages.Language.Instance.getStringForId(n.Attributes["text"].Value);
                         }
                     }
-                    else if (n.Name.CompareTo("minimum") == 0 && myIsNumeric != false)
+                    else if (n.Name.CompareTo("minimum") == 0 && isNumeric != false)
                     {
                         if (ret is DoubleTextBox)
                         {
-                            ((DoubleTextBox)ret).Minimum = savelyParseDouble(n.InnerText);
+                            ((DoubleTextBox)ret).Minimum = safelyParseDouble(n.InnerText);
                         }
                         else if (ret is IntegerTextBox)
                         {
@@ -301,11 +301,11 @@ namespace pelvavio.Controller
                     }
                     else if (n.Name.CompareTo("maximum") == 0)
                     {
-                        if (myIsNumeric)
+                        if (isNumeric)
                         {
                             if (ret is DoubleTextBox)
                             {
-                                ((pelvavio.Windows.Forms.IPM.DoubleTextBox)ret).Maximum = savelyParseDouble(n.InnerText);
+                                ((pelvavio.Windows.Forms.IPM.DoubleTextBox)ret).Maximum = safelyParseDouble(n.InnerText);
                             }
                             else if (ret is IntegerTextBox)
                             {

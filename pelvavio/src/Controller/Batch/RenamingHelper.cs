@@ -86,13 +86,13 @@ namespace pelvavio.Controller.Batch
         }
 
         /// <summary>
-        /// Left-pads startNumber with zeros to at least lenght digits, never truncating. Example:
+        /// Left-pads startNumber with zeros to at least length digits, never truncating. Example:
         /// (7, 3) gives "007" and (1234, 2) gives "1234". A length of zero gives an empty string,
         /// which leaves the counter out of the name.
         /// </summary>
-        internal static string ProduceNumberstring(int startNumber, int lenght)
+        internal static string ProduceNumberstring(int startNumber, int length)
         {
-            if (lenght == 0)
+            if (length == 0)
                 return "";
 
             string number = startNumber.ToString();
@@ -100,7 +100,7 @@ namespace pelvavio.Controller.Batch
 
             // For a negative startNumber the minus sign counts toward the length, so (-5, 3) gives
             // "0-5".
-            while (lenght > (number.Length + zeros.Length))
+            while (length > (number.Length + zeros.Length))
                 zeros.Append("0");
 
             return zeros + startNumber.ToString();

@@ -178,7 +178,7 @@ namespace pelvavio.Controller.Factory
             return c;
         }
 
-        static void AddTextItem(ControlDummy dummy, Windows.Forms.ComboBox tmp, int index)
+        static void AddTextItem(ControlDummy dummy, Windows.Forms.ComboBox comboBox, int index)
         {
             string text = (string)dummy.Attributes[string.Format("textitem{0}", index)];
 
@@ -186,7 +186,7 @@ namespace pelvavio.Controller.Factory
                 text = Language.Instance.getStringForId(text);
 
             // When there is no "textlinkN" attribute, the item links to the combo's own name.
-            string link = tmp.Name;
+            string link = comboBox.Name;
             if (dummy.Attributes.ContainsKey(string.Format("textlink{0}", index)))
             {
                 link = (string)dummy.Attributes[string.Format("textlink{0}", index)];
@@ -200,14 +200,14 @@ namespace pelvavio.Controller.Factory
             MenuItem item =
                 new MenuItem(text, index, link);
 
-            tmp.Items.Add(item);
+            comboBox.Items.Add(item);
         }
 
         /// <summary>
         /// Items are grouped by consecutive groupname. The first pass finds the widest left and
         /// right texts so that the columns line up.
         /// </summary>
-        static void AddGroupItem(Filter filter, Windows.Forms.IPM.ComboBox tmp, ControlDummy dummy)
+        static void AddGroupItem(Filter filter, Windows.Forms.IPM.ComboBox comboBox, ControlDummy dummy)
         {
             Language l = Language.Instance;
 
@@ -247,7 +247,7 @@ namespace pelvavio.Controller.Factory
                     {
                         if (currentGroupName != "")
                         {
-                            tmp.Items.Add(new MenuItem("-", count, tmp.Name));
+                            comboBox.Items.Add(new MenuItem("-", count, comboBox.Name));
                         }
                         currentGroupName = groupName;
                     }
@@ -262,22 +262,22 @@ namespace pelvavio.Controller.Factory
                     gmItem.LeftText = groupName;
                     gmItem.RightText = Language.Instance.getStringForId((string)dummy.Attributes[string.Format("text{0}", count)]);
 
-                    item = new MenuItem(bmp, gmItem, count, tmp.Name);
+                    item = new MenuItem(bmp, gmItem, count, comboBox.Name);
                 }
                 catch
                 {
-                    item = new MenuItem(name, count, tmp.Name);
+                    item = new MenuItem(name, count, comboBox.Name);
                 }
-                tmp.Items.Add(item);
+                comboBox.Items.Add(item);
             }
         }
 
-        static void AddImageItem(Filter filter, ControlDummy dummy, Windows.Forms.ComboBox tmp, int index)
+        static void AddImageItem(Filter filter, ControlDummy dummy, Windows.Forms.ComboBox comboBox, int index)
         {
             string name = (string)dummy.Attributes[string.Format("imageitem{0}", index)];
 
             MenuItem item;
-            string link = tmp.Name;
+            string link = comboBox.Name;
             if (dummy.Attributes.ContainsKey(string.Format("textlink{0}", index)))
             {
                 link = (string)dummy.Attributes[string.Format("textlink{0}", index)];
@@ -295,7 +295,7 @@ namespace pelvavio.Controller.Factory
             {
                 item = new MenuItem(name, index, link);
             }
-            tmp.Items.Add(item);
+            comboBox.Items.Add(item);
         }
     }
 }

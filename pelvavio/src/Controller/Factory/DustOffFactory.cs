@@ -34,13 +34,13 @@ namespace pelvavio.Controller.Factory
       ctrl      = new pelvavio.Controller.DustOff.Controller();
       ctrl.Name = dummy.Name; 
 
-      pelvavio.Controller.DustOff.MainControl tmp;
+      pelvavio.Controller.DustOff.MainControl control;
 
       // The caller gets the controller's MainControl rather than the controller, so the filter
       // goes on that control.
-      tmp = ctrl.GetControl();
-      tmp.Filter = filter;
-      return tmp;
+      control = ctrl.GetControl();
+      control.Filter = filter;
+      return control;
     }
     #endregion
   }

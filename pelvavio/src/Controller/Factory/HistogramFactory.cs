@@ -66,18 +66,18 @@ namespace pelvavio.Controller.Factory
     /// The view names are compared case-insensitively. A name that matches none of them changes
     /// nothing.
     /// </summary>
-    private static void SetVisibleChannels(pelvavio.Windows.Forms.Histogram tmp, string view)
+    private static void SetVisibleChannels(pelvavio.Windows.Forms.Histogram histogram, string view)
     {
       if (string.Compare(view, "ceAdvanced", true) == 0)
-        tmp.setVisibleColorChannel(ColorChannels.CeAdvanced);
+        histogram.setVisibleColorChannel(ColorChannels.CeAdvanced);
       else if (string.Compare(view, "rgb", true) == 0)
-        tmp.setVisibleColorChannel(ColorChannels.RGB);
+        histogram.setVisibleColorChannel(ColorChannels.RGB);
       else if (string.Compare(view, "red", true) == 0)
-        tmp.setVisibleColorChannel(ColorChannels.Red);
+        histogram.setVisibleColorChannel(ColorChannels.Red);
       else if (string.Compare(view, "blue", true) == 0)
-        tmp.setVisibleColorChannel(ColorChannels.Blue);
+        histogram.setVisibleColorChannel(ColorChannels.Blue);
       else if (string.Compare(view, "green", true) == 0)
-        tmp.setVisibleColorChannel(ColorChannels.Green);
+        histogram.setVisibleColorChannel(ColorChannels.Green);
     }
     #endregion
   }

@@ -31,8 +31,8 @@ namespace pelvavio.Controller.Factory
 			}
 			else
 			{
-				LCHController lCHController = new LCHController(filter);
-				lCHController.Name = dummy.Name;
+				LCHController controller = new LCHController(filter);
+				controller.Name = dummy.Name;
 				// Without the attribute the mode is left as the controller's own default.
 				if (dummy.Attributes.ContainsKey("eyedropperMode"))
 				{
@@ -46,24 +46,24 @@ namespace pelvavio.Controller.Factory
 						{
 							if (eyedropperMode == "viewcoordinates")
 							{
-								lCHController.Mode = pelvavio.Controller.Pipette.Mode.ViewCoordinates;
+								controller.Mode = pelvavio.Controller.Pipette.Mode.ViewCoordinates;
 							}
 							else
 							{
-								lCHController.Mode = pelvavio.Controller.Pipette.Mode.Color;
+								controller.Mode = pelvavio.Controller.Pipette.Mode.Color;
 							}
 						}
 						else
 						{
-							lCHController.Mode = pelvavio.Controller.Pipette.Mode.Coordinates;
+							controller.Mode = pelvavio.Controller.Pipette.Mode.Coordinates;
 						}
 					}
 					else
 					{
-						lCHController.Mode = pelvavio.Controller.Pipette.Mode.Color;
+						controller.Mode = pelvavio.Controller.Pipette.Mode.Color;
 					}
 				}
-				result = lCHController.GetControl();
+				result = controller.GetControl();
 			}
 			return result;
 		}

@@ -206,14 +206,14 @@ namespace pelvavio.Controller.Factory
                 }
                 else
                 {
-                    pelvavio.Windows.Forms.IPM.ExtendedTabControl tmp = new pelvavio.Windows.Forms.IPM.ExtendedTabControl();
-                    ret = tmp;
-                    tmp.Filter = filter;
-                    tmp.SuppressValueChangeEvents = false;
+                    pelvavio.Windows.Forms.IPM.ExtendedTabControl tabControl = new pelvavio.Windows.Forms.IPM.ExtendedTabControl();
+                    ret = tabControl;
+                    tabControl.Filter = filter;
+                    tabControl.SuppressValueChangeEvents = false;
                     for (int i = 0; i < captions.Length; i++)
                     {
                         TabPage tp = new TabPage(Languages.Language.Instance.getStringForId(captions[i]));
-                        tmp.TabPages.Add(tp);
+                        tabControl.TabPages.Add(tp);
                     }
                 }
             }
