@@ -44,7 +44,7 @@ namespace ImagesCPP {
 				// null when the resource is not an Image. Both cases end up as a null slot. Names
 				// are matched case-sensitively because IgnoreCase is left at false.
 				Image obm			= rm.GetObject(resourceName) as Image;
-				_images[i]			= (Image)obm;
+				_images[i]			= obm;
 				// A missing picture does not stop the loop. It is reported to standard output and
 				// its slot stays null, so the indexer returns null for it.
 				if (obm == null)
@@ -83,7 +83,7 @@ namespace ImagesCPP {
 			int i_height 			= obm.Height;
 			// The Bitmap(Image, int, int) constructor redraws the source at the given size without
 			// keeping its proportions.
-			if (preserve == false)
+			if (!preserve)
 				bm_temp				= new Bitmap(obm, i_width, i_height);
 			else {
 				Rectangle r_rect 	= new Rectangle(0, 0, i_width, i_height);
@@ -146,8 +146,6 @@ namespace ImagesCPP {
 
 		public void Dispose() {
 			this.Dispose(true);
-			// Same file as slot 87. Each slot is looked up on its own, so both ImageEnum values
-			// are served from one resource name.
 			GC.SuppressFinalize(this);
 		}
 		#endregion
@@ -300,6 +298,8 @@ namespace ImagesCPP {
 			_imagesNames[85] = "ico_lch_hue_120_down.png";
 			_imagesNames[86] = "ico_lch_hue_120_up.png";
 			_imagesNames[87] = "hueBackground.tiff";
+			// Same file as slot 87. Each slot is looked up on its own, so both ImageEnum values
+			// are served from one resource name.
 			_imagesNames[88] = "hueBackground.tiff";
 			_imagesNames[89] = "ico_lch_hue_60_down.png";
 			_imagesNames[90] = "ico_lch_hue_60_up.png";

@@ -26,8 +26,8 @@ namespace WindowMessaging
                 // since Replace swaps one char for one, so the length matches.
                 copydata.cbData = (str.Length * 2) + 2;
                 copydata.lpData = argumentPtr;
-                IntPtr copyDataPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf((object) copydata));
-                Marshal.StructureToPtr((object) copydata, copyDataPtr, false);
+                IntPtr copyDataPtr = Marshal.AllocCoTaskMem(Marshal.SizeOf(copydata));
+                Marshal.StructureToPtr(copydata, copyDataPtr, false);
                 // 0x4a is WM_COPYDATA; SendMessage blocks until the receiver returns, so both
                 // blocks can be freed right after.
                 User32.SendMessage(targetWindow, 0x4a, IntPtr.Zero, copyDataPtr);

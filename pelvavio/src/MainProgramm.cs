@@ -207,11 +207,11 @@ namespace pelvavio
 						Console.WriteLine("Error with code " + Kernel32.GetLastError());
 
 					//Delegation is needed to receive Windows Explorer's Drag & Drop
-					noErr = User32.ChangeWindowMessageFilter(0x0004a /* WM_COPYDATA */, User32.MSGFLT_ADD);
+					noErr = User32.ChangeWindowMessageFilter(User32.WM_COPYDATA, User32.MSGFLT_ADD);
 					if (!noErr)
 						Console.WriteLine("Error with code " + Kernel32.GetLastError());
 
-					noErr = User32.ChangeWindowMessageFilter(0x0319 /* WM_COMMAND */, User32.MSGFLT_ADD);
+					noErr = User32.ChangeWindowMessageFilter(0x0319 /* WM_APPCOMMAND */, User32.MSGFLT_ADD);
 					if (!noErr)
 						Console.WriteLine("Error with code " + Kernel32.GetLastError());   
 				}
@@ -221,16 +221,16 @@ namespace pelvavio
 					User32.PCHANGEFILTERSTRUCT pcfs = new User32.PCHANGEFILTERSTRUCT();
 					pcfs.ExtStatus = User32.MSGFLTINFO.MSGFLTINFO_STATUS_ALLOWED | User32.MSGFLTINFO.MSGFLTINFO_ALREADYALLOWED_FORWND;
 					pcfs.cbSize = Marshal.SizeOf(pcfs);
-					bool noErr = User32.ChangeWindowMessageFilterEx(hWnd, (uint)0x233 /* WM_DROPFILES */, User32.MSGFLTEx.MSGFLTEX_ADD, ref pcfs);
+					bool noErr = User32.ChangeWindowMessageFilterEx(hWnd, 0x233 /* WM_DROPFILES */, User32.MSGFLTEx.MSGFLTEX_ADD, ref pcfs);
 					if (!noErr)
 						Console.WriteLine("Error with code " + Kernel32.GetLastError());
 
 					//Delegation is needed to receive Windows Explorer's Drag & Drop
-					noErr = User32.ChangeWindowMessageFilterEx(hWnd, (uint)0x0004a  /* WM_COPYDATA */, User32.MSGFLTEx.MSGFLTEX_ADD, ref pcfs);
+					noErr = User32.ChangeWindowMessageFilterEx(hWnd, User32.WM_COPYDATA, User32.MSGFLTEx.MSGFLTEX_ADD, ref pcfs);
 					if (!noErr)
 						Console.WriteLine("Error with code " + Kernel32.GetLastError());
 
-					noErr = User32.ChangeWindowMessageFilterEx(hWnd, (uint)0x0319 /* WM_COMMAND */, User32.MSGFLTEx.MSGFLTEX_ADD, ref pcfs);
+					noErr = User32.ChangeWindowMessageFilterEx(hWnd, 0x0319 /* WM_APPCOMMAND */, User32.MSGFLTEx.MSGFLTEX_ADD, ref pcfs);
 					if (!noErr)
 						Console.WriteLine("Error with code " + Kernel32.GetLastError());   
 				}

@@ -15,7 +15,7 @@ namespace pelvavio.Controller {
         /// instances share one cursor and the first Dispose resets it for all.
         /// </summary>
         public WaitCursor() {
-            Control mainWindow = (Control) ApplicationManager.getInstance().getMainWindow();
+            Control mainWindow = ApplicationManager.getInstance().getMainWindow();
             mainWindow.Cursor = System.Windows.Forms.Cursors.WaitCursor;
         }
 
@@ -24,7 +24,7 @@ namespace pelvavio.Controller {
         /// construction is lost.
         /// </summary>
         public void Dispose() {
-            Control mainWindow = (Control) ApplicationManager.getInstance().getMainWindow();
+            Control mainWindow = ApplicationManager.getInstance().getMainWindow();
             mainWindow.Cursor = System.Windows.Forms.Cursors.Default;
         }
     }
@@ -40,12 +40,12 @@ namespace pelvavio.Controller {
         /// while the operation runs.
         /// </summary>
         public BusyCursor() {
-            Control mainWindow = (Control) ApplicationManager.getInstance().getMainWindow();
+            Control mainWindow = ApplicationManager.getInstance().getMainWindow();
             mainWindow.Cursor = System.Windows.Forms.Cursors.AppStarting;
         }
 
         public void Dispose() {
-            Control mainWindow = (Control) ApplicationManager.getInstance().getMainWindow();
+            Control mainWindow = ApplicationManager.getInstance().getMainWindow();
             mainWindow.Cursor = System.Windows.Forms.Cursors.Default;
         }
     }

@@ -146,7 +146,7 @@ namespace pelvavio.Controller
             {
                 // Each path is checked again before sending, so the list may hold paths that were
                 // never validated.
-                if (CanLoadFile(image) == true)
+                if (CanLoadFile(image))
                 {
                     // send string
                     string send_image = image.Replace("/", "\\");

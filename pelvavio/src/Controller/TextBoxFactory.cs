@@ -287,7 +287,7 @@ namespace pelvavio.Controller
                             ret.Text = Languages.Language.Instance.getStringForId(n.Attributes["text"].Value);
                         }
                     }
-                    else if (n.Name.CompareTo("minimum") == 0 && isNumeric != false)
+                    else if (n.Name.CompareTo("minimum") == 0 && isNumeric)
                     {
                         if (ret is DoubleTextBox)
                         {

@@ -142,7 +142,7 @@ namespace pelvavio.Controller.Batch
                 else
                 {
                     FileInfo info = new FileInfo(filenamePattern.FullFilename);
-                    dt = (DateTime)info.CreationTime;
+                    dt = info.CreationTime;
                 }
             }
             catch (Interface.EngineException)
@@ -415,7 +415,7 @@ namespace pelvavio.Controller.Batch
                 {
                     outputname = IO.IOHelper.JoinPath(destinationDirectory, IO.IOHelper.FileName(job._sourceFilename));
                 }
-                outputname = IO.IOHelper.ReplaceExtension(outputname, @extension);
+                outputname = IO.IOHelper.ReplaceExtension(outputname, extension);
             }
             return outputname;
         }

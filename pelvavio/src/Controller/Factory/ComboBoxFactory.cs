@@ -149,8 +149,7 @@ namespace pelvavio.Controller.Factory
                 newParams[1] = new IPMParameter();
                 newParams[1].Name = "value";
                 newParams[1].Type = IPMParameterType.pARRAYSTRING;
-                string[] array = new string[0];
-                newParams[1].Value.aArray = array;
+                newParams[1].Value.aArray = new string[0];
 
                 c.Parameters = newParams;
             }

@@ -40,9 +40,9 @@ namespace pelvavio.Controller.Factory
 					// The value is lower-cased first, so "Color", "COORDINATES" and
 					// "ViewCoordinates" all match; any unrecognised value falls back to colour
 					// mode.
-					if (!(eyedropperMode == "color"))
+					if (eyedropperMode != "color")
 					{
-						if (!(eyedropperMode == "coordinates"))
+						if (eyedropperMode != "coordinates")
 						{
 							if (eyedropperMode == "viewcoordinates")
 							{

@@ -65,7 +65,7 @@ namespace pelvavio.Windows.Forms.LchEditor
                 _angle.SelectedIndex = value;
                 // Setting SelectedIndex programmatically may not raise the event, so the handler
                 // is called directly to update the slider range.
-                _angle_selectedItemChangeEvent(_angle, (long)value);
+                _angle_selectedItemChangeEvent(_angle, value);
             }
         }
 
@@ -97,8 +97,8 @@ namespace pelvavio.Windows.Forms.LchEditor
 
             // The shadow image is drawn directly above the spectrum so that the scrolled-in area
             // is filled.
-            g.DrawImage(_image[1], x, (y - h + 2), width - 2, (int)h);
-            g.DrawImage(_image[0], x, (y), width - 2, (int)h);
+            g.DrawImage(_image[1], x, y - h + 2, width - 2, (int)h);
+            g.DrawImage(_image[0], x, y, width - 2, (int)h);
 
             using (Pen p = new Pen(Color.LightGray, 1.0f))
             {
@@ -111,7 +111,7 @@ namespace pelvavio.Windows.Forms.LchEditor
 
                 for (int i = 0; i < _linesY + 2; i++)
                 {
-                    g.DrawLine(p, 0, (int)Math.Round((yo + yratio * i)), width - 1, (int)Math.Round((yo + yratio * i)));
+                    g.DrawLine(p, 0, (int)Math.Round(yo + yratio * i), width - 1, (int)Math.Round(yo + yratio * i));
                 }
 
                 double xratio = (width - 1) / (double)(_linesX - 1);
@@ -180,8 +180,8 @@ namespace pelvavio.Windows.Forms.LchEditor
 
             // The hue comes from the X position, 0..360. The offset is the output at the cursor
             // height minus the slider value, wrapped into 0..360.
-            int hue = (int)Math.Round(this.NormalizeX((float)e.X) * 360.0);
-            int offset = this.CalculateOutput(hue, this.NormalizeY((float)_spectrum.ClientRectangle.Height - 1 - e.Y)) - _slider.Value;
+            int hue = (int)Math.Round(this.NormalizeX(e.X) * 360.0);
+            int offset = this.CalculateOutput(hue, this.NormalizeY(_spectrum.ClientRectangle.Height - 1 - e.Y)) - _slider.Value;
             this.SetInput(NormalizeHue(hue));
             this.SetOutput(NormalizeHue(offset), true);
         }
@@ -194,7 +194,7 @@ namespace pelvavio.Windows.Forms.LchEditor
         {
             // One is added to the hue here, unlike in the mouse and highlight paths. The slider's
             // degrees are subtracted after CalculateOutput and the result normalised, as there.
-            int hue = (int)Math.Round((double)(pt.X * 360f)) + 1;
+            int hue = (int)Math.Round(pt.X * 360f) + 1;
             this.SetInput(hue);
             this.SetOutput(NormalizeHue(this.CalculateOutput(hue, pt.Y) - _slider.Value), true);
         }
