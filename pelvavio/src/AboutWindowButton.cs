@@ -56,7 +56,7 @@ namespace pelvavio
 		    this.BackColor = System.Drawing.Color.Transparent;
 		}
 
-		private static readonly int _gapFromBoarder = 4; //Gap from left boarder and string end
+		private static readonly int _gapFromBorder = 4; //Gap from left border and string end
 
         private Size getStringSize(string str)
         {
@@ -69,7 +69,7 @@ namespace pelvavio
 
             // Width adds three gaps, 12 pixels: 4 on the left plus room to spare on the right. For
             // example, 80 px of text gives 92.
-            result = new Size(size.Width + _gapFromBoarder * 3, g.MeasureString(str, _font, Int32.MaxValue).ToSize().Height);
+            result = new Size(size.Width + _gapFromBorder * 3, g.MeasureString(str, _font, Int32.MaxValue).ToSize().Height);
 
 			g.Dispose();
             return result;
@@ -146,7 +146,7 @@ namespace pelvavio
 			e.Graphics.DrawString(this.Text, 
 									_font, 
 									this.Enabled?((_btnState!=BtnState.Normal)?Brushes.White:Brushes.LightGray):Brushes.Gray,
-									rect.X + _gapFromBoarder, 
+									rect.X + _gapFromBorder, 
 									(rect.Height - _fontSize.Height) / 2);
 		}
 

@@ -353,15 +353,15 @@ namespace pelvavio.Controller.Preferences {
 
             // Add this keyword word to the list
             if (str != "") {
-                bool allreadyInList = false;
+                bool alreadyInList = false;
 
                 foreach (string sm in _lbTagsKeyword.Items) {
                     if (sm == str) {
-                        allreadyInList = true;
+                        alreadyInList = true;
                         break;
                     }
                 }
-                if (!allreadyInList) {
+                if (!alreadyInList) {
                     _lbTagsKeyword.Items.Add(str);
                 }
             }
@@ -390,15 +390,15 @@ namespace pelvavio.Controller.Preferences {
 
             // Add this Supplemental Category to the list
             if (str != "") {
-                bool allreadyInList = false;
+                bool alreadyInList = false;
 
                 foreach (string sm in _lbCategorriesSub.Items) {
                     if (sm == str) {
-                        allreadyInList = true;
+                        alreadyInList = true;
                         break;
                     }
                 }
-                if (!allreadyInList) {
+                if (!alreadyInList) {
                     _lbCategorriesSub.Items.Add(str);
                 }
             }
@@ -470,13 +470,13 @@ namespace pelvavio.Controller.Preferences {
             }
 
             System.Text.Encoder utf8E = System.Text.Encoding.UTF8.GetEncoder();
-            char[] tmp = txt.ToCharArray();
+            char[] chars = txt.ToCharArray();
 
             int new_length = 0;
             System.Text.StringBuilder checked_str = new System.Text.StringBuilder();
-            for (int i = 0; i < tmp.Length; i++) {
-                byte[] bytes = new byte[utf8E.GetByteCount(new char[] { tmp[i] }, 0, 1, false)];
-                utf8E.GetBytes(tmp, i, 1, bytes, 0, true);
+            for (int i = 0; i < chars.Length; i++) {
+                byte[] bytes = new byte[utf8E.GetByteCount(new char[] { chars[i] }, 0, 1, false)];
+                utf8E.GetBytes(chars, i, 1, bytes, 0, true);
 
                 if (bytes.Length <= 1) {
                     new_length += bytes.Length;
@@ -485,7 +485,7 @@ namespace pelvavio.Controller.Preferences {
                         break;
                     }
 
-                    checked_str.Append(tmp[i]);
+                    checked_str.Append(chars[i]);
                 }
             }
             tb.Text = checked_str.ToString();
